@@ -1,0 +1,10 @@
+namespace GalroVan.Models
+{
+    /// <summary>
+    /// Only the zero value is defined, so a default-initialized field holds it.
+    /// </summary>
+    public enum VitimAnimKind
+    {
+        VitimAnimKindDefault = 0,
+    }
+}
