@@ -5,7 +5,6 @@ using Firebase;
 using GalroVan.HoverKing.Backends;
 using GalroVan.HoverKing.Backends.Protocols.Cosmos;
 using GalroVan.HoverKing.Backends.Protocols.Games;
-using GalroVan.HoverKing.Extensions;
 using GalroVan.HoverKing.Games;
 using GalroVan.HoverKing.Managers;
 using GalroVan.HoverKing.Scenes;
@@ -393,7 +392,7 @@ namespace GalroVan.HoverKing
             var status = bearerGamer.CosmosGamer.Content.TutorialStatus;
 
             // Players who have not reached the first tutorial action go to the tutorial game room.
-            if (status < ETutorialStatus.CTutorialBeforeAnyActionUp)
+            if (status < ETutorialStatus.ComplatedTutorialGame)
             {
                 GameManager.Instance.LoadScene(GameManager.SceneTutorialGameRoom, "STR_SCENE_MOVE_TUTORIAL", string.Empty);
                 return;
@@ -401,7 +400,7 @@ namespace GalroVan.HoverKing
 
             // Players partway through the tutorial need their inventories loaded before the garage
             // scene opens.
-            if (status < ETutorialStatus.CTutorialUsedItemComplete)
+            if (status < ETutorialStatus.ComplatedTutorialEquipItem)
             {
                 GameManager.Instance.RequestInventories(() =>
                 {

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using HoverBomb;
 using GalroVan.HoverKing.Games;
 using GalroVan.HoverKing.UserInterfaces.MainRoom;
 using GalroVan.HoverKing.Backends.Protocols.Games;

@@ -10,7 +10,7 @@ namespace GalroVan.HoverKing.Backends
 
         protected override string GetDestination()
         {
-            return "https://racing-backend.example";
+            return System.Environment.GetEnvironmentVariable("HURBBLE_ADDRESS") ?? "https://racing-backend.example";
         }
 
         public void GetService(eServiceCode serviceCode, DoResponse onDoRespone, bool bDevelopment)

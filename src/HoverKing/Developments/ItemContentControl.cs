@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using GalroVan.Models;
 using GalroVan.HoverKing.Backends.Protocols.Games;
-using GalroVan.Protocols;
 using GalroVan.HoverKing.Managers;
 using GalroVan.HoverKing.Utils;
 

@@ -11,7 +11,7 @@ using GalroVan.HoverKing.Scenes;
 using GalroVan.HoverKing.Utils;
 using GalroVan.HoverKing.Managers;
 using GalroVan.HoverKing.Backends.Protocols.Games;
-using GalroVan.HoverKing.UserInterfaces.ContentManager;
+using static GalroVan.HoverKing.UserInterfaces.ContentManager;
 
 namespace GalroVan.HoverKing.Developments
 {

@@ -10,7 +10,6 @@ using GalroVan.HoverKing.Managers;
 using GalroVan.HoverKing.Utils;
 using GalroVan.HoverKing.Backends.Protocols.Games;
 
-using GalroVan.HoverKing.Sounds;
 
 namespace GalroVan.HoverKing.Developments
 {

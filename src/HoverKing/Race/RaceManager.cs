@@ -8,6 +8,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
+using Vector3 = UnityEngine.Vector3;
 
 namespace GalroVan.HoverKing.Race
 {

@@ -7,10 +7,8 @@ using GalroVan.Models;
 using GalroVan.HoverKing.Race;
 using GalroVan.HoverKing.Games;
 using GalroVan.HoverKing.Items;
-using GalroVan.HoverKing.Externals;
 using GalroVan.HoverKing.Managers;
 using GalroVan.HoverKing.Utils;
-using GalroVan.HoverKing.Datas;
 using GalroVan.HoverKing.UserInterfaces;
 using GalroVan.HoverKing.Backends.Protocols.Games;
 using GalroVan.HoverKing.Backends.Protocols.Columbus;
@@ -669,7 +667,7 @@ namespace GalroVan.HoverKing.Scenes
         {
             // The loop runs while the status enum value is below GameRoomGameOver, so it depends
             // on the enum order. Any status declared after GameRoomGameOver also stops the loop.
-            while((int)GameRoomStatus.GameRoomGameOver > (int)m_GameRoomStatus)
+            while((int)GameRoomStatus.GameRoomFinished > (int)m_GameRoomStatus)
             {
                 // HoverControllers returns a fresh copy taken under the lock, so sorting it never
                 // reorders the shared list. Ranks are written as 1-based positions in the sorted

@@ -5,7 +5,6 @@ using UnityEngine.Events;
 using System.Collections.Generic;
 using GalroVan.HoverKing.Utils;
 using GalroVan.HoverKing.Race;
-using GalroVan.HoverKing.Emblem;
 using GalroVan.HoverKing.Games;
 using GalroVan.HoverKing.Scenes;
 using GalroVan.HoverKing.Backends.Protocols.Games;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Assertions;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -10,12 +9,10 @@ using GalroVan.HoverKing.Backends.Protocols.Common;
 using GalroVan.HoverKing.Backends.Protocols.Cosmos;
 using GalroVan.HoverKing.Backends.Protocols.Columbus;
 using GalroVan.HoverKing.Backends.Protocols.Games;
-using GalroVan.HoverKing.Models;
 using GalroVan.HoverKing.Games;
 using GalroVan.HoverKing.Race;
 using GalroVan.HoverKing.UserInterfaces;
 using GalroVan.HoverKing.Utils.MessageParser;
-using GalroVan.HoverKing.Profiles;
 using GalroVan.HoverKing.Managers;
 using GalroVan.HoverKing.Backends.Protocols.Satellite;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Purchasing;
-using GalroVan.CrossLinked.Ubiquitous;
 
 namespace GalroVan.HoverKing.Scenes
 {

@@ -175,7 +175,7 @@ namespace GalroVan.HoverKing.Scenes
             if (GameManager.Instance.MakeColumbusClient() == true)
             {
                 SetProcessName("STR_CONNECTING");
-                GameManager.Instance.Hurbble.GetService(Backends.Protocols.Cosmos.eServiceCode.ColumbusService, OnComplatedHurbble);
+                GameManager.Instance.Hurbble.GetService(Backends.Protocols.Cosmos.eServiceCode.ColumbusService, OnComplatedHurbble, false);
             }
         }
 

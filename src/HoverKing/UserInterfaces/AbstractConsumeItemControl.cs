@@ -6,7 +6,6 @@ namespace GalroVan.HoverKing.UserInterfaces
     using GalroVan.HoverKing.Utils;
     using GalroVan.HoverKing.Managers;
     using GalroVan.HoverKing.Backends;
-    using GalroVan.HoverKing.ResourcesExtensions;
 
 
     /// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 
 using GalroVan.HoverKing.Utils;
 using GalroVan.HoverKing.Managers;
-using Com.Ootii.Messages;
 using GalroVan.Models;
 
 namespace GalroVan.HoverKing.UserInterfaces

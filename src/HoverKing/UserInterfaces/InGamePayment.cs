@@ -6,7 +6,6 @@ using GalroVan.HoverKing.Backends.Protocols.Cosmos;
 using GalroVan.Models;
 
 using GalroVan.HoverKing.Games;
-using GalroVan.HoverKing.Backends.Protocols.Services;
 using GalroVan.HoverKing.Managers;
 
 namespace GalroVan.HoverKing.UserInterfaces

@@ -5,7 +5,6 @@ namespace GalroVan.HoverKing.UserInterfaces
     using Box = UnityEngine.BoxCollider;
     using Rigid = UnityEngine.Rigidbody;
 
-    using GalroVan.HoverKing.Controls;
     using Firebase.Auth;
     using Facebook.Unity;
 

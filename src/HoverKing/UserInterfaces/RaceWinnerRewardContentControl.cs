@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using GalroVan.Models;
-using GalroVan.HoverKing.Arguments;
-using GalroVan.HoverKing.Backends.Protocols.Services;
 using GalroVan.HoverKing.Backends.Protocols.Games;
 using GalroVan.HoverKing.Managers;
 using GalroVan.HoverKing.Games;

@@ -6,7 +6,7 @@ namespace GalroVan.HoverKing.UserInterfaces
     /// <summary>
     /// 티켓 충전 중임을 표시하기 위한 컨트롤.
     /// </summary>
-    public class RechargeContentControl : MonoBehaviour
+    public partial class RechargeContentControl : MonoBehaviour
     {
         [SerializeField]
         private Text m_Time = null;

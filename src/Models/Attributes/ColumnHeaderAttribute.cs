@@ -11,9 +11,9 @@ namespace GalroVan.Models.Attributes
     }
 
     /// <summary>
-    /// Applies only to properties, and gives each one its header text, width, index and edit kind.
+    /// Applies to properties and fields, and gives each one its header text, width, index and edit kind.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Property)]
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
     public class ColumnHeaderAttribute : Attribute
     {
         /// <summary>

@@ -6,7 +6,6 @@ namespace GalroVan.HoverKing.UserInterfaces.MainRoom
     using UnityEngine;
     using UnityEngine.SceneManagement;
     using UnityEngine.UI;
-    using UnityEngine.UI.Extensions;
 
     using GalroVan.HoverKing.Backends;
     using GalroVan.HoverKing.Backends.Protocols.Cosmos;
