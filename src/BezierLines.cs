@@ -14,7 +14,8 @@ public class BezierLines : MonoBehaviour
     /// </summary>
     public void AddCurve(Vector3[] points, Color startColor, Color endColor, float width, float step)
     {
-        int count = Mathf.CeilToInt(1f / step) + 1;
+        // The small margin keeps float error (1 / 0.02f is a hair over 50) from adding a point.
+        int count = Mathf.CeilToInt(1f / step - 0.0001f) + 1;
         var positions = new Vector3[count];
         for (int i = 0; i < count; ++i)
         {

@@ -404,7 +404,7 @@ namespace UnityEngine
             foreach (var go in Engine.objects.ToArray()) if (go.transform.parent == null) Engine.DestroyNow(go);
             Engine.objects.Clear(); Engine.behaviours.Clear(); Engine.coroutines.Clear(); Engine.destroys.Clear(); Engine.tasks.Clear();
             Engine.frame = 0; Engine.fixedAccum = 0;
-            Time.Reset(); Input.Reset(); SceneManager.Reset(); QualitySettings.Reset(); Physics.Reset(); Random.Reset();
+            Time.Reset(); Input.Reset(); SceneManager.Reset(); QualitySettings.Reset(); Physics.Reset(); Random.Reset(); Social.Reset();
             Debug.unityLogger.logEnabled = true;
             Engine.Attach();
             Engine.ClearPosted();
@@ -664,13 +664,24 @@ namespace UnityEngine
         static readonly Assembly s_Stubs = typeof(Engine).Assembly;
 
         internal static bool IsSerialized(FieldInfo f) =>
-            !f.IsStatic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false));
+            !f.IsStatic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && CanSerialize(f.FieldType);
+
+        // The field types that Unity's serializer keeps (and so Instantiate copies).
+        static bool CanSerialize(Type t) =>
+            t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || typeof(Events.UnityEventBase).IsAssignableFrom(t)
+            || t.IsValueType && (t.Assembly == s_Stubs || t.IsDefined(typeof(SerializableAttribute), false))
+            || t.IsArray && t.GetArrayRank() == 1 && CanSerialize(t.GetElementType())
+            || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && CanSerialize(t.GetGenericArguments()[0])
+            || t.IsClass && !t.IsAbstract && !typeof(Delegate).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false);
+
+        static object New(Type t) => t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+            ? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
 
         internal static IEnumerable<FieldInfo> Fields(Type type, Type stop)
         {
             for (var t = type; t != null && t != stop && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsStatic && (t.Assembly == s_Stubs ? !f.IsInitOnly : IsSerialized(f))) yield return f;
+                    if (!f.IsStatic && (t.Assembly == s_Stubs ? !f.IsInitOnly && CanSerialize(f.FieldType) : IsSerialized(f))) yield return f;
         }
 
         // Unity's serializer never leaves a serialized string, array, list or [Serializable] class null.
@@ -683,8 +694,7 @@ namespace UnityEngine
                 if (f.DeclaringType.Assembly == s_Stubs || !IsSerialized(f) || f.GetValue(o) != null) continue;
                 object v = ft == typeof(string) ? "" : ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0)
                     : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? Activator.CreateInstance(ft)
-                    : ft.IsClass && !ft.IsAbstract && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
-                      && ft.IsDefined(typeof(SerializableAttribute), false) && ft.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(ft) : null;
+                    : ft.IsClass && !typeof(Object).IsAssignableFrom(ft) ? New(ft) : null;
                 if (v == null) continue;
                 f.SetValue(o, v);
                 if (!(v is string) && !(v is IList)) Defaults(v, depth + 1);
@@ -715,9 +725,9 @@ namespace UnityEngine
                     return list;
             }
             var type = v.GetType();
-            if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
+            if (type.IsClass && CanSerialize(type))
             {
-                var copy = Activator.CreateInstance(type);
+                var copy = New(type);
                 CopyFields(v, copy, map);
                 return copy;
             }

@@ -153,7 +153,8 @@ namespace UnityEngine
 
     public static class Social
     {
-        public static ILocalUser localUser { get; } = new LocalUser();
+        public static ILocalUser localUser { get; private set; } = new LocalUser();
+        internal static void Reset() => localUser = new LocalUser();
         public static void ShowAchievementsUI() => Console.WriteLine("Social.ShowAchievementsUI");
         public static void ShowLeaderboardUI() => Console.WriteLine("Social.ShowLeaderboardUI");
         public static void ReportProgress(string achievementID, double progress, Action<bool> callback)

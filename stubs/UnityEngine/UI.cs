@@ -70,6 +70,7 @@ namespace UnityEngine.EventSystems
     public class EventTrigger : MonoBehaviour
     {
         [Serializable] public class TriggerEvent : UnityEvent<BaseEventData> { }
+        [Serializable]
         public class Entry
         {
             public EventTriggerType eventID = EventTriggerType.PointerUp;
@@ -127,6 +128,7 @@ namespace UnityEngine.UI
 
     public class Dropdown : Selectable
     {
+        [Serializable]
         public class OptionData
         {
             public string text { get; set; }

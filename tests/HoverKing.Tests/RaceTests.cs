@@ -61,6 +61,8 @@ namespace HoverKing.Tests
             hover.transform.position = start;
             var controller = hover.AddComponent<HoverController>();
             controller.OnHoverControllerInitalized(new MyGamer(System.Guid.NewGuid().ToString(), new EquipList()), road.GetFirstRacePoint(), null);
+            // Without a game room the unit would hold the e-brake; the race is run without it.
+            Object.DestroyImmediate(hover.GetComponent<HoverControlUnit>());
             controller.Parent.engine.ignition = true;
             return (road, controller);
         }
