@@ -22,6 +22,7 @@ namespace UnityEngine
     public class AnimationCurve
     {
         Keyframe[] m_Keys;
+        public AnimationCurve() : this(new Keyframe[0]) { }
         public AnimationCurve(params Keyframe[] keys) { m_Keys = keys.OrderBy(k => k.time).ToArray(); }
         public Keyframe[] keys { get => (Keyframe[])m_Keys.Clone(); set => m_Keys = value.OrderBy(k => k.time).ToArray(); }
         public int length => m_Keys.Length;
@@ -138,7 +139,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Transform transform { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public static class LayerMask
@@ -174,7 +174,7 @@ namespace UnityEngine
                     miss = near > far;
                 }
                 var dist = Vector3.Distance(origin, box.transform.TransformPoint(box.center + o + d * near));
-                if (!miss && dist <= best) { best = dist; hitInfo = new RaycastHit { transform = box.transform, distance = dist }; }
+                if (!miss && dist <= best) { best = dist; hitInfo = new RaycastHit { transform = box.transform }; }
             }
             return hitInfo.transform != null;
         }

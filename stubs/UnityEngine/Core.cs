@@ -50,10 +50,10 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public static T Instantiate<T>(T original) where T : Object => Engine.Clone(original, null, false, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Clone(original, parent, false, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Engine.Clone(original, null, false, (position, rotation));
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => Engine.Clone(original, parent, false, (position, rotation));
+        public static T Instantiate<T>(T original) where T : Object => Engine.Clone(original, null, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Clone(original, parent, null);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Engine.Clone(original, null, (position, rotation));
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => Engine.Clone(original, parent, (position, rotation));
     }
 
     public sealed class GameObject : Object
@@ -99,6 +99,7 @@ namespace UnityEngine
             c.gameObject = this;
             components.Add(c);
             Engine.Defaults(c, 0);
+            if (placeholder) Engine.FillPlaceholders(c, this);
             if (c is MonoBehaviour mb)
             {
                 Engine.behaviours.Add(mb);
@@ -588,7 +589,7 @@ namespace UnityEngine
                 frame++;
                 Time.Advance();
                 SceneManager.ApplyPending();
-                fixedAccum += Time.deltaTime;
+                fixedAccum += Time.Step * Time.timeScale;
                 while (Time.fixedDeltaTime > 0 && fixedAccum >= Time.fixedDeltaTime - 1e-6)
                 {
                     fixedAccum -= Time.fixedDeltaTime;
@@ -612,7 +613,7 @@ namespace UnityEngine
         }
 
         // Instantiate: copies the object tree; references into the original point into the copy.
-        internal static T Clone<T>(T original, Transform parent, bool _, (Vector3, Quaternion)? at) where T : Object
+        internal static T Clone<T>(T original, Transform parent, (Vector3, Quaternion)? at) where T : Object
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -685,6 +686,28 @@ namespace UnityEngine
         }
 
         // Unity's serializer never leaves a serialized string, array, list or [Serializable] class null.
+        // A component that a placeholder adds gets blank placeholders (its children) for its own null serialized
+        // GameObject and Component fields, as a prefab's would hold them; a few levels deep.
+        static int s_FillDepth;
+        internal static void FillPlaceholders(Component c, GameObject owner)
+        {
+            if (s_FillDepth > 3) return;
+            s_FillDepth++;
+            try
+            {
+                foreach (var f in Fields(c.GetType(), typeof(MonoBehaviour)))
+                {
+                    var ft = f.FieldType;
+                    if (!IsSerialized(f) || !ReferenceEquals(f.GetValue(c), null)) continue;
+                    if (ft != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract || ft == typeof(Component))) continue;
+                    var go = new GameObject(f.Name) { placeholder = true };
+                    go.transform.SetParent(owner.transform);
+                    f.SetValue(c, ft == typeof(GameObject) ? go : go.AddComponent(ft));
+                }
+            }
+            finally { s_FillDepth--; }
+        }
+
         internal static void Defaults(object o, int depth)
         {
             if (depth > 7) return;
