@@ -40,6 +40,12 @@ namespace GameServers
         private readonly Dictionary<string, GamerReward> m_Rewards = new Dictionary<string, GamerReward>();
         private readonly HashSet<string> m_ClaimedRewards = new HashSet<string>();
 
+        // For tests: every user makes a new account at its next bearer.
+        public void ForgetPlayers()
+        {
+            lock (m_Players) m_Players.Clear();
+        }
+
         private readonly PaymentManager m_Payments = new PaymentManager();
         private readonly ProductManager m_Products = new ProductManager();
         private readonly ResourceManager m_Resources = new ResourceManager();
