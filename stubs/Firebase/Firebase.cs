@@ -163,6 +163,14 @@ namespace Firebase.Auth
             CurrentUser = null;
             StateChanged?.Invoke(this, EventArgs.Empty);
         }
+
+        // For tests: signs out and forgets every account, as on a new device with new users.
+        public void ForgetUsers()
+        {
+            SignOut();
+            ByCredential.Clear();
+            byEmail.Clear();
+        }
     }
 }
 

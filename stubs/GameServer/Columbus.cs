@@ -72,7 +72,8 @@ namespace GameServers
                 {
                     m_Sessions.Add(session);
                 }
-                _ = Task.Run(() => Receive(session));
+                // A thread of its own: the loop blocks on its reads, which on the shared pool would starve the rest.
+                _ = Task.Factory.StartNew(() => Receive(session), TaskCreationOptions.LongRunning);
             }
         }
 

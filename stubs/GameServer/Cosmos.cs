@@ -20,6 +20,8 @@ namespace GameServers
         private const int MaxBattery = 50;
         private const long RechargeSeconds = 600;
         private const long AdvertisementDaySeconds = 86400;
+        // Diamond 100, the reward for linking Facebook.
+        private const int FacebookRewardProductId = 311;
 
         private sealed class Player
         {
@@ -33,7 +35,7 @@ namespace GameServers
             public Wallet Wallet;
             public Inventories Inventories = new Inventories();
             public Advertisements Advertisements = new Advertisements();
-            public bool AdvertisementRequested;
+            public bool AdvertisementRequested, FacebookLinked;
         }
 
         private readonly Dictionary<string, Player> m_Players = new Dictionary<string, Player>();
@@ -94,7 +96,7 @@ namespace GameServers
             {
                 player = new Player { Uid = Guid.NewGuid().ToString("N"), UserId = user[0], CreatedSeconds = Now, Tutorial = StartingTutorialStatus };
                 player.Wallet = StartingWallet.Clone();
-                player.Wallet.RechargeDateTimeSeconds = Now;
+                player.Wallet.RechargeDateTimeSeconds = 0 == StartingWallet.RechargeDateTimeSeconds ? Now : StartingWallet.RechargeDateTimeSeconds;
                 m_Players[user[0]] = player;
             }
 
@@ -336,8 +338,9 @@ namespace GameServers
         }
 
         /// <summary>
-        /// Moves the tutorial on by one step; the step after the tutorial race is rewarded. Any other step asked is
-        /// answered with the status unchanged.
+        /// Moves the tutorial on by one step and rewards it (the game shows each reply as a reward): the tutorial race
+        /// with 10 diamonds and 1000 coins, each garage step with 100 coins. Any other step asked is answered with the
+        /// status unchanged.
         /// </summary>
         private IMessage Tutorial(Player player, ComplatedTutorialMessage message)
         {
@@ -345,13 +348,11 @@ namespace GameServers
             if ((int)player.Tutorial + 1 == (int)message.TutorialStatus)
             {
                 player.Tutorial = message.TutorialStatus;
-                if (ETutorialStatus.ComplatedTutorialGame == player.Tutorial)
-                {
-                    reply.DiamondCount = 10;
-                    reply.Coin = 1000;
-                    player.Wallet.Diamond += reply.DiamondCount;
-                    player.Wallet.Coin += reply.Coin;
-                }
+                bool race = ETutorialStatus.ComplatedTutorialGame == player.Tutorial;
+                reply.DiamondCount = race ? 10 : 0;
+                reply.Coin = race ? 1000 : 100;
+                player.Wallet.Diamond += reply.DiamondCount;
+                player.Wallet.Coin += reply.Coin;
             }
             reply.TutorialStatus = player.Tutorial;
             reply.Wallet = player.Wallet.Clone();
@@ -483,12 +484,18 @@ namespace GameServers
         }
 
         /// <summary>
-        /// Marks the account as linked to Facebook; the data tables name no reward for it.
+        /// Marks the account as linked to Facebook and gives the link's reward, once an account: the data tables name no
+        /// reward for it, so it is the product FacebookRewardProductId. A second link is refused (400).
         /// </summary>
         private IMessage Facebook(Player player)
         {
+            if (player.FacebookLinked)
+            {
+                throw new InvalidOperationException("the account is already linked to Facebook");
+            }
+            player.FacebookLinked = true;
             player.AuthorizationKind = AuthorizationKind.Facebook;
-            return new FacebookRewardMessage { Purchased = new Purchased { Wallet = player.Wallet.Clone() } };
+            return new FacebookRewardMessage { Purchased = Grant(player, new[] { FacebookRewardProductId }, EquipedHoverUid(player)) };
         }
     }
 }

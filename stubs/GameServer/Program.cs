@@ -41,7 +41,7 @@ namespace GameServers
         public bool AcceptNextReceipt { get; set; }
 
         /// <summary>
-        /// What an account made on its first /api/bearer starts with (its recharge time is set then).
+        /// What an account made on its first /api/bearer starts with (its recharge time is then, unless one is set here).
         /// </summary>
         public Wallet StartingWallet { get; } = new Wallet { Diamond = 100, Coin = 5000, Battery = MaxBattery };
         public ETutorialStatus StartingTutorialStatus { get; set; } = ETutorialStatus.DefaultTutorialStatus;

@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace RVP
 {
-    public class Motor : MonoBehaviour
+    public abstract class Motor : MonoBehaviour
     {
         public bool ignition;
         public float power = 1f;
@@ -27,7 +27,7 @@ namespace RVP
     public class VehicleParent : MonoBehaviour
     {
         const float DefaultTopSpeed = 50f, MaxTurnDegrees = 90f;
-        public Rigidbody rb;
+        [System.NonSerialized] public Rigidbody rb;
         public Motor engine;
         public float accelInput, brakeInput, steerInput, ebrakeInput;
         public bool boostButton, brakeIsReverse = true, holdEbrakePark = true;

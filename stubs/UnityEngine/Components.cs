@@ -179,22 +179,35 @@ namespace UnityEngine
             return hitInfo.transform != null;
         }
 
-        // After each FixedUpdate: a collider under a rigidbody whose centre comes into a trigger box sends OnTriggerEnter to both sides.
+        static readonly Dictionary<Collider, Vector3> s_Last = new Dictionary<Collider, Vector3>();
+
+        // After each FixedUpdate: a collider under a rigidbody whose centre comes into a trigger box (on its way from where it
+        // was the step before) sends OnTriggerEnter to both sides. A placeholder stands for a prefab: a root one with a
+        // rigidbody holds a body collider, and a collider that it holds beside a component handling OnTriggerEnter is a trigger.
         internal static void Triggers()
         {
+            foreach (var rb in Object.FindObjectsOfType<Rigidbody>())
+                if (rb.gameObject.placeholder && rb.transform.parent == null && !rb.gameObject.components.OfType<Collider>().Any()) rb.gameObject.AddComponent<BoxCollider>();
             var boxes = Boxes().ToArray();
-            var bodies = Object.FindObjectsOfType<Collider>().Where(c => c.enabled && !c.isTrigger && c.attachedRigidbody != null).ToArray();
+            foreach (var box in boxes.Where(b => b.gameObject.placeholder && b.gameObject.components.Any(c => c is MonoBehaviour && c.GetType().GetMethod("OnTriggerEnter", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) != null)))
+                box.isTrigger = true;
+            var bodies = Object.FindObjectsOfType<Collider>().Where(c => c.enabled && !c.isTrigger && c.attachedRigidbody != null)
+                .ToDictionary(c => c, c => c is BoxCollider ob ? c.transform.TransformPoint(ob.center) : c.transform.position);
             foreach (var trigger in boxes.Where(b => b.isTrigger))
-                foreach (var other in bodies)
+                foreach (var (other, centre) in bodies)
                 {
                     var pair = (trigger, other);
-                    var centre = other is BoxCollider ob ? other.transform.TransformPoint(ob.center) : other.transform.position;
-                    if (!trigger.Contains(centre)) { s_Inside.Remove(pair); continue; }
-                    if (!s_Inside.Add(pair)) continue;
+                    var from = s_Last.TryGetValue(other, out var last) ? last : centre;
+                    if (!Enumerable.Range(0, 9).Any(i => trigger.Contains(Vector3.Lerp(from, centre, i / 8f)))) { s_Inside.Remove(pair); continue; }
+                    bool entered = s_Inside.Add(pair);
+                    if (!trigger.Contains(centre)) s_Inside.Remove(pair);
+                    if (!entered) continue;
                     Send(trigger.gameObject, other);
                     Send(other.attachedRigidbody.gameObject, trigger);
                 }
             s_Inside.RemoveWhere(p => !p.Item1 || !p.Item2);
+            s_Last.Clear();
+            foreach (var (body, centre) in bodies) s_Last[body] = centre;
         }
 
         static void Send(GameObject go, Collider other)
@@ -208,7 +221,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void Reset() => s_Inside.Clear();
+        internal static void Reset() { s_Inside.Clear(); s_Last.Clear(); }
     }
 
     public static class Gizmos

@@ -58,6 +58,8 @@ namespace GalroVan.HoverKing.Race
 			{
 				m_LastRacePoint = m_NextRacePoint;
 				m_NextRacePoint = m_NextRacePoint.Next;
+				// The ranking counts the points this hover passes (the room's messages set only other racers').
+				m_Hover.SetRacePoint(m_LastRacePoint);
 				m_OnDoItPassRacePoint?.Invoke(m_LastRacePoint);
 			}
 

@@ -361,8 +361,10 @@ namespace GalroVan.HoverKing.Scenes
 			{
 				if (Input.GetKeyDown(KeyCode.Q))
 				{
-					this.StartCoroutine(this.DoItRoomControl());
+					// The status is set first: the loop's first step runs at once and, set after it, would
+					// start the countdown a second time.
 					this.SetGameRoomStatus(GameRoomStatus.GameRoomRecurited);
+					this.StartCoroutine(this.DoItRoomControl());
 				}
 				return;
 			}

@@ -554,8 +554,8 @@ namespace GalroVan.HoverKing.Scenes
             if (0f >= activateSeconds)
             {
                 m_TutorialStart.SetActive(false);
-                StartCoroutine(DoItRoomControl());
                 SetGameRoomStatus(GameRoomStatus.GameRoomRecurited);
+                StartCoroutine(DoItRoomControl());
             }
         }
 

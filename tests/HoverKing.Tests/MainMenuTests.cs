@@ -1,0 +1,188 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using GalroVan.HoverKing;
+using GalroVan.HoverKing.Backends.Protocols.Cosmos;
+using GalroVan.HoverKing.Backends.Protocols.Games;
+using GalroVan.HoverKing.Managers;
+using GalroVan.HoverKing.Scenes;
+using GalroVan.HoverKing.UserInterfaces;
+using GalroVan.HoverKing.UserInterfaces.MainRoom;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using Firebase;
+using Firebase.Auth;
+using Object = UnityEngine.Object;
+
+namespace HoverKing.Tests
+{
+    public class MainMenuTests
+    {
+        const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        static T Get<T>(object o, string field)
+        {
+            var t = o.GetType();
+            while (t.GetField(field, Private) == null) t = t.BaseType;
+            return (T)t.GetField(field, Private).GetValue(o);
+        }
+
+        static Wallet Wallet => GameManager.Instance.GetOwnerGamer().Wallet;
+
+        static void StartMainMenu() => GameRun.Start(ETutorialStatus.ComplatedTutorialEquipItem, GameManager.SceneMainMenuName);
+
+        // The options window, opened by the wallet bar's system button.
+        static MainMenuDomainControl OpenOptions()
+        {
+            Get<Button>(Object.FindObjectOfType<MainMenuOptionsContentControl>(), "m_SystemButton").onClick.Invoke();
+            return Object.FindObjectOfType<MainMenuDomainControl>();
+        }
+
+        // The next start of the game on this device: same settings file, same signed-in user.
+        static void Restart()
+        {
+            EngineHost.Reset();
+            SceneManager.LoadScene(GameManager.GameVersionSceneName);
+            Assert.True(GameRun.RunUntilScene(GameManager.SceneMainMenuName));
+        }
+
+        // What the engine and the game write to the console while act runs (OpenURL, Social, logs when enabled).
+        static string Console(Action act)
+        {
+            TextWriter output = System.Console.Out, error = System.Console.Error, text = new StringWriter();
+            System.Console.SetOut(text);
+            System.Console.SetError(text);
+            try { act(); } finally { System.Console.SetOut(output); System.Console.SetError(error); }
+            return text.ToString();
+        }
+
+        static string LinkFacebook(Func<bool> until) => Console(() =>
+        {
+            Debug.unityLogger.logEnabled = true;
+            Get<MenuGamerContentControl>(OpenOptions(), "gamerContentControl").OnClicked_LinkFacebook();
+            Assert.True(EngineHost.RunUntil(until, 300));
+        });
+
+        [Fact]
+        public void OptionsChangeTheGameAndComeBackAtTheNextStart()
+        {
+            StartMainMenu();
+            var domain = OpenOptions();
+            Get<OptionDomainControl>(domain, "languageOptionDomainControl").OnClicked();
+            Object.FindObjectsOfType<LanguageContentControl>().Single(row => row.LanguageKind == ELanguageKind.Korean).OnPointerUp(null);
+            Get<Dropdown>(domain, "qualities").value = 5;
+            foreach (var name in new[] { "shadowOptionDomainControl", "soundOptionDomainControl", "soundEffectOptionDomainControl" })
+                Get<OptionDomainControl>(domain, name).OnClicked();
+            domain.OnClickedExit();
+
+            Action applied = () =>
+            {
+                var options = GameManager.Instance.GameOptions;
+                Assert.Equal((ELanguageKind.Korean, 5, false, false, false), (options.LanguageKind, options.Quality, options.IsShadow, options.IsOnMusic, options.IsOnSoundEffect));
+                Assert.Equal(ELanguageKind.Korean, GameAssetsManager.Instance.LanguageKind);
+                Assert.Equal((5, ShadowQuality.Disable), (QualitySettings.GetQualityLevel(), QualitySettings.shadows));
+                Assert.False(Get<AudioSource>(GameManager.Instance, "m_MusicAudioSource").enabled);
+            };
+            applied();
+            Restart();
+            applied();
+        }
+
+        [Fact]
+        public void HelpAndTermsOpenTheSupportMailAndThePolicyPage()
+        {
+            StartMainMenu();
+            var domain = OpenOptions();
+            string text = Console(() => { domain.OnClicked_HelpAndSupport(); domain.OnClicked_TermsOfService(); });
+
+            string uid = GalroVan.HoverKing.Backends.AuthorizationServices.Instance.GetAuth().CurrentUser.UserId;
+            Assert.Matches("Application.OpenURL: mailto:support@studio.example\\?subject=%5bHOVERKING%5d%20Need%20support.&body=I%20need.*Id%20%3a%20" + uid, text);
+            Assert.Contains("Application.OpenURL: https://www.studio.example/policies", text);
+        }
+
+        [Fact]
+        public void AchievementsAndLeaderboardOpenThroughSocial()
+        {
+            StartMainMenu();
+            var menu = Object.FindObjectOfType<MainMenuSceneControl>();
+            string text = Console(() => { menu.OnClicked_SocialAchievement(); menu.OnClicked_SocialLeaderboard(); });
+
+            Assert.Contains("Social.ShowAchievementsUI", text);
+            Assert.Contains("Social.ShowLeaderboardUI", text);
+        }
+
+        [Fact]
+        public void LinkFacebookRewardsOnceThenStartsAgainAndASecondLinkIsRefused()
+        {
+            // Firebase accounts outlive a run: none may hold the Facebook user before, nor a player's after.
+            var auth = FirebaseAuth.GetAuth(FirebaseApp.DefaultInstance);
+            auth.ForgetUsers();
+            try
+            {
+                StartMainMenu();
+                int diamond = Wallet.Diamond;
+                Assert.Contains("[Analytics] link_facebook", LinkFacebook(() => null != Object.FindObjectOfType<MessageBoxContent>()));
+                Assert.Equal(diamond + 100, Wallet.Diamond);
+                var confirm = Get<Button>(Object.FindObjectOfType<MessageBoxContent>(), "m_ConformButton");
+                Assert.True(EngineHost.RunUntil(() => confirm.interactable, 100));
+                confirm.onClick.Invoke();
+                Assert.True(GameRun.RunUntilScene(GameManager.GameVersionSceneName));
+                Assert.True(GameRun.RunUntilScene(GameManager.SceneMainMenuName));
+                Assert.Equal(AuthorizationKind.Facebook, GameManager.Instance.LoadConfiguration().Authorization);
+
+                // Again after a reinstall (no settings): Firebase already holds the link, the server refuses it.
+                File.Delete(Path.Combine(Application.persistentDataPath, "ClientConfiguration.json"));
+                Restart();
+                Assert.Contains("FacebookList is failed", LinkFacebook(() => GameManager.SceneLoadingName == SceneManager.GetActiveScene().name));
+                Assert.True(GameRun.RunUntilScene(GameManager.SceneMainMenuName));
+                Assert.Equal(diamond + 100, Wallet.Diamond);
+            }
+            finally { auth.ForgetUsers(); }
+        }
+
+        [Fact]
+        public void BatteryRechargesAfterTheWaitAndTooEarlyTheServerRefuses()
+        {
+            // A new account 21 minutes after its last recharge, at 40 of 50.
+            Wallet starting = GameRun.Server.StartingWallet;
+            starting.Battery = 40;
+            starting.RechargeDateTimeSeconds = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 1260;
+            try { StartMainMenu(); } finally { starting.Battery = 50; starting.RechargeDateTimeSeconds = 0; }
+
+            Assert.True(EngineHost.RunUntil(() => 42 == Wallet.Battery, 300));
+            long next = Wallet.RechargeDateTimeSeconds;
+
+            // A clock ten minutes ahead asks too early: the server refuses and its wallet stays.
+            Wallet.RechargeDateTimeSeconds -= 600;
+            Assert.True(EngineHost.RunUntil(() => next == Wallet.RechargeDateTimeSeconds, 300));
+            Assert.Equal(42, Wallet.Battery);
+        }
+
+        [Fact]
+        public void AdRewardsEachRoundUpToTheDailyCapThenSendsNoRequest()
+        {
+            StartMainMenu();
+            var menu = Object.FindObjectOfType<MainMenuSceneControl>();
+            var owner = GameManager.Instance.GetOwnerGamer();
+            var (coin, diamond) = (Wallet.Coin, Wallet.Diamond);
+            for (int round = 1; round <= GameAssetsManager.Instance.GetAdvertisement().MaxRound; round++)
+            {
+                menu.OnClickedAdvertisement();
+                Assert.True(EngineHost.RunUntil(() => round == owner.GetAdvertisements()?.ResetSumCount, 300));
+            }
+            // Rounds 1-6: coins 100, battery 1, coins 100, diamonds 5, battery 1, coins 300.
+            Assert.Equal((coin + 500, diamond + 5), (Wallet.Coin, Wallet.Diamond));
+
+            // Past the cap the closed panel shows again and no request goes out (no new state comes back).
+            var (advertisements, panel) = (owner.GetAdvertisements(), Get<AdvertisementDomainControl>(menu, "m_AdvertisementDomainControl"));
+            panel.OnClickedExitButton();
+            menu.OnClickedAdvertisement();
+            EngineHost.RunUntil(() => false, 50);
+            Assert.Same(advertisements, owner.GetAdvertisements());
+            Assert.True(panel.gameObject.activeInHierarchy);
+        }
+    }
+}
