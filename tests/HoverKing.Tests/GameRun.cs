@@ -5,6 +5,8 @@ using Firebase;
 using Firebase.Auth;
 using GalroVan.HoverKing;
 using GalroVan.HoverKing.Backends.Protocols.Cosmos;
+using GalroVan.HoverKing.Games;
+using GalroVan.HoverKing.Scenes;
 using GameServers;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -35,8 +37,13 @@ namespace HoverKing.Tests
         {
             Server.StartingTutorialStatus = status;
             Server.ForgetPlayers();
+            // A new run is a new process: no engine objects, sign-ins, purchasing or room are left from the last one.
             EngineHost.Reset();
             FirebaseAuth.GetAuth(FirebaseApp.DefaultInstance).SignOut();
+            FirebaseAuth.GetAuth(FirebaseApp.DefaultInstance).ForgetUsers();
+            InAppPurchaseControl.Controller = null;
+            InAppPurchaseControl.Extensions = null;
+            GameRoomManager.Instance.GameRoom = new GameRoomManager.GameRoomProperties();
             FB.LogOut();
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "hoverking-" + Guid.NewGuid().ToString("N"));
             Example.HostScenes.Register();

@@ -117,30 +117,23 @@ namespace HoverKing.Tests
         [Fact]
         public void LinkFacebookRewardsOnceThenStartsAgainAndASecondLinkIsRefused()
         {
-            // Firebase accounts outlive a run: none may hold the Facebook user before, nor a player's after.
-            var auth = FirebaseAuth.GetAuth(FirebaseApp.DefaultInstance);
-            auth.ForgetUsers();
-            try
-            {
-                StartMainMenu();
-                int diamond = Wallet.Diamond;
-                Assert.Contains("[Analytics] link_facebook", LinkFacebook(() => null != Object.FindObjectOfType<MessageBoxContent>()));
-                Assert.Equal(diamond + 100, Wallet.Diamond);
-                var confirm = Get<Button>(Object.FindObjectOfType<MessageBoxContent>(), "m_ConformButton");
-                Assert.True(EngineHost.RunUntil(() => confirm.interactable, 100));
-                confirm.onClick.Invoke();
-                Assert.True(GameRun.RunUntilScene(GameManager.GameVersionSceneName));
-                Assert.True(GameRun.RunUntilScene(GameManager.SceneMainMenuName));
-                Assert.Equal(AuthorizationKind.Facebook, GameManager.Instance.LoadConfiguration().Authorization);
+            StartMainMenu();
+            int diamond = Wallet.Diamond;
+            Assert.Contains("[Analytics] link_facebook", LinkFacebook(() => null != Object.FindObjectOfType<MessageBoxContent>()));
+            Assert.Equal(diamond + 100, Wallet.Diamond);
+            var confirm = Get<Button>(Object.FindObjectOfType<MessageBoxContent>(), "m_ConformButton");
+            Assert.True(EngineHost.RunUntil(() => confirm.interactable, 100));
+            confirm.onClick.Invoke();
+            Assert.True(GameRun.RunUntilScene(GameManager.GameVersionSceneName));
+            Assert.True(GameRun.RunUntilScene(GameManager.SceneMainMenuName));
+            Assert.Equal(AuthorizationKind.Facebook, GameManager.Instance.LoadConfiguration().Authorization);
 
-                // Again after a reinstall (no settings): Firebase already holds the link, the server refuses it.
-                File.Delete(Path.Combine(Application.persistentDataPath, "ClientConfiguration.json"));
-                Restart();
-                Assert.Contains("FacebookList is failed", LinkFacebook(() => GameManager.SceneLoadingName == SceneManager.GetActiveScene().name));
-                Assert.True(GameRun.RunUntilScene(GameManager.SceneMainMenuName));
-                Assert.Equal(diamond + 100, Wallet.Diamond);
-            }
-            finally { auth.ForgetUsers(); }
+            // Again after a reinstall (no settings): Firebase already holds the link, the server refuses it.
+            File.Delete(Path.Combine(Application.persistentDataPath, "ClientConfiguration.json"));
+            Restart();
+            Assert.Contains("FacebookList is failed", LinkFacebook(() => GameManager.SceneLoadingName == SceneManager.GetActiveScene().name));
+            Assert.True(GameRun.RunUntilScene(GameManager.SceneMainMenuName));
+            Assert.Equal(diamond + 100, Wallet.Diamond);
         }
 
         [Fact]

@@ -32,9 +32,6 @@ namespace HoverKing.Tests
         // of three tiles, as the scene does. Frames run past the tiles' one-second tap guard.
         static void OpenMarket()
         {
-            // Purchasing is set up once a process; a new run is a new process.
-            InAppPurchaseControl.Controller = null;
-            InAppPurchaseControl.Extensions = null;
             GameRun.Start(ETutorialStatus.ComplatedTutorialEquipItem, GameManager.SceneMainMenuName);
             UnityEngine.Object.FindObjectOfType<MainMenuSceneControl>().OnClickedShopButton();
             foreach (string panel in new[] { "panelDiamonds", "panelCoins", "panelBatteries" })

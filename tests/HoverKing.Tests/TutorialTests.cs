@@ -1,0 +1,200 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using GalroVan.HoverKing;
+using GalroVan.HoverKing.Backends.Protocols.Cosmos;
+using GalroVan.HoverKing.Games;
+using GalroVan.HoverKing.Items;
+using GalroVan.HoverKing.Scenes;
+using GalroVan.HoverKing.UserInterfaces;
+using GalroVan.HoverKing.UserInterfaces.Games;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace HoverKing.Tests
+{
+    public class TutorialTests
+    {
+        static GarageSection[] s_Tabs;
+        static GarageElement[] s_Tiles;
+
+        static TutorialGarageRoomControl Garage => Object.FindObjectOfType<TutorialGarageRoomControl>();
+        static ETutorialStatus Status => GameManager.Instance.GetBearerGamer().CosmosGamer.Content.TutorialStatus;
+        const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+        static GameObject Prompt(object room, string name) => (GameObject)room.GetType().GetField("m_Tutorial" + name, Private).GetValue(room);
+        static IEnumerable<GameObject> Prompts => typeof(TutorialGarageRoomControl).GetFields(Private).Where(f => f.Name.StartsWith("m_Tutorial")).Select(f => (GameObject)f.GetValue(Garage));
+        static Button Shown(string name) => Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name && b.gameObject.activeInHierarchy && b.interactable);
+        static bool Until(Func<bool> done, int frames = 200) => EngineHost.RunUntil(done, frames);
+
+        static void Set(object o, string field, object value)
+        {
+            for (var t = o.GetType(); t != null; t = t.BaseType)
+                t.GetField(field, Private | BindingFlags.DeclaredOnly)?.SetValue(o, value);
+        }
+
+        // What the garage's scene file holds beside placeholders: prompts hidden, 4 section tabs, 3 race slots, 2 item rows.
+        static void FillGarage(string scene)
+        {
+            if (scene != GameManager.SceneTutorialGarageName)
+                return;
+            foreach (var prompt in Prompts)
+                prompt.SetActive(false);
+            var blank = Object.FindObjectsOfType<GameObject>().First(o => o.name == "m_ConsumeItemPrefab");
+            T[] Make<T>(int n) => Enumerable.Range(0, n).Select(i => Object.Instantiate(blank).GetComponent<T>()).ToArray();
+            s_Tabs = Make<GarageSection>(4);
+            for (int i = 0; i < 4; i++) s_Tabs[i].Kind = (GarageSection.SectionKind)(i + 1);
+            Set(Garage, "m_GarageSections", s_Tabs.ToList());
+            Set(Object.FindObjectOfType<OwnedConsumeItemControl>(), "m_ConsumeItems", Make<OwnedConsumeItem>(3));
+            var box = Object.FindObjectOfType<ItemPurchaseControl>();
+            Set(box, "m_Elements", s_Tiles = Make<GarageElement>(2));
+            Set(box, "m_Payments", Make<InGamePayment>(2));
+        }
+
+        static void StartGarage(ETutorialStatus status)
+        {
+            EngineHost.SceneLoaded += FillGarage;
+            try { GameRun.Start(status, GameManager.SceneTutorialGarageName); }
+            finally { EngineHost.SceneLoaded -= FillGarage; }
+        }
+
+        static void Confirm(int boxes = 1)
+        {
+            for (int i = 0; i < boxes; i++)
+            {
+                Button button = null;
+                Assert.True(Until(() => null != (button = Shown("m_ConformButton"))));
+                button.onClick.Invoke();
+                Until(() => false, 3);
+            }
+        }
+
+        static void Select(int id)
+        {
+            Object.FindObjectsOfType<GarageElement>().First(e => e.GaragePurchase?.ID == id && !s_Tiles.Contains(e)).ButtonPosition.onClick.Invoke();
+            Until(() => false, 3);
+        }
+
+        static void Buy(int id)
+        {
+            Select(id);
+            Object.FindObjectsOfType<InGamePayment>().First(p => p.name == "m_Purchase").OnClickedPurchase();
+            Confirm(2);
+        }
+
+        // Waits for the step's prompt, closes it, does the step and closes the tutorial reward: the status moves on one.
+        static void Step(string step, Action doIt)
+        {
+            var before = Status;
+            Assert.True(Until(() => Prompt(Garage, step).activeInHierarchy), step);
+            typeof(TutorialGarageRoomControl).GetMethod("OnClickedTutorial" + step).Invoke(Garage, null);
+            doIt();
+            Confirm();
+            Assert.Equal(before + 1, Status);
+        }
+
+        [Fact]
+        public void TutorialRaceTeachesEachLessonOnTheCourseAndOpensTheTutorialGarage()
+        {
+            GameRun.Start(ETutorialStatus.DefaultTutorialStatus, GameManager.SceneTutorialGameRoom);
+            var room = Object.FindObjectOfType<TutorialGameRoomControl>();
+            // The AI racers: three on start points and the missile target.
+            Assert.True(Until(() => 4 == Object.FindObjectsOfType<HoverController>().Count(h => h.OwnerGamer?.GetGamerKind() == Gamer.EGamerKind.AI)));
+
+            // The camera's fly-around ends (its animation event); a tap in the prompt's lockout is ignored.
+            Object.FindObjectOfType<GameCameraAnimEventListener>().OnComplatedAnim();
+            var start = Prompt(room, "Start");
+            room.OnClickedTutorialStart();
+            Assert.True(start.activeInHierarchy);
+            Assert.True(Until(() => { if (start.activeInHierarchy) room.OnClickedTutorialStart(); return !start.activeInHierarchy; }));
+            Assert.True(Until(room.IsGameRoomStarted, 300));
+            Assert.Equal(4, Object.FindObjectsOfType<ItemBoxObject>().Length);
+
+            // Each lesson's prompt shows as the hovers reach its area; the player answers it.
+            var ui = Object.FindObjectOfType<GameRoomHoverControl>();
+            var boost = Object.FindObjectOfType<BoostButton>();
+            var lessons = new Dictionary<string, Action>
+            {
+                ["Movement"] = () => ui.OnClickedLeftPointerDown(null),
+                ["DescriptItemBox"] = room.OnClickedItemBoxDescription,
+                ["ConsumeItemEquipment"] = room.OnClickedWeaponEquipment,
+                ["UseShield"] = room.OnClickedUseShield,
+                ["Boost"] = () => boost.OnPointerDown(null),
+            };
+            var taught = new List<string>();
+            Button exit = null;
+            Assert.True(Until(() =>
+            {
+                ui.OnClickedLeftPointerUp(null);
+                boost.OnPointerUp(null);
+                foreach (var (name, answer) in lessons.Where(l => Prompt(room, l.Key).activeInHierarchy))
+                {
+                    if (!taught.Contains(name)) taught.Add(name);
+                    answer();
+                }
+                return null != (exit = Shown("btnExit"));
+            }, 3000));
+            Assert.Equal(lessons.Keys, taught);
+            // One box was collected, the rest taken away; its missile and shield were used.
+            Assert.Empty(Object.FindObjectsOfType<ItemBoxObject>());
+            var items = ui.GetUnOwnedConsumeItemControl();
+            Assert.Equal(0, items.FindOrdered(401) + items.FindOrdered(402));
+
+            exit.onClick.Invoke();
+            Assert.True(Until(() => null != Shown("m_ConformButton")));
+            Assert.Equal(ETutorialStatus.ComplatedTutorialGame, Status);
+            Assert.Equal(GameRun.Server.StartingWallet.Coin + 1000, GameManager.Instance.GetOwnerGamer().Wallet.Coin);
+            // The reward box pages through its rewards; the last confirm loads the inventories and opens the garage.
+            Assert.True(Until(() =>
+            {
+                Shown("m_ConformButton")?.onClick.Invoke();
+                return SceneManager.GetActiveScene().name == GameManager.SceneTutorialGarageName;
+            }, 1000));
+        }
+
+        [Fact]
+        public void TutorialGarageTakesEachStepInOrderThenGivesTheAchievementAndTheMainMenu()
+        {
+            StartGarage(ETutorialStatus.ComplatedTutorialGame);
+            Step("HoverGet", () => Buy(801));
+            Step("HoverEquip", Garage.OnClickedEquiped);
+            Step("PartGet", () => { s_Tabs[2].OnClicked(null); Buy(811); });
+            Step("ItemGet", () =>
+            {
+                s_Tabs[3].OnClicked(null);
+                Select(821);
+                Garage.OnClickedConsumeItemPurchase();
+                s_Tiles[1].ButtonPosition.onClick.Invoke();
+                Confirm(2);
+            });
+            Step("ItemEquip", Garage.OnClickedEquiped);
+            Assert.True(Until(() => Prompt(Garage, "Complated").activeInHierarchy));
+            TextWriter console = Console.Out, log = new StringWriter();
+            Console.SetOut(log);
+            Garage.OnClickedTutorialComplated();
+            Console.SetOut(console);
+            Assert.Contains("Social.ReportProgress: YOUR_TUTORIAL_ACHIEVEMENT_ID 100", log.ToString());
+            Assert.True(GameRun.RunUntilScene(GameManager.SceneMainMenuName, 500));
+        }
+
+        [Fact]
+        public void AReturningAccountComesBackToItsStepAndAStepOutOfOrderIsNotSent()
+        {
+            StartGarage(ETutorialStatus.ComplatedTutorialEquipHover);
+            Assert.True(Until(() => Prompt(Garage, "PartGet").activeInHierarchy));
+            Assert.Single(Prompts, p => p.activeInHierarchy);
+
+            // A hover bought now is no step: nothing goes to /api/tutorial (no reward box).
+            Garage.OnClickedTutorialPartGet();
+            Buy(801);
+            Until(() => false, 20);
+            Assert.Single(GameManager.Instance.GetOwnerGamer().Inventories.Hovers);
+            Assert.Empty(Object.FindObjectsOfType<MessageBoxContent>());
+            Assert.Equal(ETutorialStatus.ComplatedTutorialEquipHover, Status);
+        }
+    }
+}
