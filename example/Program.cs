@@ -11,6 +11,7 @@ using GalroVan.HoverKing.Managers;
 using GalroVan.HoverKing.Scenes;
 using GalroVan.HoverKing.Developments;
 using GalroVan.HoverKing.Race;
+using GalroVan.HoverKing.UserInterfaces;
 
 namespace Example
 {
@@ -31,14 +32,14 @@ namespace Example
                 new[] { typeof(GameVersionControl) },
             };
             scenes[GameManager.SceneLoadingName] = new[] { new[] { typeof(LoadSceneControl) } };
-            scenes[GameManager.SceneTutorialGameRoom] = new[] { new[] { typeof(TutorialGameRoomControl) }, new[] { typeof(GalroVan.HoverKing.Race.RaceManager) }, new[] { typeof(Canvas), typeof(CanvasGroup) }, new[] { typeof(TutorialRaceScene) } };
+            scenes[GameManager.SceneTutorialGameRoom] = Race([typeof(TutorialGameRoomControl)], [typeof(Canvas), typeof(CanvasGroup)], [typeof(TutorialRaceScene)]);
             scenes[GameManager.SceneTutorialGarageName] = new[] { new[] { typeof(TutorialGarageRoomControl) } };
             scenes[GameManager.SceneMainMenuName] = new[] { new[] { typeof(MainMenuSceneControl) }, new[] { typeof(Canvas), typeof(MainMenuOptionsContentControl) } };
             // The race slots start before the garage, which puts the equipped consumables into them as it starts.
-            scenes[GameManager.SceneGarageName] = new[] { new[] { typeof(GalroVan.HoverKing.UserInterfaces.OwnedConsumeItemControl) }, new[] { typeof(GarageRoomControl) } };
+            scenes[GameManager.SceneGarageName] = new[] { new[] { typeof(OwnedConsumeItemControl) }, new[] { typeof(GarageRoomControl) } };
             scenes[GameManager.SceneMarketName] = new[] { new[] { typeof(MarketRoomControl) } };
             scenes[GameManager.SceneGameWaitRoomName] = new[] { new[] { typeof(WaitGameRoomControl) } };
-            scenes["Track1"] = new[] { new[] { typeof(GameRoomControl) }, new[] { typeof(GalroVan.HoverKing.Race.RaceManager) }, new[] { typeof(Canvas) } };
+            scenes["Track1"] = Race([typeof(GameRoomControl)], [typeof(Canvas)]);
             scenes[DevelopmentMainMenuControl.SceneMainMenu] = new[] { new[] { typeof(DevelopmentMainMenuControl) } };
             scenes[DevelopmentMainMenuControl.SceneAuthenticate] = new[] { new[] { typeof(AuthenticationControl) } };
             scenes[DevelopmentMainMenuControl.SceneItemGameRoom] = Race([typeof(ItemGameRoomControl)]);
