@@ -1,6 +1,8 @@
 // Stand-in for the game's Cosmos server (part of the game-server stand-in): the accounts, kept in memory, and the
 // routes that CosmosClient calls, priced and rewarded by the game's own data tables in StreamingAssets/GameAssets,
-// read through the game's own managers.
+// read through the game's own managers. Rules that no table names are this stand-in's own: a tutorial step gives
+// coins (the race 10 diamonds and 1000 coins), a Facebook link gives product 311 once, the battery recharges one
+// point every 10 minutes up to 50, and advertisement rounds reset daily.
 using System;
 using System.Collections.Generic;
 using System.Linq;
