@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using GalroVan.HoverKing.Backends.Protocols.Games;
 using GalroVan.Models;
@@ -11,9 +10,8 @@ namespace GalroVan.HoverKing.Managers
     /// The garage catalogue. Its rows are sorted into hovers, consumable items, and the parts and
     /// colours each hover may wear once the tables they point into are loaded.
     /// </summary>
-    public class GaragePurchaseManager : AbstractGameAssetsManager
+    public class GaragePurchaseManager : GameAssetsTable<GaragePurchaseItem>
     {
-        private List<GaragePurchaseItem> m_Items = new List<GaragePurchaseItem>();
         private List<GaragePurchaseItem> m_Hovers = new List<GaragePurchaseItem>();
         private List<GaragePurchaseItem> m_ConsumeItems = new List<GaragePurchaseItem>();
 
@@ -23,20 +21,9 @@ namespace GalroVan.HoverKing.Managers
         private Dictionary<int, List<GaragePurchaseItem>> m_Parts = new Dictionary<int, List<GaragePurchaseItem>>();
         private Dictionary<int, List<GaragePurchaseItem>> m_Colors = new Dictionary<int, List<GaragePurchaseItem>>();
 
-        public override string GetSubFolder()
-        {
-            return GameAssetsManager.SubFolder;
-        }
-
         public override string GetJsonName()
         {
             return "GaragePurchases.json";
-        }
-
-        public override void LoadGameAssets()
-        {
-            string json = File.ReadAllText(Path.Combine(DocumentDir(), GetJsonName()));
-            m_Items = new List<GaragePurchaseItem>(JsonUtility.FromJson<GameAssetJsonData<GaragePurchaseItem>>(json).Data);
         }
 
         /// <summary>
@@ -116,7 +103,7 @@ namespace GalroVan.HoverKing.Managers
 
         public GaragePurchaseItem FindGaragePurchase(int id)
         {
-            return m_Items.Find(item => item.ID == id);
+            return FindById(id);
         }
 
         public List<GaragePurchaseItem> GetHovers()

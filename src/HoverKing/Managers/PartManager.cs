@@ -1,42 +1,23 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using GalroVan.HoverKing.Backends.Protocols.Games;
 using GalroVan.Models;
-using UnityEngine;
 
 namespace GalroVan.HoverKing.Managers
 {
     /// <summary>
     /// The part table.
     /// </summary>
-    public class PartManager : AbstractGameAssetsManager
+    public class PartManager : GameAssetsTable<PartItem>
     {
-        private List<PartItem> m_Items = new List<PartItem>();
-
-        public override string GetSubFolder()
-        {
-            return GameAssetsManager.SubFolder;
-        }
-
         public override string GetJsonName()
         {
             return "Parts.json";
         }
 
-        /// <summary>
-        /// Reads the table at once from DocumentDir, so its rows can be looked up as soon as this
-        /// returns.
-        /// </summary>
-        public override void LoadGameAssets()
-        {
-            string json = File.ReadAllText(Path.Combine(DocumentDir(), GetJsonName()));
-            m_Items = new List<PartItem>(JsonUtility.FromJson<GameAssetJsonData<PartItem>>(json).Data);
-        }
-
         public PartItem FindPart(int id)
         {
-            return m_Items.Find(item => item.ID == id);
+            return FindById(id);
         }
 
         /// <summary>
