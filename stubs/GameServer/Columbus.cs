@@ -128,7 +128,7 @@ namespace GameServers
 
         private static void ToRoom(Room room, Session except, PacketID packetId, IMessage message)
         {
-            foreach (Session gamer in room.Gamers.Where(gamer => gamer != except).ToArray())
+            foreach (Session gamer in room.Gamers.Where(gamer => gamer != except))
             {
                 Send(gamer, packetId, message);
             }
@@ -224,7 +224,7 @@ namespace GameServers
         /// </summary>
         private void Register(Session session, RegisterGamerMessage message)
         {
-            Player player = m_Players.Values.FirstOrDefault(found => found.Uid == message.CosmosUid);
+            Player player = FindPlayer(message.CosmosUid, null);
             RaceLeagueItem league = m_RaceLeagues.Find(message.RaceLeagueId);
             message.GamerSessionUid = session.Uid;
             if (null != session.Room)
@@ -234,20 +234,14 @@ namespace GameServers
                 return;
             }
 
-            RaceCourse course = null == player || null == league ? null : PickCourse(league);
-            if (null == course)
+            Room room = null == player || null == league ? null : m_WaitingRooms.GetValueOrDefault(league.ID) ?? OpenRoom(league);
+            if (null == room)
             {
                 message.Result = EResponseResult.BadRequest;
                 Send(session, PacketID.RegisterGamer, message);
                 return;
             }
 
-            if (!m_WaitingRooms.TryGetValue(league.ID, out Room room))
-            {
-                room = new Room { RaceLeagueId = league.ID, Course = course, WaitUntilSeconds = Now + WaitGameRoomSeconds };
-                m_WaitingRooms[league.ID] = room;
-                After(WaitGameRoomSeconds * 1000, () => CreateRoom(room));
-            }
             session.Player = player;
             session.Room = room;
             room.Gamers.Add(session);
@@ -260,6 +254,23 @@ namespace GameServers
             {
                 CreateRoom(room);
             }
+        }
+
+        /// <summary>
+        /// A new waiting room of the league on one of its courses; null when the league has none.
+        /// </summary>
+        private Room OpenRoom(RaceLeagueItem league)
+        {
+            RaceCourse course = PickCourse(league);
+            if (null == course)
+            {
+                return null;
+            }
+
+            var room = new Room { RaceLeagueId = league.ID, Course = course, WaitUntilSeconds = Now + WaitGameRoomSeconds };
+            m_WaitingRooms[league.ID] = room;
+            After(WaitGameRoomSeconds * 1000, () => CreateRoom(room));
+            return room;
         }
 
         private void CreateRoom(Room room)
@@ -406,10 +417,11 @@ namespace GameServers
             if (room.Started && room.ItemBoxes.Remove(message.ItemBoxId))
             {
                 List<ConsumeItemItem> boxes = m_Items.Items.Where(item => EItemCategories.ItemBox == item.Category && null != item.ItemProperty).ToList();
-                ItemPropertyItem gift = 0 < boxes.Count ? boxes[m_Random.Next(boxes.Count)].ItemProperty : null;
-                if (null != gift)
+                ConsumeItemItem box = 0 < boxes.Count ? boxes[m_Random.Next(boxes.Count)] : null;
+                if (null != box)
                 {
-                    reply.ConsumeItemId = boxes.First(box => box.ItemProperty == gift).ID;
+                    ItemPropertyItem gift = box.ItemProperty;
+                    reply.ConsumeItemId = box.ID;
                     session.BoxItems[gift.ItemBoxGiveItemId] = session.BoxItems.GetValueOrDefault(gift.ItemBoxGiveItemId) + gift.ItemBoxGiveItemCount;
                     Wallet wallet = session.Player.Wallet;
                     wallet.Diamond += gift.ItemBoxGiveDiamondCount;

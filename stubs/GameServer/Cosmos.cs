@@ -6,6 +6,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using GalroVan.HoverKing;
 using GalroVan.HoverKing.Backends.Protocols.Common;
 using GalroVan.HoverKing.Backends.Protocols.Cosmos;
 using GalroVan.HoverKing.Backends.Protocols.Games;
@@ -47,7 +48,7 @@ namespace GameServers
         // For tests: every user makes a new account at its next bearer.
         public void ForgetPlayers()
         {
-            lock (m_Players) m_Players.Clear();
+            lock (m_Lock) m_Players.Clear();
         }
 
         private readonly PaymentManager m_Payments = new PaymentManager();
@@ -141,7 +142,7 @@ namespace GameServers
             switch (payment.PaymentKind)
             {
                 case ePaymentKind.PaymentDiamond:
-                    if (player.Wallet.Diamond < payment.PaymentCost)
+                    if (!PurchaseVerify.HasWallet(player.Wallet, payment))
                     {
                         return EResponseResult.NotEnoughDiamond;
                     }
@@ -149,7 +150,7 @@ namespace GameServers
                     break;
 
                 case ePaymentKind.PaymentCoin:
-                    if (player.Wallet.Coin < payment.PaymentCost)
+                    if (!PurchaseVerify.HasWallet(player.Wallet, payment))
                     {
                         return EResponseResult.NotEnoughCoin;
                     }
@@ -378,7 +379,7 @@ namespace GameServers
             {
                 message.Result = EResponseResult.RaceLeagueIsNotOpen;
             }
-            else if (player.Wallet.Coin < league.EntranceCoin || player.Wallet.Battery < league.EntranceBattery)
+            else if (!PurchaseVerify.HasWallet(player.Wallet, league))
             {
                 message.Result = EResponseResult.RaceLeagueNotEnoughEntranceFee;
             }

@@ -5,6 +5,7 @@
 // A user is named by the sign-in stand-in's id token in the `bearer` header ("local.<base64url JSON>.local"; its
 // "sub" is the user id). Bodies go as RestClient sends and reads them: quoted Base64 of the message's JSON.
 using System;
+using System.Buffers.Text;
 using System.Collections.Specialized;
 using System.IO;
 using System.Net;
@@ -14,6 +15,7 @@ using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
 using Google.Protobuf;
+using GalroVan.HoverKing.Backends;
 using GalroVan.HoverKing.Backends.Protocols.Cosmos;
 using GalroVan.HoverKing.Backends.Protocols.Games;
 
@@ -145,7 +147,7 @@ namespace GameServers
             }
 
             // The reply is the message's JSON in Base64 inside double quotes, as RestClient reads it.
-            byte[] bytes = Encoding.UTF8.GetBytes(null == reply ? string.Empty : "\"" + Convert.ToBase64String(Encoding.UTF8.GetBytes(reply)) + "\"");
+            byte[] bytes = Encoding.UTF8.GetBytes(null == reply ? string.Empty : "\"" + RestClient.Encoding(reply) + "\"");
             try
             {
                 context.Response.StatusCode = status;
@@ -164,7 +166,7 @@ namespace GameServers
         private static T Read<T>(string body) where T : IMessage, new()
         {
             string encoded = body.Trim().Trim('\'', '"');
-            return s_Parser.Parse<T>(Encoding.UTF8.GetString(Convert.FromBase64String(encoded)));
+            return s_Parser.Parse<T>(RestClient.Decoding(encoded));
         }
 
         private IMessage Route(string route, NameValueCollection query, string bearer, string body)
@@ -251,9 +253,7 @@ namespace GameServers
                 return null;
             }
 
-            string payload = parts[1].Replace('-', '+').Replace('_', '/');
-            payload = payload.PadRight(payload.Length + (4 - payload.Length % 4) % 4, '=');
-            using (JsonDocument json = JsonDocument.Parse(Convert.FromBase64String(payload)))
+            using (JsonDocument json = JsonDocument.Parse(Base64Url.DecodeFromChars(parts[1])))
             {
                 string sub = json.RootElement.TryGetProperty("sub", out JsonElement s) ? s.GetString() : null;
                 string name = json.RootElement.TryGetProperty("name", out JsonElement n) ? n.GetString() : null;
