@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using GalroVan.HoverKing;
 using GalroVan.HoverKing.Backends.Protocols.Cosmos;
 using GalroVan.HoverKing.Backends.Protocols.Games;
@@ -13,6 +12,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static HoverKing.Tests.GameRun;
 using Object = UnityEngine.Object;
 
 namespace HoverKing.Tests
@@ -24,15 +24,8 @@ namespace HoverKing.Tests
         public DevelopmentSceneTests() => Dispose();
         public void Dispose() { GameRoomManager.Instance.GameRoom = new GameRoomManager.GameRoomProperties(); Time.timeScale = 1f; }
 
-        static FieldInfo Info(object o, string name)
-        {
-            for (var t = o.GetType(); ; t = t.BaseType)
-                if (t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly) is { } f) return f;
-        }
-        static T Field<T>(object o, string name) => (T)Info(o, name).GetValue(o);
         static string Text(object o, string name) => After(1, () => true) ? Field<Text>(o, name).text : null;
-        static void Click(object o, string button) => Field<Button>(o, button).onClick.Invoke();
-        static bool After(int frames, Func<bool> result) { for (int i = 0; i < frames; i++) EngineHost.RunFrame(); return result(); }
+        static bool After(int frames, Func<bool> result) { Frames(frames); return result(); }
         static bool Shows(int frames, GameObject o) => After(frames, () => o.activeInHierarchy);
 
         // After a start-up, a scene by name or from the development menu; a race room runs until the player's hover is made.
@@ -82,7 +75,7 @@ namespace HoverKing.Tests
             {
                 r.targetHoverController = null;
                 cams = new[] { new GameObject { tag = "MainCamera" }, new GameObject() };
-                Info(r, "cameras").SetValue(r, Array.ConvertAll(cams, c => c.AddComponent<Camera>()));
+                Set(r, "cameras", Array.ConvertAll(cams, c => c.AddComponent<Camera>()));
             });
             room.OnClickedChangedCamera();
             Assert.True(cams[1].activeInHierarchy && !cams[0].activeInHierarchy);
@@ -104,7 +97,7 @@ namespace HoverKing.Tests
         [Fact]
         public void DevelopmentTutorialStartsOverWithoutReporting()
         {
-            var room = Open<DevelopmentTutorialGameRoomControl>("OnClicked_TutorialGameRoom", r => Info(r, "m_MissileHoverRacePointPathId").SetValue(r, 2));
+            var room = Open<DevelopmentTutorialGameRoomControl>("OnClicked_TutorialGameRoom", r => Set(r, "m_MissileHoverRacePointPathId", 2));
             Object.FindObjectOfType<GameCameraAnimEventListener>().OnComplatedAnim();
             After(60, () => true);
             room.OnClickedTutorialStart();
@@ -127,7 +120,7 @@ namespace HoverKing.Tests
             var rows = new RaceRewardElementContentControl[6];
             for (int i = 0; i < 6; i++)
                 rows[i] = Object.Instantiate(Field<Animator>(board, "winnerAnimator").gameObject).GetComponent<RaceRewardElementContentControl>();
-            Info(board, "m_Elements").SetValue(board, rows);
+            Set(board, "m_Elements", rows);
             control.OnClicked_ShowReward(3);
             for (int i = 0; i < 3; i++)
                 Assert.Equal(((i + 1).ToString(), "Development_" + (i + 1)), (Text(rows[i], "m_Rank"), Text(rows[i], "m_GamerName")));

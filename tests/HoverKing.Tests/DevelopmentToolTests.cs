@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using Facebook.Unity.Example;
 using GalroVan.HoverKing;
-using GalroVan.HoverKing.Backends.Protocols.Cosmos;
 using GalroVan.HoverKing.Developments;
 using GalroVan.HoverKing.UserInterfaces;
 using UnityEngine;
@@ -11,6 +10,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static HoverKing.Tests.GameRun;
 using Object = UnityEngine.Object;
 
 namespace HoverKing.Tests
@@ -21,7 +21,7 @@ namespace HoverKing.Tests
         static T Open<T>(string scene, bool signedIn = true) where T : Component
         {
             if (signedIn)
-                GameRun.Start(ETutorialStatus.ComplatedTutorialEquipItem, GameManager.SceneMainMenuName);
+                StartMainMenu();
             else
             {
                 EngineHost.Reset();
@@ -34,7 +34,6 @@ namespace HoverKing.Tests
 
         static string[] Texts(Component c) => c.GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
         static T[] All<T>() where T : Object => Object.FindObjectsOfType<T>();
-        static void Frames(int count) => EngineHost.RunUntil(() => false, count);
 
         [Fact]
         public void MessageBoxSceneShowsEachKindOfBox()
@@ -121,17 +120,13 @@ namespace HoverKing.Tests
         [Fact]
         public void AndroidFileDemoLogsTheFolders()
         {
-            var log = new StringWriter();
-            var console = Console.Out;
             Open<AndroidFileDemo>("AndroidFileDemo", false);
             string save = Path.Combine(Application.persistentDataPath, "save.json");
             File.WriteAllText(save, "{}");
-            Console.SetOut(log);
-            EngineHost.RunFrame();
-            Console.SetOut(console);
-            Assert.Contains("[TOP] " + Application.persistentDataPath + "(persistentDataPath)", log.ToString());
-            Assert.Contains("[YG] File Name : " + save, log.ToString());
-            Assert.Contains(Path.Combine(Application.streamingAssetsPath, "GameAssets", "Items.json"), log.ToString());
+            string log = Console(EngineHost.RunFrame);
+            Assert.Contains("[TOP] " + Application.persistentDataPath + "(persistentDataPath)", log);
+            Assert.Contains("[YG] File Name : " + save, log);
+            Assert.Contains(Path.Combine(Application.streamingAssetsPath, "GameAssets", "Items.json"), log);
         }
 
         [Fact]

@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using GalroVan.HoverKing;
 using GalroVan.HoverKing.Backends.Protocols.Cosmos;
 using GalroVan.HoverKing.Backends.Protocols.Games;
@@ -11,48 +9,25 @@ using GalroVan.HoverKing.UserInterfaces;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using Kind = GalroVan.HoverKing.UserInterfaces.GarageSection.SectionKind;
+using static HoverKing.Tests.GameRun;
+using static HoverKing.Tests.GarageScene;
 using Object = UnityEngine.Object;
 
 namespace HoverKing.Tests
 {
     public class GarageTests
     {
-        static GarageSection[] s_Tabs;
-        static OwnedConsumeItem[] s_Slots;
-        static GarageElement[] s_Tiles;
-
         static OwnerGamer Gamer => GameManager.Instance.GetOwnerGamer();
         static GarageRoomControl Garage => Object.FindObjectOfType<GarageRoomControl>();
-        static GameObject Named(string name) => Object.FindObjectsOfType<GameObject>().FirstOrDefault(o => o.name == name);
         static bool Shown(Component c, string name) => c.GetComponentsInChildren<Transform>().Any(t => t.name == name);
-        static void Frames(int n) => EngineHost.RunUntil(() => false, n);
         static void Until(Func<bool> done) => Assert.True(EngineHost.RunUntil(done, 100));
 
-        static void Set(object o, string field, object value)
-        {
-            for (var t = o.GetType(); t != null; t = t.BaseType)
-                t.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly)?.SetValue(o, value);
-        }
-
-        // What the scene file holds beside the placeholders: four section tabs, three race slots, two item product rows.
-        static void FillScene(string scene)
-        {
-            var blank = Named("m_ConsumeItemPrefab");
-            T[] Make<T>(int n) => Enumerable.Range(0, n).Select(i => Object.Instantiate(blank).GetComponent<T>()).ToArray();
-            s_Tabs = Make<GarageSection>(4);
-            for (int i = 0; i < 4; i++) s_Tabs[i].Kind = (Kind)(i + 1);
-            Set(Garage, "m_GarageSections", s_Tabs.ToList());
-            Set(Object.FindObjectOfType<OwnedConsumeItemControl>(), "m_ConsumeItems", s_Slots = Make<OwnedConsumeItem>(3));
-            var box = Object.FindObjectOfType<ItemPurchaseControl>();
-            Set(box, "m_Elements", s_Tiles = Make<GarageElement>(2));
-            Set(box, "m_Payments", Make<InGamePayment>(2));
-        }
+        static void FillScene(string scene) => Fill();
 
         // A new player, who may first buy the given garage purchases, opens the garage from the main menu.
         static void OpenGarage(params int[] owned)
         {
-            GameRun.Start(ETutorialStatus.ComplatedTutorialEquipItem, GameManager.SceneMainMenuName);
+            StartMainMenu();
             foreach (int id in owned)
             {
                 GaragePurchaseMessage bought = null;
@@ -86,14 +61,6 @@ namespace HoverKing.Tests
                 .GetComponentsInChildren<Button>().First(b => b.name == "m_ConformButton"))?.interactable ?? false, 200));
             button.onClick.Invoke();
             Frames(3);
-        }
-
-        static GarageElement Element(int garagePurchaseId) => Object.FindObjectsOfType<GarageElement>().First(e => e.GaragePurchase?.ID == garagePurchaseId && !s_Tiles.Contains(e));
-
-        static void Select(int garagePurchaseId)
-        {
-            Element(garagePurchaseId).ButtonPosition.onClick.Invoke();
-            Frames(3); // a hover's model loads
         }
 
         static void Buy(int garagePurchaseId)
@@ -199,25 +166,20 @@ namespace HoverKing.Tests
         [Fact]
         public void OwningAThirdHoverFiresTheAchievement()
         {
-            TextWriter console = Console.Out;
-            var log = new StringWriter();
+            string log;
             int diamond = GameRun.Server.StartingWallet.Diamond;
             GameRun.Server.StartingWallet.Diamond = 50 + 300;
             try
             {
                 OpenGarage();
-                Console.SetOut(log);
-                Buy(801);
-                Buy(802);
-                Assert.DoesNotContain("ACHIEVEMENT_ID_PLACEHOLDER", log.ToString());
-                Buy(803);
+                Assert.DoesNotContain("ACHIEVEMENT_ID_PLACEHOLDER", Console(() => { Buy(801); Buy(802); }));
+                log = Console(() => Buy(803));
             }
             finally
             {
-                Console.SetOut(console);
                 GameRun.Server.StartingWallet.Diamond = diamond;
             }
-            Assert.Contains("Social.ReportProgress: ACHIEVEMENT_ID_PLACEHOLDER 100", log.ToString());
+            Assert.Contains("Social.ReportProgress: ACHIEVEMENT_ID_PLACEHOLDER 100", log);
         }
     }
 }

@@ -1,9 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using GalroVan.HoverKing;
-using GalroVan.HoverKing.Backends.Protocols.Cosmos;
 using GalroVan.HoverKing.Backends.Protocols.Games;
 using GalroVan.HoverKing.Managers;
 using GalroVan.HoverKing.Scenes;
@@ -13,31 +11,19 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
-using Firebase;
-using Firebase.Auth;
+using static HoverKing.Tests.GameRun;
 using Object = UnityEngine.Object;
 
 namespace HoverKing.Tests
 {
     public class MainMenuTests
     {
-        const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
-
-        static T Get<T>(object o, string field)
-        {
-            var t = o.GetType();
-            while (t.GetField(field, Private) == null) t = t.BaseType;
-            return (T)t.GetField(field, Private).GetValue(o);
-        }
-
         static Wallet Wallet => GameManager.Instance.GetOwnerGamer().Wallet;
-
-        static void StartMainMenu() => GameRun.Start(ETutorialStatus.ComplatedTutorialEquipItem, GameManager.SceneMainMenuName);
 
         // The options window, opened by the wallet bar's system button.
         static MainMenuDomainControl OpenOptions()
         {
-            Get<Button>(Object.FindObjectOfType<MainMenuOptionsContentControl>(), "m_SystemButton").onClick.Invoke();
+            Click(Object.FindObjectOfType<MainMenuOptionsContentControl>(), "m_SystemButton");
             return Object.FindObjectOfType<MainMenuDomainControl>();
         }
 
@@ -49,20 +35,10 @@ namespace HoverKing.Tests
             Assert.True(GameRun.RunUntilScene(GameManager.SceneMainMenuName));
         }
 
-        // What the engine and the game write to the console while act runs (OpenURL, Social, logs when enabled).
-        static string Console(Action act)
-        {
-            TextWriter output = System.Console.Out, error = System.Console.Error, text = new StringWriter();
-            System.Console.SetOut(text);
-            System.Console.SetError(text);
-            try { act(); } finally { System.Console.SetOut(output); System.Console.SetError(error); }
-            return text.ToString();
-        }
-
         static string LinkFacebook(Func<bool> until) => Console(() =>
         {
             Debug.unityLogger.logEnabled = true;
-            Get<MenuGamerContentControl>(OpenOptions(), "gamerContentControl").OnClicked_LinkFacebook();
+            Field<MenuGamerContentControl>(OpenOptions(), "gamerContentControl").OnClicked_LinkFacebook();
             Assert.True(EngineHost.RunUntil(until, 300));
         });
 
@@ -71,11 +47,11 @@ namespace HoverKing.Tests
         {
             StartMainMenu();
             var domain = OpenOptions();
-            Get<OptionDomainControl>(domain, "languageOptionDomainControl").OnClicked();
+            Field<OptionDomainControl>(domain, "languageOptionDomainControl").OnClicked();
             Object.FindObjectsOfType<LanguageContentControl>().Single(row => row.LanguageKind == ELanguageKind.Korean).OnPointerUp(null);
-            Get<Dropdown>(domain, "qualities").value = 5;
+            Field<Dropdown>(domain, "qualities").value = 5;
             foreach (var name in new[] { "shadowOptionDomainControl", "soundOptionDomainControl", "soundEffectOptionDomainControl" })
-                Get<OptionDomainControl>(domain, name).OnClicked();
+                Field<OptionDomainControl>(domain, name).OnClicked();
             domain.OnClickedExit();
 
             Action applied = () =>
@@ -84,7 +60,7 @@ namespace HoverKing.Tests
                 Assert.Equal((ELanguageKind.Korean, 5, false, false, false), (options.LanguageKind, options.Quality, options.IsShadow, options.IsOnMusic, options.IsOnSoundEffect));
                 Assert.Equal(ELanguageKind.Korean, GameAssetsManager.Instance.LanguageKind);
                 Assert.Equal((5, ShadowQuality.Disable), (QualitySettings.GetQualityLevel(), QualitySettings.shadows));
-                Assert.False(Get<AudioSource>(GameManager.Instance, "m_MusicAudioSource").enabled);
+                Assert.False(Field<AudioSource>(GameManager.Instance, "m_MusicAudioSource").enabled);
             };
             applied();
             Restart();
@@ -121,7 +97,7 @@ namespace HoverKing.Tests
             int diamond = Wallet.Diamond;
             Assert.Contains("[Analytics] link_facebook", LinkFacebook(() => null != Object.FindObjectOfType<MessageBoxContent>()));
             Assert.Equal(diamond + 100, Wallet.Diamond);
-            var confirm = Get<Button>(Object.FindObjectOfType<MessageBoxContent>(), "m_ConformButton");
+            var confirm = Field<Button>(Object.FindObjectOfType<MessageBoxContent>(), "m_ConformButton");
             Assert.True(EngineHost.RunUntil(() => confirm.interactable, 100));
             confirm.onClick.Invoke();
             Assert.True(GameRun.RunUntilScene(GameManager.GameVersionSceneName));
@@ -170,10 +146,10 @@ namespace HoverKing.Tests
             Assert.Equal((coin + 500, diamond + 5), (Wallet.Coin, Wallet.Diamond));
 
             // Past the cap the closed panel shows again and no request goes out (no new state comes back).
-            var (advertisements, panel) = (owner.GetAdvertisements(), Get<AdvertisementDomainControl>(menu, "m_AdvertisementDomainControl"));
+            var (advertisements, panel) = (owner.GetAdvertisements(), Field<AdvertisementDomainControl>(menu, "m_AdvertisementDomainControl"));
             panel.OnClickedExitButton();
             menu.OnClickedAdvertisement();
-            EngineHost.RunUntil(() => false, 50);
+            Frames(50);
             Assert.Same(advertisements, owner.GetAdvertisements());
             Assert.True(panel.gameObject.activeInHierarchy);
         }

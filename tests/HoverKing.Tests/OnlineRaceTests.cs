@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using GalroVan.HoverKing;
 using GalroVan.HoverKing.Backends;
@@ -17,6 +16,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static HoverKing.Tests.GameRun;
 using Object = UnityEngine.Object;
 
 namespace HoverKing.Tests
@@ -29,8 +29,7 @@ namespace HoverKing.Tests
         static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
         static GameRoomControl Room => Find<GameRoomControl>();
         static string Scene => SceneManager.GetActiveScene().name;
-        static FieldInfo Field<T>(string name) => typeof(T).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
-        static ConsumeItemElement[] Slots<T>() where T : Object => (ConsumeItemElement[])Field<AbstractConsumeItemControl>("m_ConsumeItems").GetValue(Find<T>());
+        static ConsumeItemElement[] Slots<T>() where T : Object => Field<ConsumeItemElement[]>(Find<T>(), "m_ConsumeItems");
 
         // Frames a millisecond of real time apart, so that the server's replies and countdowns come in.
         static void Wait(Func<bool> done) => Assert.True(EngineHost.RunUntil(() => { Thread.Sleep(1); return done(); }, 5000));
@@ -39,14 +38,14 @@ namespace HoverKing.Tests
         static OnlineRaceTests() => EngineHost.SceneLoaded += scene =>
         {
             foreach (var bar in Object.FindObjectsOfType<AbstractConsumeItemControl>().Where(bar => scene == "Track1"))
-                Field<AbstractConsumeItemControl>("m_ConsumeItems").SetValue(bar, Enumerable.Range(0, 3).Select(i => new GameObject().AddComponent<OwnedConsumeItem>()).ToArray<ConsumeItemElement>());
+                Set(bar, "m_ConsumeItems", Enumerable.Range(0, 3).Select(i => new GameObject().AddComponent<OwnedConsumeItem>()).ToArray<ConsumeItemElement>());
         };
 
         // A new player in the main menu who bought (for diamonds) and equipped hover 2, and the given items.
         static void Start(params int[] purchases)
         {
             Server.WaitGameRoomSeconds = Server.CountdownSeconds = 0;
-            GameRun.Start(ETutorialStatus.ComplatedTutorialEquipItem, GameManager.SceneMainMenuName);
+            StartMainMenu();
             string uid = Owner.GetGuid();
             object done = null;
             void Ask(Action request) { done = null; request(); Wait(() => done != null); }
@@ -70,7 +69,7 @@ namespace HoverKing.Tests
                 EngineHost.RunFrame();
             }
             var league = Find<WaitGameRoomContentControl>();
-            Field<WaitGameRoomContentControl>("m_RaceLeagueId").SetValue(league, raceLeagueId);
+            Set(league, "m_RaceLeagueId", raceLeagueId);
             league.GetComponent<Button>().onClick.Invoke();
         }
 
@@ -93,7 +92,7 @@ namespace HoverKing.Tests
             Assert.Equal((1, 2, new Vector3(-6, 2, 0)), (GameRoomManager.Instance.GameRoom.RaceGamerCount, me.OwnerGamer.CurrentHoverId, me.transform.position));
 
             // A connection lost in the race ends it in the main menu.
-            ((System.Net.Sockets.Socket)Field<ColumbusClient>("m_Socket").GetValue(Game.Columbus)).Close();
+            Field<System.Net.Sockets.Socket>(Game.Columbus, "m_Socket").Close();
             Assert.True(GameRun.RunUntilScene(GameManager.SceneMainMenuName));
             Assert.Null(Game.Columbus);
         }
@@ -129,6 +128,8 @@ namespace HoverKing.Tests
             rival.SendMessage(PacketID.GamerPassRacePoint, new GamerPassRacePointMessage { RacePointId = 2 });
             rival.SendMessage(PacketID.GamerMovement, new GamerMovementMessage { Position = new Vector3(-6, 2, 120).VectorToMessageVector() });
             var missile = Slots<UnOwnedConsumeItemControl>()[0];
+            // The rival's messages come over the server in real time; its position comes after its points.
+            Wait(() => 120 == (int)Math.Round(other.transform.position.z));
             Wait(() => missile.IsEquiped());
             Assert.Equal((2, 120), (me.CurrentRank, (int)Math.Round(other.transform.position.z)));
             missile.GetComponent<Button>().onClick.Invoke();
@@ -158,7 +159,7 @@ namespace HoverKing.Tests
             MessageBoxContent box = null;
             Wait(() => (box = Find<MessageBoxContent>()) != null);
             Assert.Equal((wallet.Coin + 100 * times, wallet.Battery + times), (Owner.Wallet.Coin, Owner.Wallet.Battery));
-            var confirm = (Button)Field<AbstractMessageBox>("m_ConformButton").GetValue(box);
+            var confirm = Field<Button>(box, "m_ConformButton");
             for (int page = 0; page < 2; ++page)
             {
                 Wait(() => confirm.interactable);

@@ -1,26 +1,21 @@
-using System;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using GalroVan.HoverKing;
 using GalroVan.HoverKing.Scenes;
 using GalroVan.HoverKing.UserInterfaces;
-using GalroVan.HoverKing.Backends.Protocols.Cosmos;
 using GalroVan.HoverKing.Backends.Protocols.Games;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Purchasing;
 using Xunit;
+using static HoverKing.Tests.GameRun;
 
 namespace HoverKing.Tests
 {
     public class StoreTests
     {
-        static GameObject Find(string name) => UnityEngine.Object.FindObjectsOfType<GameObject>().First(g => g.name == name);
         static T One<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectsOfType<T>().SingleOrDefault();
         static string Texts(Component box) => string.Join("|", box.GetComponentsInChildren<Text>().Select(t => t.text));
         static Wallet Wallet => GameManager.Instance.GetOwnerGamer().Wallet;
-        static void Frames(int count) => EngineHost.RunUntil(() => false, count);
 
         static void Press(Component box, string button)
         {
@@ -32,18 +27,18 @@ namespace HoverKing.Tests
         // of three tiles, as the scene does. Frames run past the tiles' one-second tap guard.
         static void OpenMarket()
         {
-            GameRun.Start(ETutorialStatus.ComplatedTutorialEquipItem, GameManager.SceneMainMenuName);
+            StartMainMenu();
             UnityEngine.Object.FindObjectOfType<MainMenuSceneControl>().OnClickedShopButton();
             foreach (string panel in new[] { "panelDiamonds", "panelCoins", "panelBatteries" })
-                Find(panel).GetComponent<StorePurchaseBoard>().ElementMaxCount = 3;
+                Named(panel).GetComponent<StorePurchaseBoard>().ElementMaxCount = 3;
             Frames(60);
         }
 
         static StorePurchaseComponent[] Section(string button, string panel)
         {
-            Find(button).GetComponent<Button>().onClick.Invoke();
+            Named(button).GetComponent<Button>().onClick.Invoke();
             Frames(1);
-            return Find(panel).GetComponentsInChildren<StorePurchaseComponent>();
+            return Named(panel).GetComponentsInChildren<StorePurchaseComponent>();
         }
 
         static GameObject Child(Component box, string name) => box.GetComponentsInChildren<Transform>().First(t => t.name == name).gameObject;
@@ -120,8 +115,8 @@ namespace HoverKing.Tests
         {
             OpenMarket();
             // The box's prefab names its title format; an unknown name comes back as the format itself.
-            var prefab = Find("m_PrefabMessageBoxMarket").GetComponent<MessageBoxMarket>();
-            typeof(MessageBoxMarket).GetField("LocalizationName", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(prefab, "{0}{1}");
+            var prefab = Named("m_PrefabMessageBoxMarket").GetComponent<MessageBoxMarket>();
+            Set(prefab, "LocalizationName", "{0}{1}");
             var coinPack = Section("m_Coin", "panelCoins")[2];
 
             Tap(coinPack);
@@ -168,21 +163,21 @@ namespace HoverKing.Tests
         {
             OpenMarket();
             Debug.unityLogger.logEnabled = true;
-            var console = Console.Out;
-            var log = new StringWriter();
-            Console.SetOut(log);
+            string log;
             try
             {
-                GameManager.Instance.IAPController.RestorePurchase();
-                Application.platform = RuntimePlatform.IPhonePlayer;
-                GameManager.Instance.IAPController.RestorePurchase();
+                log = Console(() =>
+                {
+                    GameManager.Instance.IAPController.RestorePurchase();
+                    Application.platform = RuntimePlatform.IPhonePlayer;
+                    GameManager.Instance.IAPController.RestorePurchase();
+                });
             }
             finally
             {
                 Application.platform = RuntimePlatform.WindowsPlayer;
-                Console.SetOut(console);
             }
-            Assert.Equal(1, log.ToString().Split("RestorePurchases continuing: True").Length - 1);
+            Assert.Equal(1, log.Split("RestorePurchases continuing: True").Length - 1);
         }
     }
 }

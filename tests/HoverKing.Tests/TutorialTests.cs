@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using GalroVan.HoverKing;
@@ -14,45 +13,30 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static HoverKing.Tests.GameRun;
+using static HoverKing.Tests.GarageScene;
 using Object = UnityEngine.Object;
 
 namespace HoverKing.Tests
 {
     public class TutorialTests
     {
-        static GarageSection[] s_Tabs;
-        static GarageElement[] s_Tiles;
-
         static TutorialGarageRoomControl Garage => Object.FindObjectOfType<TutorialGarageRoomControl>();
         static ETutorialStatus Status => GameManager.Instance.GetBearerGamer().CosmosGamer.Content.TutorialStatus;
         const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
-        static GameObject Prompt(object room, string name) => (GameObject)room.GetType().GetField("m_Tutorial" + name, Private).GetValue(room);
+        static GameObject Prompt(object room, string name) => Field<GameObject>(room, "m_Tutorial" + name);
         static IEnumerable<GameObject> Prompts => typeof(TutorialGarageRoomControl).GetFields(Private).Where(f => f.Name.StartsWith("m_Tutorial")).Select(f => (GameObject)f.GetValue(Garage));
         static Button Shown(string name) => Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name && b.gameObject.activeInHierarchy && b.interactable);
         static bool Until(Func<bool> done, int frames = 200) => EngineHost.RunUntil(done, frames);
 
-        static void Set(object o, string field, object value)
-        {
-            for (var t = o.GetType(); t != null; t = t.BaseType)
-                t.GetField(field, Private | BindingFlags.DeclaredOnly)?.SetValue(o, value);
-        }
-
-        // What the garage's scene file holds beside placeholders: prompts hidden, 4 section tabs, 3 race slots, 2 item rows.
+        // What the garage's scene file holds beside placeholders: prompts hidden, then the garage's rows.
         static void FillGarage(string scene)
         {
             if (scene != GameManager.SceneTutorialGarageName)
                 return;
             foreach (var prompt in Prompts)
                 prompt.SetActive(false);
-            var blank = Object.FindObjectsOfType<GameObject>().First(o => o.name == "m_ConsumeItemPrefab");
-            T[] Make<T>(int n) => Enumerable.Range(0, n).Select(i => Object.Instantiate(blank).GetComponent<T>()).ToArray();
-            s_Tabs = Make<GarageSection>(4);
-            for (int i = 0; i < 4; i++) s_Tabs[i].Kind = (GarageSection.SectionKind)(i + 1);
-            Set(Garage, "m_GarageSections", s_Tabs.ToList());
-            Set(Object.FindObjectOfType<OwnedConsumeItemControl>(), "m_ConsumeItems", Make<OwnedConsumeItem>(3));
-            var box = Object.FindObjectOfType<ItemPurchaseControl>();
-            Set(box, "m_Elements", s_Tiles = Make<GarageElement>(2));
-            Set(box, "m_Payments", Make<InGamePayment>(2));
+            Fill();
         }
 
         static void StartGarage(ETutorialStatus status)
@@ -69,14 +53,8 @@ namespace HoverKing.Tests
                 Button button = null;
                 Assert.True(Until(() => null != (button = Shown("m_ConformButton"))));
                 button.onClick.Invoke();
-                Until(() => false, 3);
+                Frames(3);
             }
-        }
-
-        static void Select(int id)
-        {
-            Object.FindObjectsOfType<GarageElement>().First(e => e.GaragePurchase?.ID == id && !s_Tiles.Contains(e)).ButtonPosition.onClick.Invoke();
-            Until(() => false, 3);
         }
 
         static void Buy(int id)
@@ -173,11 +151,7 @@ namespace HoverKing.Tests
             });
             Step("ItemEquip", Garage.OnClickedEquiped);
             Assert.True(Until(() => Prompt(Garage, "Complated").activeInHierarchy));
-            TextWriter console = Console.Out, log = new StringWriter();
-            Console.SetOut(log);
-            Garage.OnClickedTutorialComplated();
-            Console.SetOut(console);
-            Assert.Contains("Social.ReportProgress: YOUR_TUTORIAL_ACHIEVEMENT_ID 100", log.ToString());
+            Assert.Contains("Social.ReportProgress: YOUR_TUTORIAL_ACHIEVEMENT_ID 100", Console(Garage.OnClickedTutorialComplated));
             Assert.True(GameRun.RunUntilScene(GameManager.SceneMainMenuName, 500));
         }
 
@@ -191,7 +165,7 @@ namespace HoverKing.Tests
             // A hover bought now is no step: nothing goes to /api/tutorial (no reward box).
             Garage.OnClickedTutorialPartGet();
             Buy(801);
-            Until(() => false, 20);
+            Frames(20);
             Assert.Single(GameManager.Instance.GetOwnerGamer().Inventories.Hovers);
             Assert.Empty(Object.FindObjectsOfType<MessageBoxContent>());
             Assert.Equal(ETutorialStatus.ComplatedTutorialEquipHover, Status);
