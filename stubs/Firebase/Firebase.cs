@@ -12,7 +12,7 @@ using System.Threading.Tasks;
 
 namespace Firebase
 {
-    public enum DependencyStatus { Available, UnavailableOther }
+    public enum DependencyStatus { Available }
 
     public class FirebaseException : Exception
     {
@@ -30,7 +30,7 @@ namespace Firebase
 
 namespace Firebase.Auth
 {
-    public enum AuthError { None = 0, CredentialAlreadyInUse = 10, ProviderAlreadyLinked = 11 }
+    public enum AuthError { CredentialAlreadyInUse = 10, ProviderAlreadyLinked = 11 }
 
     public class Credential
     {

@@ -60,8 +60,8 @@ namespace RVP
         {
             float dt = Time.fixedDeltaTime;
             Transform tr = transform;
-            Vector3 forward = tr.forward, v = rb.velocity;
-            float speed = v.x * forward.x + v.y * forward.y + v.z * forward.z;
+            Vector3 forward = tr.forward;
+            float speed = Vector3.Dot(rb.velocity, forward);
             if (rb.isKinematic) speed = 0f;
             else
             {

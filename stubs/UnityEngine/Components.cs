@@ -24,7 +24,7 @@ namespace UnityEngine
         Keyframe[] m_Keys;
         public AnimationCurve() : this(new Keyframe[0]) { }
         public AnimationCurve(params Keyframe[] keys) { m_Keys = keys.OrderBy(k => k.time).ToArray(); }
-        public Keyframe[] keys { get => (Keyframe[])m_Keys.Clone(); set => m_Keys = value.OrderBy(k => k.time).ToArray(); }
+        public Keyframe[] keys => (Keyframe[])m_Keys.Clone();
         public int length => m_Keys.Length;
         public int MoveKey(int index, Keyframe key)
         {
@@ -189,7 +189,7 @@ namespace UnityEngine
             foreach (var rb in Object.FindObjectsOfType<Rigidbody>())
                 if (rb.gameObject.placeholder && rb.transform.parent == null && !rb.gameObject.components.OfType<Collider>().Any()) rb.gameObject.AddComponent<BoxCollider>();
             var boxes = Boxes().ToArray();
-            foreach (var box in boxes.Where(b => b.gameObject.placeholder && b.gameObject.components.Any(c => c is MonoBehaviour && c.GetType().GetMethod("OnTriggerEnter", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) != null)))
+            foreach (var box in boxes.Where(b => b.gameObject.placeholder && b.gameObject.components.Any(c => c is MonoBehaviour && Engine.FindMethod(c.GetType(), "OnTriggerEnter", typeof(Collider)) != null)))
                 box.isTrigger = true;
             var bodies = Object.FindObjectsOfType<Collider>().Where(c => c.enabled && !c.isTrigger && c.attachedRigidbody != null)
                 .ToDictionary(c => c, c => c is BoxCollider ob ? c.transform.TransformPoint(ob.center) : c.transform.position);
@@ -215,7 +215,7 @@ namespace UnityEngine
             foreach (var mb in go.GetComponents<MonoBehaviour>())
             {
                 if (!mb || !mb.isActiveAndEnabled) continue;
-                var m = mb.GetType().GetMethod("OnTriggerEnter", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new[] { typeof(Collider) }, null);
+                var m = Engine.FindMethod(mb.GetType(), "OnTriggerEnter", typeof(Collider));
                 try { m?.Invoke(mb, new object[] { other }); }
                 catch (System.Reflection.TargetInvocationException e) { Debug.LogException(e.InnerException); }
             }

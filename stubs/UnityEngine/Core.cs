@@ -41,7 +41,7 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             var list = new List<T>();
-            foreach (var go in Engine.objects.ToArray())
+            foreach (var go in Engine.objects)
             {
                 if (!go.activeInHierarchy) continue;
                 if (go is T g) list.Add(g);
@@ -90,11 +90,8 @@ namespace UnityEngine
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var t in new[] { r.m_Type0, r.m_Type1 })
                     if (t != null && GetComponent(t) == null) AddComponent(t);
-            if (typeof(Transform).IsAssignableFrom(type) || type.Namespace == "UnityEngine.UI")
-            {
-                if (type == typeof(RectTransform) || type.Namespace == "UnityEngine.UI") Engine.MakeRect(this);
-                if (typeof(Transform).IsAssignableFrom(type)) return transform;
-            }
+            if (type == typeof(RectTransform) || type.Namespace == "UnityEngine.UI") Engine.MakeRect(this);
+            if (typeof(Transform).IsAssignableFrom(type)) return transform;
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
             components.Add(c);
@@ -116,15 +113,15 @@ namespace UnityEngine
             return c;
         }
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
-        public T GetComponentInChildren<T>(bool includeInactive = false)
+        public T GetComponentInChildren<T>()
         {
-            var found = GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+            var found = GetComponentsInChildren<T>().FirstOrDefault();
             return found == null && placeholder ? GetComponent<T>() : found;
         }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        public T[] GetComponentsInChildren<T>()
         {
             var list = new List<T>();
-            Engine.Collect(this, list, includeInactive);
+            Engine.Collect(this, list);
             return list.ToArray();
         }
         public T GetComponentInParent<T>()
@@ -142,8 +139,8 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
+        public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
+        public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
     }
 
@@ -184,10 +181,9 @@ namespace UnityEngine
             return co;
         }
         public void StopCoroutine(IEnumerator routine) => Engine.StopWhere(c => c.owner == this && c.routine == routine);
-        public void StopAllCoroutines() => Engine.StopWhere(c => c.owner == this);
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         internal Transform m_Parent;
@@ -199,7 +195,6 @@ namespace UnityEngine
         public Transform root => m_Parent == null ? this : m_Parent.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
@@ -280,7 +275,6 @@ namespace UnityEngine
         internal bool Ready(int phase)
         {
             if (wait is WaitForFixedUpdate) return phase == 0;
-            if (wait is WaitForEndOfFrame) return phase == 2;
             if (phase != 1 || yieldFrame >= Engine.frame) return false;
             return wait switch
             {
@@ -322,42 +316,14 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
     public sealed class WaitForFixedUpdate : YieldInstruction { }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
+    // Runs as a nested routine: it goes on while the predicate is false.
+    public sealed class WaitUntil : IEnumerator
     {
         readonly Func<bool> m_Predicate;
         public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting => !m_Predicate();
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting => m_Predicate();
-    }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float m_Seconds;
-        double m_Until = -1;
-        public WaitForSecondsRealtime(float time) { m_Seconds = time; }
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (m_Until < 0) m_Until = Time.unscaledTimeD + m_Seconds;
-                if (Time.unscaledTimeD < m_Until - 1e-5) return true;
-                m_Until = -1;
-                return false;
-            }
-        }
+        public object Current => null;
+        public bool MoveNext() => !m_Predicate();
+        public void Reset() { }
     }
 
     public class AsyncOperation : YieldInstruction
@@ -380,11 +346,11 @@ namespace UnityEngine
     public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class HeaderAttribute : Attribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
+    public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class SpaceAttribute : Attribute { public readonly float height; public SpaceAttribute() { height = 8; } }
+    public class SpaceAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute : Attribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
+    public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 
     public class UnityException : Exception { public UnityException(string message) : base(message) { } }
 
@@ -424,13 +390,14 @@ namespace UnityEngine
         internal static bool inFrame;
         static readonly Dictionary<(Type, string), MethodInfo> s_Methods = new Dictionary<(Type, string), MethodInfo>();
 
-        internal static MethodInfo FindMethod(Type type, string name)
+        // A message's method on a MonoBehaviour type, private ones of its bases too; each message has one parameter list.
+        internal static MethodInfo FindMethod(Type type, string name, params Type[] parameters)
         {
             lock (s_Methods)
             {
                 if (s_Methods.TryGetValue((type, name), out var m)) return m;
                 for (var t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-                    m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                    m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, parameters, null);
                 return s_Methods[(type, name)] = m;
             }
         }
@@ -477,11 +444,11 @@ namespace UnityEngine
                 if (child.gameObject.activeSelf) SetTreeActive(child.gameObject, active);
         }
 
-        internal static void Collect<T>(GameObject go, List<T> list, bool includeInactive)
+        internal static void Collect<T>(GameObject go, List<T> list)
         {
-            if (!includeInactive && !go.activeInHierarchy) return;
+            if (!go.activeInHierarchy) return;
             list.AddRange(go.components.OfType<T>());
-            foreach (var child in go.transform.children) Collect(child.gameObject, list, includeInactive);
+            foreach (var child in go.transform.children) Collect(child.gameObject, list);
         }
 
         internal static void MakeRect(GameObject go)
@@ -604,7 +571,6 @@ namespace UnityEngine
                 RunPosted();
                 Resume(1);
                 Broadcast("LateUpdate");
-                Resume(2);
                 foreach (var d in destroys.ToArray())
                     if (d.at <= Time.timeD + 1e-5) { destroys.Remove(d); DestroyNow(d.obj); }
                 Input.EndFrame();
@@ -685,6 +651,11 @@ namespace UnityEngine
                     if (!f.IsStatic && (t.Assembly == s_Stubs ? !f.IsInitOnly && CanSerialize(f.FieldType) : IsSerialized(f))) yield return f;
         }
 
+        // The null serialized fields of a component that a blank placeholder can fill: GameObject and concrete Component types.
+        internal static IEnumerable<FieldInfo> Unfilled(Component c) =>
+            Fields(c.GetType(), typeof(MonoBehaviour)).Where(f => IsSerialized(f) && ReferenceEquals(f.GetValue(c), null)
+                && (f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract && f.FieldType != typeof(Component)));
+
         // Unity's serializer never leaves a serialized string, array, list or [Serializable] class null.
         // A component that a placeholder adds gets blank placeholders (its children) for its own null serialized
         // GameObject and Component fields, as a prefab's would hold them; a few levels deep.
@@ -695,14 +666,11 @@ namespace UnityEngine
             s_FillDepth++;
             try
             {
-                foreach (var f in Fields(c.GetType(), typeof(MonoBehaviour)))
+                foreach (var f in Unfilled(c))
                 {
-                    var ft = f.FieldType;
-                    if (!IsSerialized(f) || !ReferenceEquals(f.GetValue(c), null)) continue;
-                    if (ft != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract || ft == typeof(Component))) continue;
                     var go = new GameObject(f.Name) { placeholder = true };
                     go.transform.SetParent(owner.transform);
-                    f.SetValue(c, ft == typeof(GameObject) ? go : go.AddComponent(ft));
+                    f.SetValue(c, f.FieldType == typeof(GameObject) ? go : go.AddComponent(f.FieldType));
                 }
             }
             finally { s_FillDepth--; }

@@ -132,7 +132,7 @@ namespace UnityEngine
         public static string operatingSystem => Environment.OSVersion.ToString();
     }
 
-    public enum ShadowQuality { Disable, HardOnly, All }
+    public enum ShadowQuality { Disable, All }
 
     public static class QualitySettings
     {

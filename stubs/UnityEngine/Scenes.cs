@@ -95,11 +95,9 @@ namespace UnityEngine.SceneManagement
         // a field of one of the game's own component types takes that component from the scene's root objects, if one is there.
         static void Placeholders(Component c, List<GameObject> made, List<GameObject> blanks)
         {
-            foreach (var f in Engine.Fields(c.GetType(), typeof(MonoBehaviour)))
+            foreach (var f in Engine.Unfilled(c))
             {
                 var ft = f.FieldType;
-                if (!Engine.IsSerialized(f) || !ReferenceEquals(f.GetValue(c), null)) continue;
-                if (ft != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract || ft == typeof(Component))) continue;
                 var root = ft.Assembly == typeof(Engine).Assembly ? null : made.SelectMany(g => g.components).FirstOrDefault(ft.IsInstanceOfType);
                 if (root != null) { f.SetValue(c, root); continue; }
                 var go = new GameObject(f.Name) { placeholder = true, owner = c.gameObject };

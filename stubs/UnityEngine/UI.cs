@@ -77,10 +77,6 @@ namespace UnityEngine.EventSystems
             public TriggerEvent callback = new TriggerEvent();
         }
         public List<Entry> triggers { get; set; } = new List<Entry>();
-        public virtual void OnPointerUp(PointerEventData eventData)
-        {
-            foreach (var e in triggers.Where(t => t.eventID == EventTriggerType.PointerUp).ToArray()) e.callback.Invoke(eventData);
-        }
     }
 }
 
@@ -116,14 +112,6 @@ namespace UnityEngine.UI
     {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-
-        // A click as the event system gives it: the button is selected and onClick raised, when active and interactable.
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (!isActiveAndEnabled || !interactable) return;
-            EventSystem.current?.SetSelectedGameObject(gameObject);
-            onClick.Invoke();
-        }
     }
 
     public class Dropdown : Selectable
