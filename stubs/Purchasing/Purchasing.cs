@@ -94,6 +94,8 @@ namespace UnityEngine.Purchasing
 
         // Test-only: the next purchase is approved with this receipt (each call approves one purchase).
         public static void ApproveNextPurchase(string receipt) => approved.Enqueue(receipt);
+        // Test-only: a new run starts with no purchase approved.
+        public static void ForgetApprovals() => approved.Clear();
         // Test-only: the transaction ids that the game confirmed with ConfirmPendingPurchase.
         public static IReadOnlyList<string> ConfirmedTransactions => confirmed;
 

@@ -101,8 +101,6 @@ namespace UnityEngine
             if (pressed && s_Held.Add(key)) s_Down.Add(key);
             if (!pressed && s_Held.Remove(key)) s_Up.Add(key);
         }
-        public static void SetAxis(string axisName, float value) => s_Axes[axisName] = value;
-        public static void SetButton(string buttonName, bool pressed) => s_Buttons[buttonName] = pressed;
         public static void SetMouseButtonDown(int button, bool down)
         {
             if (down) s_MouseDown.Add(button); else s_MouseDown.Remove(button);

@@ -42,12 +42,14 @@ namespace HoverKing.Tests
         {
             Server.StartingTutorialStatus = status;
             Server.ForgetPlayers();
+            Server.AcceptNextReceipt = false;
             // A new run is a new process: no engine objects, sign-ins, purchasing or room are left from the last one.
             EngineHost.Reset();
             FirebaseAuth.GetAuth(FirebaseApp.DefaultInstance).SignOut();
             FirebaseAuth.GetAuth(FirebaseApp.DefaultInstance).ForgetUsers();
             InAppPurchaseControl.Controller = null;
             InAppPurchaseControl.Extensions = null;
+            UnityEngine.Purchasing.UnityPurchasing.ForgetApprovals();
             GameRoomManager.Instance.GameRoom = new GameRoomManager.GameRoomProperties();
             FB.LogOut();
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "hoverking-" + Guid.NewGuid().ToString("N"));

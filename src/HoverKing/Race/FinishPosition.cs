@@ -19,11 +19,5 @@ namespace GalroVan.HoverKing.Race
 			var half = box.size * 0.5f;
 			return Mathf.Abs(local.x) <= half.x && Mathf.Abs(local.y) <= half.y && Mathf.Abs(local.z) <= half.z;
 		}
-
-		private void OnDrawGizmos()
-		{
-			Gizmos.color = RepresentationColor;
-			Gizmos.DrawRay(transform.position, transform.up * 10f);
-		}
 	}
 }

@@ -9,11 +9,5 @@ namespace GalroVan.HoverKing.Race
 	{
 		public int RaceNumber;
 		public Color RepresentationColor;
-
-		private void OnDrawGizmos()
-		{
-			Gizmos.color = RepresentationColor;
-			Gizmos.DrawRay(transform.position, transform.forward * 5f);
-		}
 	}
 }

@@ -665,8 +665,8 @@ namespace GalroVan.HoverKing.Scenes
 
         IEnumerator DoItCalculateRank()
         {
-            // The loop runs while the status enum value is below GameRoomGameOver, so it depends
-            // on the enum order. Any status declared after GameRoomGameOver also stops the loop.
+            // The loop runs while the status enum value is below GameRoomFinished, so it depends
+            // on the enum order. Any status declared after GameRoomFinished also stops the loop.
             while((int)GameRoomStatus.GameRoomFinished > (int)m_GameRoomStatus)
             {
                 // HoverControllers returns a fresh copy taken under the lock, so sorting it never
