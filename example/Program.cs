@@ -39,7 +39,7 @@ namespace Example
             scenes[GameManager.SceneGarageName] = new[] { new[] { typeof(OwnedConsumeItemControl) }, new[] { typeof(GarageRoomControl) } };
             scenes[GameManager.SceneMarketName] = new[] { new[] { typeof(MarketRoomControl) } };
             scenes[GameManager.SceneGameWaitRoomName] = new[] { new[] { typeof(WaitGameRoomControl) } };
-            scenes["Track1"] = Race([typeof(GameRoomControl)], [typeof(Canvas)]);
+            scenes["3.GameRoom.Port"] = Race([typeof(GameRoomControl)], [typeof(Canvas)]);
             scenes[DevelopmentMainMenuControl.SceneMainMenu] = new[] { new[] { typeof(DevelopmentMainMenuControl) } };
             scenes[DevelopmentMainMenuControl.SceneAuthenticate] = new[] { new[] { typeof(AuthenticationControl) } };
             scenes[DevelopmentMainMenuControl.SceneItemGameRoom] = Race([typeof(ItemGameRoomControl)]);

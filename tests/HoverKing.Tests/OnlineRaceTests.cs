@@ -37,7 +37,7 @@ namespace HoverKing.Tests
         // What the race scene holds beside its placeholders: three slots in each item bar.
         static OnlineRaceTests() => EngineHost.SceneLoaded += scene =>
         {
-            foreach (var bar in Object.FindObjectsOfType<AbstractConsumeItemControl>().Where(bar => scene == "Track1"))
+            foreach (var bar in Object.FindObjectsOfType<AbstractConsumeItemControl>().Where(bar => scene == "3.GameRoom.Port"))
                 Set(bar, "m_ConsumeItems", Enumerable.Range(0, 3).Select(i => new GameObject().AddComponent<OwnedConsumeItem>()).ToArray<ConsumeItemElement>());
         };
 
@@ -87,7 +87,7 @@ namespace HoverKing.Tests
 
             Enter(1);
             Wait(() => Room?.OwnerHoverController != null);
-            Assert.Equal(("Track1", battery - 1, true), (Scene, Owner.Wallet.Battery, Owner.HaveInventories));
+            Assert.Equal(("3.GameRoom.Port", battery - 1, true), (Scene, Owner.Wallet.Battery, Owner.HaveInventories));
             var me = Room.OwnerHoverController;
             Assert.Equal((1, 2, new Vector3(-6, 2, 0)), (GameRoomManager.Instance.GameRoom.RaceGamerCount, me.OwnerGamer.CurrentHoverId, me.transform.position));
 

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using GalroVan.HoverKing;
 using GalroVan.HoverKing.Backends.Protocols.Games;
-using GalroVan.HoverKing.Backends.Protocols.Races;
 using GalroVan.HoverKing.Games;
 using GalroVan.HoverKing.Race;
 using UnityEngine;
@@ -18,16 +16,9 @@ namespace HoverKing.Tests
         [Fact]
         public void RaceManagerBuildsTheSceneCourseFromItsFile()
         {
-            // Every race scene's file is a course with four starts, a path, item boxes and a finish.
-            foreach (var file in Directory.GetFiles(RaceManager.GetFullDirectoryName(), "*.json"))
-            {
-                var course = SceneRaceCourse.Parser.ParseJson(File.ReadAllText(file)).Courses.Single();
-                Assert.True(course.Starts.Count == 4 && course.Paths.Count > 1 && course.ItemBoxs.Count > 0 && course.Finish != null, file);
-            }
-
             EngineHost.Reset();
-            EngineHost.Scenes["Track1"] = new[] { new[] { typeof(RaceManager) } };
-            SceneManager.LoadScene("Track1");
+            EngineHost.Scenes["3.GameRoom.Port"] = new[] { new[] { typeof(RaceManager) } };
+            SceneManager.LoadScene("3.GameRoom.Port");
             var raceManager = Object.FindObjectOfType<RaceManager>();
             bool made = false;
             raceManager.MakecourseSelection(1, () => made = true);

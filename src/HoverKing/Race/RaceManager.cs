@@ -367,7 +367,7 @@ namespace GalroVan.HoverKing.Race
 
 		/// <summary>
 		/// Reads StreamingAssets/Races/&lt;active scene name&gt;.json, for example
-		/// "Races/Track1.json" for a scene named Track1.
+		/// "Races/3.GameRoom.Port.json" for a scene named 3.GameRoom.Port.
 		/// </summary>
 		public void LoadRaceFromJsons(UnityAction onDoLoaded)
 		{
