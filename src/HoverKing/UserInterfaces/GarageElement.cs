@@ -47,12 +47,13 @@ namespace GalroVan.HoverKing.UserInterfaces
         public GaragePurchaseItem GaragePurchase { get { return this.m_GaragePurchase; } }
 
         private OnDoClicked m_OnDoItClicked;
+        private bool m_bInitalized = false;
 
         public delegate void OnDoClicked(GaragePurchaseItem product, GarageElement element);
 
         /// <summary>
-        /// Adds a click listener on every call without removing earlier ones, so initializing the
-        /// same tile twice fires the callback twice per tap.
+        /// The click listener is added only once, so initializing the same tile again does not fire
+        /// the callback twice per tap.
         /// </summary>
         public void Initialize(GaragePurchaseItem garagePurchaseItem, OnDoClicked onDoItClicked, bool bNativeSize = false)
         {
@@ -83,7 +84,11 @@ namespace GalroVan.HoverKing.UserInterfaces
             }
 
             // 콜백을 만들고..
-            m_ButtonPosition.onClick.AddListener(OnClickedElement);
+            if (!m_bInitalized)
+            {
+                m_bInitalized = true;
+                m_ButtonPosition.onClick.AddListener(OnClickedElement);
+            }
         }
 
         public void ChangeOwned(bool bOwned)
