@@ -504,8 +504,10 @@ namespace UnityEngine
 
         static void RunStarts()
         {
+            // As Unity does, no Start for a behaviour whose Destroy is due this frame, as one called in its Awake.
             foreach (var mb in behaviours.ToArray())
-                if (!mb.started && mb.onEnabled && !mb.destroyed && mb.isActiveAndEnabled)
+                if (!mb.started && mb.onEnabled && !mb.destroyed && mb.isActiveAndEnabled
+                    && !destroys.Any(d => d.at <= Time.timeD + 1e-5 && (d.obj == mb || d.obj == mb.gameObject)))
                 {
                     mb.started = true;
                     Send(mb, "Start");

@@ -99,8 +99,13 @@ namespace HoverKing.Tests
             Assert.Equal(diamond + 100, Wallet.Diamond);
             var confirm = Field<Button>(Object.FindObjectOfType<MessageBoxContent>(), "m_ConformButton");
             Assert.True(EngineHost.RunUntil(() => confirm.interactable, 100));
-            confirm.onClick.Invoke();
-            Assert.True(GameRun.RunUntilScene(GameManager.GameVersionSceneName));
+            // The reload's duplicate managers, destroyed in their Awake, get no Start.
+            Assert.DoesNotContain("NullReferenceException", Console(() =>
+            {
+                Debug.unityLogger.logEnabled = true;
+                confirm.onClick.Invoke();
+                Assert.True(GameRun.RunUntilScene(GameManager.GameVersionSceneName));
+            }));
             Assert.True(GameRun.RunUntilScene(GameManager.SceneMainMenuName));
             Assert.Equal(AuthorizationKind.Facebook, GameManager.Instance.LoadConfiguration().Authorization);
 
@@ -148,6 +153,16 @@ namespace HoverKing.Tests
             // Past the cap the closed panel shows again and no request goes out (no new state comes back).
             var (advertisements, panel) = (owner.GetAdvertisements(), Field<AdvertisementDomainControl>(menu, "m_AdvertisementDomainControl"));
             panel.OnClickedExitButton();
+            menu.OnClickedAdvertisement();
+            Frames(50);
+            Assert.Same(advertisements, owner.GetAdvertisements());
+            Assert.True(panel.gameObject.activeInHierarchy);
+
+            // So too after a new start, whose main menu asks for the day's state.
+            Restart();
+            (menu, owner) = (Object.FindObjectOfType<MainMenuSceneControl>(), GameManager.Instance.GetOwnerGamer());
+            Assert.True(EngineHost.RunUntil(() => null != owner.GetAdvertisements(), 300));
+            (advertisements, panel) = (owner.GetAdvertisements(), Field<AdvertisementDomainControl>(menu, "m_AdvertisementDomainControl"));
             menu.OnClickedAdvertisement();
             Frames(50);
             Assert.Same(advertisements, owner.GetAdvertisements());

@@ -48,6 +48,8 @@ namespace GalroVan.HoverKing.Scenes
             socialForAndroid.gameObject.SetActive(true);
 
             // check advertisement
+            GameManager.Instance.MakeProgressCircle();
+            GameManager.Instance.Cosmos.RequestAdvertisementGet(ownerGamer.GetGuid(), OnDoItResponseAdvertisement);
             StartCoroutine(DoItAdvertisement());
         }
 
