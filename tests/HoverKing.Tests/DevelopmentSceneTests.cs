@@ -17,7 +17,7 @@ using Object = UnityEngine.Object;
 
 namespace HoverKing.Tests
 {
-    // The development scenes. Values that a scene file would hold are set on the scene's objects before they start.
+    // The development scenes, as example/'s scene list holds them.
     public class DevelopmentSceneTests : IDisposable
     {
         // The room is static: each test starts and ends with a new run's.
@@ -29,13 +29,12 @@ namespace HoverKing.Tests
         static bool Shows(int frames, GameObject o) => After(frames, () => o.activeInHierarchy);
 
         // After a start-up, a scene by name or from the development menu; a race room runs until the player's hover is made.
-        static T Open<T>(string scene, Action<T> setUp = null) where T : Object
+        static T Open<T>(string scene) where T : Object
         {
             GameRun.Start(ETutorialStatus.DefaultTutorialStatus, GameManager.SceneTutorialGameRoom);
             SceneManager.LoadScene(scene.StartsWith("On") ? DevelopmentMainMenuControl.SceneMainMenu : scene);
             typeof(DevelopmentMainMenuControl).GetMethod(scene)?.Invoke(Object.FindObjectOfType<DevelopmentMainMenuControl>(), null);
             var opened = Object.FindObjectOfType<T>();
-            setUp?.Invoke(opened);
             Assert.True(opened is not AbstractGameRoomControl room || EngineHost.RunUntil(() => room.OwnerHoverController != null, 200));
             return opened;
         }
@@ -69,16 +68,10 @@ namespace HoverKing.Tests
         [Fact]
         public void ItemRoomFiresAtTheRivalBoostsDamagesAndSwitchesCameras()
         {
-            // The scene leaves the target unset and has two cameras.
-            GameObject[] cams = null;
-            var room = Open<ItemGameRoomControl>("OnClicked_ItemGameRoom", r =>
-            {
-                r.targetHoverController = null;
-                cams = new[] { new GameObject { tag = "MainCamera" }, new GameObject() };
-                Set(r, "cameras", Array.ConvertAll(cams, c => c.AddComponent<Camera>()));
-            });
+            var room = Open<ItemGameRoomControl>("OnClicked_ItemGameRoom");
+            var cams = Field<Camera[]>(room, "cameras");
             room.OnClickedChangedCamera();
-            Assert.True(cams[1].activeInHierarchy && !cams[0].activeInHierarchy);
+            Assert.True(cams[1].gameObject.activeInHierarchy && !cams[0].gameObject.activeInHierarchy);
             // The rivals cycle; an item is fired at the chosen one.
             var rivals = new HoverController[4];
             for (int i = 0; i < 4; i++) { room.OnClicked_FindEnemy(); rivals[i] = room.targetHoverController; }
@@ -97,11 +90,8 @@ namespace HoverKing.Tests
         [Fact]
         public void DevelopmentTutorialStartsOverWithoutReporting()
         {
-            var room = Open<DevelopmentTutorialGameRoomControl>("OnClicked_TutorialGameRoom", r => Set(r, "m_MissileHoverRacePointPathId", 2));
-            Object.FindObjectOfType<GameCameraAnimEventListener>().OnComplatedAnim();
-            After(60, () => true);
-            room.OnClickedTutorialStart();
-            Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<RaceResultPanelControl>(), 2000));
+            var room = Open<DevelopmentTutorialGameRoomControl>("OnClicked_TutorialGameRoom");
+            TutorialTests.RaceThrough(room);
             room.OnClicked_RaceResultExit();
             var again = Object.FindObjectOfType<DevelopmentTutorialGameRoomControl>();
             Assert.True(again != room && again.isActiveAndEnabled);
@@ -116,11 +106,7 @@ namespace HoverKing.Tests
         {
             var control = Open<DevelopmentRaceRewardAnimControl>("OnClicked_RaceRewardAnimation");
             var board = Field<RaceRewardContentControl>(control, "raceRewardContentControl");
-            // The six rows.
-            var rows = new RaceRewardElementContentControl[6];
-            for (int i = 0; i < 6; i++)
-                rows[i] = Object.Instantiate(Field<Animator>(board, "winnerAnimator").gameObject).GetComponent<RaceRewardElementContentControl>();
-            Set(board, "m_Elements", rows);
+            var rows = Field<RaceRewardElementContentControl[]>(board, "m_Elements");
             control.OnClicked_ShowReward(3);
             for (int i = 0; i < 3; i++)
                 Assert.Equal(((i + 1).ToString(), "Development_" + (i + 1)), (Text(rows[i], "m_Rank"), Text(rows[i], "m_GamerName")));
@@ -152,8 +138,8 @@ namespace HoverKing.Tests
             var room = Open<DevelopmentRaceRecordingControl>("Dev_RaceRecording");
             var ui = Object.FindObjectOfType<Canvas>().GetComponent<CanvasGroup>();
             Assert.Equal(0f, ui.alpha);
-            Object.FindObjectOfType<GameCameraAnimEventListener>().OnComplatedAnim();
-            Assert.True(ui.alpha == 1f && !After(100, room.IsGameRoomStarted));
+            // The camera's fly-around ends with its clip's event.
+            Assert.True(EngineHost.RunUntil(() => ui.alpha == 1f, 400) && !After(100, room.IsGameRoomStarted));
             Input.SetKey(KeyCode.Q, true);
             Assert.True(After(1, () => room.ItemBoxes.Count == 4));
             // One countdown of four one-second steps; the first pickup clears every box.

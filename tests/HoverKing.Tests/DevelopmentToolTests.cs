@@ -73,16 +73,15 @@ namespace HoverKing.Tests
             Frames(40);
             Assert.Equal(0, canvas.childCount);
 
-            // The pressed button's label counts down under a progress circle, then comes back.
-            var label = new GameObject("Label").AddComponent<Text>();
-            label.text = "7";
-            EventSystem.current.SetSelectedGameObject(label.gameObject);
-            scene.OnClicked_MakeCircle(2);
+            // The pressed button's label counts down its seconds under a progress circle, then comes back.
+            var button = Object.FindObjectOfType<Example.UIAnimationScene>().GetComponentsInChildren<Button>().Single(b => b.GetComponentInChildren<Text>().text == "3");
+            var label = button.GetComponentInChildren<Text>();
+            button.onClick.Invoke();
             Frames(5);
             Func<bool> circle = () => All<Transform>().Any(t => t.name == "m_PrefabProgressCircle(Clone)");
-            Assert.Equal(("1", true), (label.text, circle()));
-            Frames(97);
-            Assert.Equal(("7", false), (label.text, circle()));
+            Assert.Equal(("2", true), (label.text, circle()));
+            Frames(147);
+            Assert.Equal(("3", false), (label.text, circle()));
         }
 
         [Fact]
@@ -91,9 +90,6 @@ namespace HoverKing.Tests
             var scene = Open<DevelopmentStorePurchaseControl>("Dev_StorePurchase");
             var sections = All<CanvasRenderer>().ToDictionary(s => s.name, s => s.gameObject);
             var names = new[] { "m_Diamonds", "m_Coins", "m_Batteries" };
-            // Two boards in the coin section, as the scene holds them: the first takes two offers, the second the rest.
-            foreach (var n in new[] { 2, 5 })
-                sections["m_Coins"].AddComponent<StorePurchaseBoard>().ElementMaxCount = n;
             Frames(20);
             Assert.Equal(new[] { true, false, false }, names.Select(n => sections[n].activeInHierarchy));
             scene.OnClicked_Coins();

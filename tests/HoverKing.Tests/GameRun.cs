@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -14,6 +15,7 @@ using GameServers;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Xunit;
 using Object = UnityEngine.Object;
 
 namespace HoverKing.Tests
@@ -92,33 +94,41 @@ namespace HoverKing.Tests
         }
     }
 
-    // What a garage scene file holds beside the placeholders: four section tabs, three race slots, two item product rows.
+    // The garage as its scene in example/ holds it: section tabs, race slots, the item dialog's rows, and the buttons.
     public static class GarageScene
     {
-        public static GarageSection[] s_Tabs;
-        public static OwnedConsumeItem[] s_Slots;
-        public static GarageElement[] s_Tiles;
+        static GarageRoomControl Garage => Object.FindObjectOfType<GarageRoomControl>();
+        public static GarageSection Tab(GarageSection.SectionKind kind) => GameRun.Field<List<GarageSection>>(Garage, "m_GarageSections").First(t => t.Kind == kind);
+        public static ConsumeItemElement[] Slots => GameRun.Field<ConsumeItemElement[]>(GameRun.Field<OwnedConsumeItemControl>(Garage, "m_OwnedConsumeItemControl"), "m_ConsumeItems");
+        public static GarageElement[] Rows => GameRun.Field<GarageElement[]>(GameRun.Field<ItemPurchaseControl>(Garage, "m_ItemPurchaseControl"), "m_Elements");
+        public static void Tap(string button) => GameRun.Field<GameObject>(Garage, button).GetComponent<Button>().onClick.Invoke();
 
-        public static void Fill()
-        {
-            var blank = GameRun.Named("m_ConsumeItemPrefab");
-            T[] Make<T>(int n) => Enumerable.Range(0, n).Select(i => Object.Instantiate(blank).GetComponent<T>()).ToArray();
-            s_Tabs = Make<GarageSection>(4);
-            for (int i = 0; i < 4; i++) s_Tabs[i].Kind = (GarageSection.SectionKind)(i + 1);
-            GameRun.Set(Object.FindObjectOfType<GarageRoomControl>(), "m_GarageSections", s_Tabs.ToList());
-            GameRun.Set(Object.FindObjectOfType<OwnedConsumeItemControl>(), "m_ConsumeItems", s_Slots = Make<OwnedConsumeItem>(3));
-            var box = Object.FindObjectOfType<ItemPurchaseControl>();
-            GameRun.Set(box, "m_Elements", s_Tiles = Make<GarageElement>(2));
-            GameRun.Set(box, "m_Payments", Make<InGamePayment>(2));
-        }
-
-        // The garage list's element of a garage purchase, not an item product row.
-        public static GarageElement Element(int garagePurchaseId) => Object.FindObjectsOfType<GarageElement>().First(e => e.GaragePurchase?.ID == garagePurchaseId && !s_Tiles.Contains(e));
+        // The garage list's element of a garage purchase, not an item dialog row.
+        public static GarageElement Element(int garagePurchaseId) => Object.FindObjectsOfType<GarageElement>().First(e => e.GaragePurchase?.ID == garagePurchaseId && !Rows.Contains(e));
 
         public static void Select(int garagePurchaseId)
         {
             Element(garagePurchaseId).ButtonPosition.onClick.Invoke();
             GameRun.Frames(3); // a hover's model loads
+        }
+
+        // Waits for a box of exactly that type to let its confirm button be pressed, and presses it.
+        public static void Confirm<T>() where T : AbstractMessageBox
+        {
+            Button button = null;
+            Assert.True(EngineHost.RunUntil(() => (button = Object.FindObjectsOfType<T>().FirstOrDefault(b => b.GetType() == typeof(T))?
+                .GetComponentsInChildren<Button>().First(b => b.name == "m_ConformButton"))?.interactable ?? false, 200));
+            button.onClick.Invoke();
+            GameRun.Frames(3);
+        }
+
+        public static void Buy(int garagePurchaseId)
+        {
+            Select(garagePurchaseId);
+            Assert.True(GameRun.Field<GameObject>(Garage, "m_Purchase").GetComponent<Button>().interactable);
+            Tap("m_Purchase");
+            Confirm<MessageBoxSelectionContent>();
+            Confirm<MessageBoxContent>();
         }
     }
 }

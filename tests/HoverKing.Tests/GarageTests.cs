@@ -22,8 +22,6 @@ namespace HoverKing.Tests
         static bool Shown(Component c, string name) => c.GetComponentsInChildren<Transform>().Any(t => t.name == name);
         static void Until(Func<bool> done) => Assert.True(EngineHost.RunUntil(done, 100));
 
-        static void FillScene(string scene) => Fill();
-
         // A new player, who may first buy the given garage purchases, opens the garage from the main menu.
         static void OpenGarage(params int[] owned)
         {
@@ -44,39 +42,15 @@ namespace HoverKing.Tests
                 Named("m_BackButton").GetComponent<Button>().onClick.Invoke();
                 Assert.True(GameRun.RunUntilScene(GameManager.SceneMainMenuName));
             }
-            EngineHost.SceneLoaded += FillScene;
-            try
-            {
-                Object.FindObjectOfType<MainMenuSceneControl>().OnClickedGarageButton();
-                Assert.True(GameRun.RunUntilScene(GameManager.SceneGarageName));
-            }
-            finally { EngineHost.SceneLoaded -= FillScene; }
+            Object.FindObjectOfType<MainMenuSceneControl>().OnClickedGarageButton();
+            Assert.True(GameRun.RunUntilScene(GameManager.SceneGarageName));
             Frames(5);
-        }
-
-        static void Confirm<T>() where T : AbstractMessageBox
-        {
-            Button button = null;
-            Assert.True(EngineHost.RunUntil(() => (button = Object.FindObjectsOfType<T>().FirstOrDefault(b => b.GetType() == typeof(T))?
-                .GetComponentsInChildren<Button>().First(b => b.name == "m_ConformButton"))?.interactable ?? false, 200));
-            button.onClick.Invoke();
-            Frames(3);
-        }
-
-        static void Buy(int garagePurchaseId)
-        {
-            Select(garagePurchaseId);
-            var purchase = Named("m_Purchase");
-            Assert.True(purchase.GetComponent<Button>().interactable);
-            purchase.GetComponent<InGamePayment>().OnClickedPurchase();
-            Confirm<MessageBoxSelectionContent>();
-            Confirm<MessageBoxContent>();
         }
 
         static void Equip(Func<bool> done)
         {
-            Assert.NotNull(Named("m_Equiped"));
-            Garage.OnClickedEquiped();
+            Assert.True(Named("m_Equiped").activeInHierarchy);
+            Tap("m_Equiped");
             Until(done);
         }
 
@@ -88,21 +62,33 @@ namespace HoverKing.Tests
             Assert.True(Shown(Element(801), "m_OwnedGameObj"));
             Equip(() => 1 == Gamer.CurrentHoverId);
 
-            s_Tabs[2].OnClicked(null);
+            Tab(GarageSection.SectionKind.SectionKindColors).OnClicked(null);
             Buy(811);
-            s_Tabs[1].OnClicked(null);
+            Tab(GarageSection.SectionKind.SectionKindParts).OnClicked(null);
             Buy(813);
             Assert.Equal(new[] { 201, 211 }, Gamer.Inventories.Parts.Select(part => part.ItemId));
 
-            s_Tabs[3].OnClicked(null);
+            Tab(GarageSection.SectionKind.SectionKindItems).OnClicked(null);
+            // The item dialog, opened a second time: one tap on a row asks once.
             Select(821);
-            Garage.OnClickedConsumeItemPurchase();
-            s_Tiles[1].ButtonPosition.onClick.Invoke();
+            Tap("m_ItemPurchase");
+            Object.FindObjectOfType<ItemPurchaseControl>().OnClickedExit();
+            Tap("m_ItemPurchase");
+            Rows[1].ButtonPosition.onClick.Invoke();
+            Frames(3);
+            Assert.Single(Object.FindObjectsOfType<MessageBoxSelectionContent>());
             Confirm<MessageBoxSelectionContent>();
             Confirm<MessageBoxContent>();
             Assert.Equal(5, Gamer.FindConsumeItem(401).ItemCount);
             Assert.Equal("5", Element(821).GetComponentsInChildren<Text>().First(t => t.name == "m_ItemCountText").text);
-            Assert.Equal(5000 - 1000 - 500 - 1000 - 400, Gamer.Wallet.Coin);
+            // The shield's dialog has the same rows.
+            Select(823);
+            Tap("m_ItemPurchase");
+            Rows[1].ButtonPosition.onClick.Invoke();
+            Confirm<MessageBoxSelectionContent>();
+            Confirm<MessageBoxContent>();
+            Assert.Equal(5, Gamer.FindConsumeItem(402).ItemCount);
+            Assert.Equal(5000 - 1000 - 500 - 1000 - 400 - 400, Gamer.Wallet.Coin);
         }
 
         [Fact]
@@ -110,7 +96,7 @@ namespace HoverKing.Tests
         {
             OpenGarage(801, 802);
             Equip(() => 1 == Gamer.CurrentHoverId);
-            s_Tabs[2].OnClicked(null);
+            Tab(GarageSection.SectionKind.SectionKindColors).OnClicked(null);
             Buy(811);
             Equip(() => Gamer.FindPart(201).Equiped);
             Buy(812);
@@ -119,7 +105,7 @@ namespace HoverKing.Tests
             Assert.Equal(new[] { 202 }, Gamer.GetEquipManager().GetEquipList().PartIds);
             Assert.True(Shown(Element(812), "m_EquipedGameObj"));
 
-            s_Tabs[0].OnClicked(null);
+            Tab(GarageSection.SectionKind.SectionKindHovers).OnClicked(null);
             Select(802);
             Equip(() => 2 == Gamer.CurrentHoverId);
             Assert.DoesNotContain(Gamer.Inventories.Parts, part => part.Equiped);
@@ -130,21 +116,21 @@ namespace HoverKing.Tests
         public void AConsumableGoesIntoARaceSlotOneRequestAtATimeAndComesOut()
         {
             OpenGarage(822, 823);
-            s_Tabs[3].OnClicked(null);
+            Tab(GarageSection.SectionKind.SectionKindItems).OnClicked(null);
             Select(821);
-            Garage.OnClickedEquiped();
+            Tap("m_Equiped");
             Element(823).ButtonPosition.onClick.Invoke();
-            Garage.OnClickedEquiped();
+            Tap("m_Equiped");
             Until(() => Gamer.FindConsumeItem(401).Equiped);
             Frames(5);
             Assert.False(Gamer.FindConsumeItem(402).Equiped);
-            Assert.Equal(401, s_Slots[0].ConsumeItemId());
+            Assert.Equal(401, Slots[0].ConsumeItemId());
 
             Reopen();
-            Assert.Equal(401, s_Slots[0].ConsumeItemId());
-            s_Slots[0].GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(401, Slots[0].ConsumeItemId());
+            Slots[0].GetComponent<Button>().onClick.Invoke();
             Until(() => !Gamer.FindConsumeItem(401).Equiped);
-            Assert.False(s_Slots[0].IsEquiped());
+            Assert.False(Slots[0].IsEquiped());
             Assert.Empty(Gamer.GetEquipManager().GetConsumeItems());
         }
 
@@ -153,7 +139,7 @@ namespace HoverKing.Tests
         {
             OpenGarage();
             Select(803);
-            Named("m_Purchase").GetComponent<InGamePayment>().OnClickedPurchase();
+            Tap("m_Purchase");
             Confirm<MessageBoxSelectionContent>();
             Frames(10);
             Assert.Empty(Gamer.Inventories.Hovers);

@@ -34,13 +34,6 @@ namespace HoverKing.Tests
         // Frames a millisecond of real time apart, so that the server's replies and countdowns come in.
         static void Wait(Func<bool> done) => Assert.True(EngineHost.RunUntil(() => { Thread.Sleep(1); return done(); }, 5000));
 
-        // What the race scene holds beside its placeholders: three slots in each item bar.
-        static OnlineRaceTests() => EngineHost.SceneLoaded += scene =>
-        {
-            foreach (var bar in Object.FindObjectsOfType<AbstractConsumeItemControl>().Where(bar => scene == "3.GameRoom.Port"))
-                Set(bar, "m_ConsumeItems", Enumerable.Range(0, 3).Select(i => new GameObject().AddComponent<OwnedConsumeItem>()).ToArray<ConsumeItemElement>());
-        };
-
         // A new player in the main menu who bought (for diamonds) and equipped hover 2, and the given items.
         static void Start(params int[] purchases)
         {
@@ -68,9 +61,7 @@ namespace HoverKing.Tests
                 Assert.True(GameRun.RunUntilScene(GameManager.SceneGameWaitRoomName));
                 EngineHost.RunFrame();
             }
-            var league = Find<WaitGameRoomContentControl>();
-            Set(league, "m_RaceLeagueId", raceLeagueId);
-            league.GetComponent<Button>().onClick.Invoke();
+            Object.FindObjectsOfType<WaitGameRoomContentControl>().Single(e => Field<int>(e, "m_RaceLeagueId") == raceLeagueId).GetComponent<Button>().onClick.Invoke();
         }
 
         [Fact]

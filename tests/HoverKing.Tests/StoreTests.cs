@@ -23,14 +23,11 @@ namespace HoverKing.Tests
             Frames(30);
         }
 
-        // A new run reaches the market through the main menu's shop button; each section panel holds a board
-        // of three tiles, as the scene does. Frames run past the tiles' one-second tap guard.
+        // A new run reaches the market through the main menu's shop button. Frames run past the tiles' one-second tap guard.
         static void OpenMarket()
         {
             StartMainMenu();
             UnityEngine.Object.FindObjectOfType<MainMenuSceneControl>().OnClickedShopButton();
-            foreach (string panel in new[] { "panelDiamonds", "panelCoins", "panelBatteries" })
-                Named(panel).GetComponent<StorePurchaseBoard>().ElementMaxCount = 3;
             Frames(60);
         }
 

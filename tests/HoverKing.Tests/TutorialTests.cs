@@ -29,41 +29,6 @@ namespace HoverKing.Tests
         static Button Shown(string name) => Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name && b.gameObject.activeInHierarchy && b.interactable);
         static bool Until(Func<bool> done, int frames = 200) => EngineHost.RunUntil(done, frames);
 
-        // What the garage's scene file holds beside placeholders: prompts hidden, then the garage's rows.
-        static void FillGarage(string scene)
-        {
-            if (scene != GameManager.SceneTutorialGarageName)
-                return;
-            foreach (var prompt in Prompts)
-                prompt.SetActive(false);
-            Fill();
-        }
-
-        static void StartGarage(ETutorialStatus status)
-        {
-            EngineHost.SceneLoaded += FillGarage;
-            try { GameRun.Start(status, GameManager.SceneTutorialGarageName); }
-            finally { EngineHost.SceneLoaded -= FillGarage; }
-        }
-
-        static void Confirm(int boxes = 1)
-        {
-            for (int i = 0; i < boxes; i++)
-            {
-                Button button = null;
-                Assert.True(Until(() => null != (button = Shown("m_ConformButton"))));
-                button.onClick.Invoke();
-                Frames(3);
-            }
-        }
-
-        static void Buy(int id)
-        {
-            Select(id);
-            Object.FindObjectsOfType<InGamePayment>().First(p => p.name == "m_Purchase").OnClickedPurchase();
-            Confirm(2);
-        }
-
         // Waits for the step's prompt, closes it, does the step and closes the tutorial reward: the status moves on one.
         static void Step(string step, Action doIt)
         {
@@ -71,8 +36,48 @@ namespace HoverKing.Tests
             Assert.True(Until(() => Prompt(Garage, step).activeInHierarchy), step);
             typeof(TutorialGarageRoomControl).GetMethod("OnClickedTutorial" + step).Invoke(Garage, null);
             doIt();
-            Confirm();
+            Confirm<MessageBoxContent>();
             Assert.Equal(before + 1, Status);
+        }
+
+        // The tutorial race from the camera's fly-around to the result, each lesson's prompt answered as it shows;
+        // the missile and shield come out of their slots. Gives the lessons taught.
+        internal static List<string> RaceThrough(TutorialGameRoomControl room)
+        {
+            // The camera's fly-around ends (its clip's event) with the start prompt; a tap in the prompt's lockout is ignored.
+            var start = Prompt(room, "Start");
+            Assert.True(Until(() => start.activeInHierarchy, 400));
+            room.OnClickedTutorialStart();
+            Assert.True(start.activeInHierarchy);
+            Assert.True(Until(() => { if (start.activeInHierarchy) room.OnClickedTutorialStart(); return !start.activeInHierarchy; }));
+            Assert.True(Until(room.IsGameRoomStarted, 300));
+            Assert.Equal(4, Object.FindObjectsOfType<ItemBoxObject>().Length);
+
+            // Each lesson's prompt shows as the hovers reach its area; the player answers it.
+            var ui = Object.FindObjectOfType<GameRoomHoverControl>();
+            var items = ui.GetUnOwnedConsumeItemControl();
+            var boost = Object.FindObjectOfType<BoostButton>();
+            var lessons = new Dictionary<string, Action>
+            {
+                ["Movement"] = () => ui.OnClickedLeftPointerDown(null),
+                ["DescriptItemBox"] = room.OnClickedItemBoxDescription,
+                ["ConsumeItemEquipment"] = () => { Assert.True(items.FindOrdered(401) > 0); room.OnClickedWeaponEquipment(); },
+                ["UseShield"] = () => { Assert.True(items.FindOrdered(402) > 0); room.OnClickedUseShield(); },
+                ["Boost"] = () => boost.OnPointerDown(null),
+            };
+            var taught = new List<string>();
+            Assert.True(Until(() =>
+            {
+                ui.OnClickedLeftPointerUp(null);
+                boost.OnPointerUp(null);
+                foreach (var (name, answer) in lessons.Where(l => Prompt(room, l.Key).activeInHierarchy))
+                {
+                    if (!taught.Contains(name)) taught.Add(name);
+                    answer();
+                }
+                return null != Shown("btnExit");
+            }, 3000));
+            return taught;
         }
 
         [Fact]
@@ -83,46 +88,13 @@ namespace HoverKing.Tests
             // The AI racers: three on start points and the missile target.
             Assert.True(Until(() => 4 == Object.FindObjectsOfType<HoverController>().Count(h => h.OwnerGamer?.GetGamerKind() == Gamer.EGamerKind.AI)));
 
-            // The camera's fly-around ends (its animation event); a tap in the prompt's lockout is ignored.
-            Object.FindObjectOfType<GameCameraAnimEventListener>().OnComplatedAnim();
-            var start = Prompt(room, "Start");
-            room.OnClickedTutorialStart();
-            Assert.True(start.activeInHierarchy);
-            Assert.True(Until(() => { if (start.activeInHierarchy) room.OnClickedTutorialStart(); return !start.activeInHierarchy; }));
-            Assert.True(Until(room.IsGameRoomStarted, 300));
-            Assert.Equal(4, Object.FindObjectsOfType<ItemBoxObject>().Length);
-
-            // Each lesson's prompt shows as the hovers reach its area; the player answers it.
-            var ui = Object.FindObjectOfType<GameRoomHoverControl>();
-            var boost = Object.FindObjectOfType<BoostButton>();
-            var lessons = new Dictionary<string, Action>
-            {
-                ["Movement"] = () => ui.OnClickedLeftPointerDown(null),
-                ["DescriptItemBox"] = room.OnClickedItemBoxDescription,
-                ["ConsumeItemEquipment"] = room.OnClickedWeaponEquipment,
-                ["UseShield"] = room.OnClickedUseShield,
-                ["Boost"] = () => boost.OnPointerDown(null),
-            };
-            var taught = new List<string>();
-            Button exit = null;
-            Assert.True(Until(() =>
-            {
-                ui.OnClickedLeftPointerUp(null);
-                boost.OnPointerUp(null);
-                foreach (var (name, answer) in lessons.Where(l => Prompt(room, l.Key).activeInHierarchy))
-                {
-                    if (!taught.Contains(name)) taught.Add(name);
-                    answer();
-                }
-                return null != (exit = Shown("btnExit"));
-            }, 3000));
-            Assert.Equal(lessons.Keys, taught);
-            // One box was collected, the rest taken away; its missile and shield were used.
+            Assert.Equal(new[] { "Movement", "DescriptItemBox", "ConsumeItemEquipment", "UseShield", "Boost" }, RaceThrough(room));
+            var items = Object.FindObjectOfType<GameRoomHoverControl>().GetUnOwnedConsumeItemControl();
+            // One box was collected, the rest taken away; its missile and shield went into slots and were used from them.
             Assert.Empty(Object.FindObjectsOfType<ItemBoxObject>());
-            var items = ui.GetUnOwnedConsumeItemControl();
-            Assert.Equal(0, items.FindOrdered(401) + items.FindOrdered(402));
+            Assert.DoesNotContain(Field<ConsumeItemElement[]>(items, "m_ConsumeItems"), slot => slot.IsEquiped());
 
-            exit.onClick.Invoke();
+            Shown("btnExit").onClick.Invoke();
             Assert.True(Until(() => null != Shown("m_ConformButton")));
             Assert.Equal(ETutorialStatus.ComplatedTutorialGame, Status);
             Assert.Equal(GameRun.Server.StartingWallet.Coin + 1000, GameManager.Instance.GetOwnerGamer().Wallet.Coin);
@@ -137,19 +109,20 @@ namespace HoverKing.Tests
         [Fact]
         public void TutorialGarageTakesEachStepInOrderThenGivesTheAchievementAndTheMainMenu()
         {
-            StartGarage(ETutorialStatus.ComplatedTutorialGame);
+            GameRun.Start(ETutorialStatus.ComplatedTutorialGame, GameManager.SceneTutorialGarageName);
             Step("HoverGet", () => Buy(801));
-            Step("HoverEquip", Garage.OnClickedEquiped);
-            Step("PartGet", () => { s_Tabs[2].OnClicked(null); Buy(811); });
+            Step("HoverEquip", () => Tap("m_Equiped"));
+            Step("PartGet", () => { Tab(GarageSection.SectionKind.SectionKindColors).OnClicked(null); Buy(811); });
             Step("ItemGet", () =>
             {
-                s_Tabs[3].OnClicked(null);
+                Tab(GarageSection.SectionKind.SectionKindItems).OnClicked(null);
                 Select(821);
-                Garage.OnClickedConsumeItemPurchase();
-                s_Tiles[1].ButtonPosition.onClick.Invoke();
-                Confirm(2);
+                Tap("m_ItemPurchase");
+                Rows[1].ButtonPosition.onClick.Invoke();
+                Confirm<MessageBoxSelectionContent>();
+                Confirm<MessageBoxContent>();
             });
-            Step("ItemEquip", Garage.OnClickedEquiped);
+            Step("ItemEquip", () => Tap("m_Equiped"));
             Assert.True(Until(() => Prompt(Garage, "Complated").activeInHierarchy));
             Assert.Contains("Social.ReportProgress: YOUR_TUTORIAL_ACHIEVEMENT_ID 100", Console(Garage.OnClickedTutorialComplated));
             Assert.True(GameRun.RunUntilScene(GameManager.SceneMainMenuName, 500));
@@ -158,7 +131,7 @@ namespace HoverKing.Tests
         [Fact]
         public void AReturningAccountComesBackToItsStepAndAStepOutOfOrderIsNotSent()
         {
-            StartGarage(ETutorialStatus.ComplatedTutorialEquipHover);
+            GameRun.Start(ETutorialStatus.ComplatedTutorialEquipHover, GameManager.SceneTutorialGarageName);
             Assert.True(Until(() => Prompt(Garage, "PartGet").activeInHierarchy));
             Assert.Single(Prompts, p => p.activeInHierarchy);
 
