@@ -35,6 +35,7 @@ namespace Example
                 new[] { typeof(AuthorizationServices) },
                 new[] { typeof(GameAssetsManager), typeof(GameAssetBundleManager), typeof(LocalizeManager) },
                 new[] { typeof(GameVersionControl) },
+                new[] { typeof(GameVersionScene) },
             };
             scenes[GameManager.SceneLoadingName] = new[] { new[] { typeof(LoadSceneControl) } };
             scenes[GameManager.SceneTutorialGameRoom] = Race([typeof(TutorialGameRoomControl)], [typeof(Canvas), typeof(CanvasGroup)], [typeof(TutorialRaceScene)]);
@@ -92,6 +93,12 @@ namespace Example
             foreach (var f in declaring.GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
                 if (f.FieldType == typeof(GameObject) && f.Name.StartsWith("m_Tutorial")) ((GameObject)f.GetValue(control)).SetActive(false);
         }
+    }
+
+    // The first scene: the market box prefab's title names its localisation key.
+    public class GameVersionScene : SceneContent
+    {
+        void Awake() => Set(Get<GameObject>(FindObjectOfType<GameManager>(), "m_PrefabMessageBoxMarket").GetComponent<MessageBoxMarket>(), "LocalizationName", "STR_INSUFFICIENT_COST");
     }
 
     // Every race scene: three slots in each item bar, and the camera's fly-around clip, whose event ends the intro.

@@ -45,7 +45,7 @@ namespace HoverKing.Tests
             foreach (var click in typeof(MessageBoxSceneControl).GetMethods().Where(m => m.Name.StartsWith("OnClicked")))
                 click.Invoke(scene, null);
             Frames(60);
-            var kinds = All<MonoBehaviour>().GroupBy(b => b.GetType().Name).ToDictionary(g => g.Key, g => g.Count());
+            var kinds = All<MonoBehaviour>().Where(b => b.name != "m_PrefabMessageBoxMarket").GroupBy(b => b.GetType().Name).ToDictionary(g => g.Key, g => g.Count());
             Assert.Equal(new[] { 1, 1, 1, 5, 4 }, new[] { "MessageBox", "MessageBoxSelection", "MessageBoxSelectionContent", "MessageBoxContent", "MessageBoxMarket" }.Select(k => kinds[k]));
             // Product 311 gives 100 diamonds; the doubled purchase shows twice that.
             Assert.Equal(new[] { "100", "200" }, All<MessageBoxContent>().Where(b => Texts(b).Contains("Reward")).Select(b => Texts(b)[0]).OrderBy(t => t));

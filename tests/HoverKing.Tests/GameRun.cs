@@ -71,6 +71,9 @@ namespace HoverKing.Tests
 
         public static void Frames(int count) => EngineHost.RunUntil(() => false, count);
 
+        // The market boxes shown: not the box prefab, which the first scene's component gives its title's key.
+        public static MessageBoxMarket[] MarketBoxes() => Object.FindObjectsOfType<MessageBoxMarket>().Where(m => m.name != "m_PrefabMessageBoxMarket").ToArray();
+
         public static GameObject Named(string name) => Object.FindObjectsOfType<GameObject>().FirstOrDefault(o => o.name == name);
 
         // A field of the object's class or of a class it derives from, public or not: what a scene file sets.

@@ -73,7 +73,7 @@ namespace HoverKing.Tests
             int battery = Owner.Wallet.Battery;
             Enter(2);
             EngineHost.RunFrame();
-            Assert.NotNull(Find<MessageBoxMarket>());
+            Assert.Single(MarketBoxes());
             Assert.Null(Game.Columbus);
 
             Enter(1);

@@ -111,16 +111,13 @@ namespace HoverKing.Tests
         public void TooLittleCurrencyOpensTheMarketBoxWhoseCheapestCoveringPackIsBought()
         {
             OpenMarket();
-            // The box's prefab names its title format; an unknown name comes back as the format itself.
-            var prefab = Named("m_PrefabMessageBoxMarket").GetComponent<MessageBoxMarket>();
-            Set(prefab, "LocalizationName", "{0}{1}");
             var coinPack = Section("m_Coin", "panelCoins")[2];
 
             Tap(coinPack);
 
-            var box = UnityEngine.Object.FindObjectsOfType<MessageBoxMarket>().Single(m => m != prefab);
+            var box = MarketBoxes().Single();
             Assert.Null(One<MessageBoxSelectionContent>());
-            Assert.Equal("<b><color=red>400</color></b> DIAMOND", Child(box, "m_TitleText").GetComponent<Text>().text);
+            Assert.Equal("Not enough <b><color=red>400</color></b> DIAMOND", Child(box, "m_TitleText").GetComponent<Text>().text);
             var required = Child(box, "m_Required").GetComponentInChildren<StorePurchaseComponent>();
             Assert.NotNull(Child(box, "m_Recommand").GetComponentInChildren<StorePurchaseComponent>());
 
@@ -135,7 +132,7 @@ namespace HoverKing.Tests
         {
             OpenMarket();
             GameManager.Instance.CreateMessageBoxMarket(EResourceKind.Coin, 6000, 11000, new Wallet { Diamond = 50, Coin = 5000 }, null);
-            var box = One<MessageBoxMarket>();
+            var box = MarketBoxes().Single();
             Frames(60);
 
             // The 12000 coin pack costs 100 diamonds, so the 100 diamond pack is offered.
@@ -149,7 +146,7 @@ namespace HoverKing.Tests
             // With the diamonds, the coin pack itself is offered.
             GameManager.Instance.CreateMessageBoxMarket(EResourceKind.Coin, 6000, 11000, Wallet, null);
             Frames(60);
-            Tap(Child(One<MessageBoxMarket>(), "m_Required").GetComponentInChildren<StorePurchaseComponent>());
+            Tap(Child(MarketBoxes().Single(), "m_Required").GetComponentInChildren<StorePurchaseComponent>());
             Press(One<MessageBoxSelectionContent>(), "m_ConformButton");
             Assert.Equal(100, Wallet.Diamond);
             Assert.Equal(17000, Wallet.Coin);
