@@ -280,8 +280,8 @@ namespace GalroVan.HoverKing.Managers
         private void Start()
         {
             // Localization is looked up in Start, not Awake, so the component's own Awake has
-            // already run. A duplicate destroyed in Awake is not yet gone by the time its Start
-            // runs, and would still reach this line.
+            // already run. A duplicate destroyed in Awake gets no Start, so it never reaches this
+            // line.
             localizeManager = GetComponent<LocalizeManager>();
             LoadGameAssets();
         }
