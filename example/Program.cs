@@ -38,7 +38,7 @@ namespace Example
                 new[] { typeof(GameVersionScene) },
             };
             scenes[GameManager.SceneLoadingName] = new[] { new[] { typeof(LoadSceneControl) } };
-            scenes[GameManager.SceneTutorialGameRoom] = Race([typeof(TutorialGameRoomControl)], [typeof(Canvas), typeof(CanvasGroup)], [typeof(TutorialRaceScene)]);
+            scenes[GameManager.SceneTutorialGameRoom] = Race([typeof(TutorialGameRoomControl)], [typeof(Canvas), typeof(CanvasGroup)], [typeof(TutorialRaceScene), typeof(CameraIntroScene)]);
             scenes[GameManager.SceneTutorialGarageName] = new[] { new[] { typeof(TutorialGarageRoomControl) }, new[] { typeof(GarageScene) } };
             scenes[GameManager.SceneMainMenuName] = new[] { new[] { typeof(MainMenuSceneControl) }, new[] { typeof(Canvas), typeof(MainMenuOptionsContentControl) }, new[] { typeof(MainMenuScene) } };
             // The race slots start before the garage, which puts the equipped consumables into them as it starts.
@@ -50,11 +50,11 @@ namespace Example
             scenes[DevelopmentMainMenuControl.SceneAuthenticate] = new[] { new[] { typeof(AuthenticationControl) } };
             scenes[DevelopmentMainMenuControl.SceneItemGameRoom] = Race([typeof(ItemGameRoomControl)], [typeof(ItemRoomScene)]);
             scenes[DevelopmentMainMenuControl.SceneMessageBox] = new[] { new[] { typeof(MessageBoxSceneControl) } };
-            scenes[DevelopmentMainMenuControl.SceneTutorialGameRoom] = Race([typeof(DevelopmentTutorialGameRoomControl)], [typeof(Canvas), typeof(CanvasGroup)], [typeof(TutorialRaceScene)]);
+            scenes[DevelopmentMainMenuControl.SceneTutorialGameRoom] = Race([typeof(DevelopmentTutorialGameRoomControl)], [typeof(Canvas), typeof(CanvasGroup)], [typeof(TutorialRaceScene), typeof(CameraIntroScene)]);
             scenes[DevelopmentMainMenuControl.SceneRaceRewardAnimation] = new[] { new[] { typeof(DevelopmentRaceRewardAnimControl) }, new[] { typeof(RaceRewardAnimationScene) } };
             // Development scenes that no code opens by name: named after their controls.
             scenes["Dev_HoverControlRoom"] = Race([typeof(HoverControllorGameRoomControl)]);
-            scenes["Dev_RaceRecording"] = Race([typeof(DevelopmentRaceRecordingControl)], [typeof(Canvas), typeof(CanvasGroup)]);
+            scenes["Dev_RaceRecording"] = Race([typeof(DevelopmentRaceRecordingControl)], [typeof(Canvas), typeof(CanvasGroup)], [typeof(CameraIntroScene)]);
             scenes["Dev_RaceResult"] = new[] { new[] { typeof(DevelopmentRaceResultControl) }, new[] { typeof(Canvas) } };
             scenes["Dev_MainMenuOptions"] = new[] { new[] { typeof(DevelopmentMainMenuOptionsControl) }, new[] { typeof(MainMenuOptionsContentControl) },
                 new[] { typeof(Canvas) }, new[] { typeof(GameManager) } };
@@ -80,7 +80,7 @@ namespace Example
             for (var t = o.GetType(); ; t = t.BaseType)
                 if (t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is { } f) return f;
         }
-        protected static T Get<T>(object o, string field) => (T)Info(o, field).GetValue(o);
+        public static T Get<T>(object o, string field) => (T)Info(o, field).GetValue(o);
         protected static void Set(object o, string field, object value) => Info(o, field).SetValue(o, value);
 
         // Copies of the blank prefab under the parent, each with its T.
@@ -101,16 +101,20 @@ namespace Example
         void Awake() => Set(Get<GameObject>(FindObjectOfType<GameManager>(), "m_PrefabMessageBoxMarket").GetComponent<MessageBoxMarket>(), "LocalizationName", "STR_INSUFFICIENT_COST");
     }
 
-    // Every race scene: three slots in each item bar, and the camera's fly-around clip, whose event ends the intro.
+    // Every race scene: three slots in each item bar.
     public class RaceScene : SceneContent
     {
-        const float IntroSeconds = 3f;
-
         void Awake()
         {
             foreach (var bar in FindObjectsOfType<AbstractConsumeItemControl>())
                 Set(bar, "m_ConsumeItems", Slots(3, bar));
         }
+    }
+
+    // The race scenes that open with the camera's fly-around: its clip's event ends the intro after the clip's length.
+    public class CameraIntroScene : SceneContent
+    {
+        const float IntroSeconds = 3f;
 
         IEnumerator Start()
         {

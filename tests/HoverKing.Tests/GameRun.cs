@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Facebook.Unity;
 using Firebase;
 using Firebase.Auth;
@@ -76,14 +75,8 @@ namespace HoverKing.Tests
 
         public static GameObject Named(string name) => Object.FindObjectsOfType<GameObject>().FirstOrDefault(o => o.name == name);
 
-        // A field of the object's class or of a class it derives from, public or not: what a scene file sets.
-        static FieldInfo Info(object o, string name)
-        {
-            for (var t = o.GetType(); ; t = t.BaseType)
-                if (t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly) is { } f) return f;
-        }
-        public static T Field<T>(object o, string name) => (T)Info(o, name).GetValue(o);
-        public static void Set(object o, string name, object value) => Info(o, name).SetValue(o, value);
+        // A field of the object's class or of a class it derives from, public or not, read as example/ reads it.
+        public static T Field<T>(object o, string name) => Example.SceneContent.Get<T>(o, name);
         public static void Click(object o, string button) => Field<Button>(o, button).onClick.Invoke();
 
         // What the engine and the game write to the console while act runs (OpenURL, Social, logs when enabled).
