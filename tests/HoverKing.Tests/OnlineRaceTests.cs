@@ -86,6 +86,17 @@ namespace HoverKing.Tests
             Field<System.Net.Sockets.Socket>(Game.Columbus, "m_Socket").Close();
             Assert.True(GameRun.RunUntilScene(GameManager.SceneMainMenuName));
             Assert.Null(Game.Columbus);
+
+            // So does the server closing the player's session, and the game runs on.
+            Enter(1);
+            Wait(() => Room?.OwnerHoverController != null);
+            foreach (object session in Field<System.Collections.IList>(Server, "m_Sessions").Cast<object>().ToArray())
+                if (Field<object>(session, "Player") is object player && Field<string>(player, "Uid") == Owner.GetGuid())
+                    Field<System.Net.Sockets.TcpClient>(session, "Client").Close();
+            Assert.True(GameRun.RunUntilScene(GameManager.SceneMainMenuName));
+            EngineHost.RunUntil(() => { Thread.Sleep(1); return false; }, 300);
+            Assert.Equal(GameManager.SceneMainMenuName, Scene);
+            Assert.Null(Game.Columbus);
         }
 
         [Fact]

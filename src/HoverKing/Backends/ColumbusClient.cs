@@ -317,11 +317,10 @@ namespace GalroVan.HoverKing.Backends
             try
             {
                 bytesRead = socket.EndReceive(ar);
-                // A zero-byte read normally means the peer closed; here the receive is simply
-                // restarted, and closure is left to the Connected check in DoItSocketProcesser.
+                // A zero-byte read means the peer closed; no new receive is started, and closure
+                // is left to the Connected check in DoItSocketProcesser.
                 if (0 >= bytesRead)
                 {
-                    StartReceive(socket, state);
                     return;
                 }
             }
