@@ -105,6 +105,8 @@ namespace HoverKing.Tests
             // Shield and bomb are equipped; the item box on the way gives a missile.
             Start(823, 824);
             Server.WaitGameRoomSeconds = 2;
+            // The countdown holds both hovers at the start while the rival's points and position come in.
+            Server.CountdownSeconds = 2;
             // A rival in league 1 through the game's own Columbus client.
             var rival = new GameObject().AddComponent<ColumbusClient>();
             Object.DontDestroyOnLoad(rival.gameObject);
@@ -120,7 +122,7 @@ namespace HoverKing.Tests
             IEnumerable<byte[]> Got(PacketID id) => got.Where(g => g.Id == id).Select(g => g.Body);
             Enter(1);
             HoverController other = null;
-            Wait(() => Room != null && Room.IsGameRoomStarted() && (other = Object.FindObjectsOfType<HoverController>().FirstOrDefault(h => h.OwnerGamer is OtherGamer)) != null);
+            Wait(() => Room?.OwnerHoverController != null && (other = Object.FindObjectsOfType<HoverController>().FirstOrDefault(h => h.OwnerGamer is OtherGamer)) != null);
             var me = Room.OwnerHoverController;
             string mine = me.OwnerGamer.GetGuid();
             Assert.Equal((its, -2f), (other.OwnerGamer.GetGuid(), me.transform.position.x));
@@ -132,9 +134,13 @@ namespace HoverKing.Tests
             var missile = Slots<UnOwnedConsumeItemControl>()[0];
             // The rival's messages come over the server in real time; its position comes after its points.
             Wait(() => 120 == (int)Math.Round(other.transform.position.z));
+            // Held past the item box until the missile comes, however late the server's reply is handled.
+            Wait(() => me.transform.position.z > 75);
+            me.Freeze(true, false);
             Wait(() => missile.IsEquiped());
             Assert.Equal((2, 120), (me.CurrentRank, (int)Math.Round(other.transform.position.z)));
             missile.GetComponent<Button>().onClick.Invoke();
+            me.Freeze(false, false);
             Wait(() => me.CurrentRank == 1);
             foreach (var slot in Slots<OwnedConsumeItemControl>().Reverse())
                 slot.GetComponent<Button>().onClick.Invoke();
