@@ -194,12 +194,12 @@ namespace GalroVan.HoverKing.Backends
         private bool IsError(string url, bool bNetworkError, long responseCode, string errormessage, DoResponse doResponse)
         {
             HttpStatusCode httpStatusCode = (HttpStatusCode) responseCode;
-            // Only a network error or 400, 404, 500 or 503 count as failure. Every other code,
-            // redirects and other 4xx/5xx included, is passed on as success.
+            // A network error or any 4xx/5xx code counts as failure; 400, 404, 500 and 503 are named
+            // among them. Every other code is passed on as success.
             if (bNetworkError || httpStatusCode == HttpStatusCode.NotFound ||
                 httpStatusCode == HttpStatusCode.BadRequest ||
                 httpStatusCode == HttpStatusCode.InternalServerError ||
-                httpStatusCode == HttpStatusCode.ServiceUnavailable)
+                httpStatusCode == HttpStatusCode.ServiceUnavailable || 400 <= responseCode)
             {
                 Debug.LogError(string.Format("{0} request is error, message : {1}", url, errormessage));
                 doResponse?.Invoke(false, responseCode, errormessage);
