@@ -32,7 +32,7 @@ namespace HoverKing.Tests
         static ConsumeItemElement[] Slots<T>() where T : Object => Field<ConsumeItemElement[]>(Find<T>(), "m_ConsumeItems");
 
         // Frames a millisecond of real time apart, so that the server's replies and countdowns come in.
-        static void Wait(Func<bool> done) => Assert.True(EngineHost.RunUntil(() => { Thread.Sleep(1); return done(); }, 5000));
+        static void Wait(Func<bool> done, int frames = 5000) => Assert.True(EngineHost.RunUntil(() => { Thread.Sleep(1); return done(); }, frames));
 
         // A new player in the main menu who bought (for diamonds) and equipped hover 2, and the given items.
         static void Start(params int[] purchases)
@@ -87,16 +87,28 @@ namespace HoverKing.Tests
             Assert.True(GameRun.RunUntilScene(GameManager.SceneMainMenuName));
             Assert.Null(Game.Columbus);
 
-            // So does the server closing the player's session, and the game runs on.
+            // So does the server closing the player's session, at once rather than at the next heartbeat, and the game runs on.
             Enter(1);
             Wait(() => Room?.OwnerHoverController != null);
             foreach (object session in Field<System.Collections.IList>(Server, "m_Sessions").Cast<object>().ToArray())
                 if (Field<object>(session, "Player") is object player && Field<string>(player, "Uid") == Owner.GetGuid())
                     Field<System.Net.Sockets.TcpClient>(session, "Client").Close();
-            Assert.True(GameRun.RunUntilScene(GameManager.SceneMainMenuName));
+            Wait(() => Scene == GameManager.SceneMainMenuName, 60);
             EngineHost.RunUntil(() => { Thread.Sleep(1); return false; }, 300);
             Assert.Equal(GameManager.SceneMainMenuName, Scene);
             Assert.Null(Game.Columbus);
+
+            // A Columbus that refuses the connection ends it too, and one whose host is not found fails to connect.
+            using (var down = GameServers.GameServer.Start())
+            {
+                Field<System.Net.Sockets.TcpListener>(down, "m_Tcp").Stop();
+                Environment.SetEnvironmentVariable("HURBBLE_ADDRESS", down.HurbbleAddress);
+                try { Enter(1); Wait(() => Scene == GameManager.SceneMainMenuName && Game.Columbus == null); }
+                finally { Environment.SetEnvironmentVariable("HURBBLE_ADDRESS", Server.HurbbleAddress); }
+            }
+            var columbus = new GameObject().AddComponent<ColumbusClient>();
+            columbus.ServiceElement = new ServiceElement { ServiceAddress = "tcp://columbus.invalid:1" };
+            Assert.False(columbus.Connect(null));
         }
 
         [Fact]

@@ -106,9 +106,9 @@ namespace GalroVan.HoverKing.Backends
                     else return false;
                 } 
             }
-            catch (UriFormatException ex)
+            catch (Exception ex)
             {
-                Debug.LogError(String.Format("ColumbusClient, Uri parse is failed. Address : {0}, Error : {1}", m_ServiceElement.ServiceAddress, ex));
+                Debug.LogError(String.Format("ColumbusClient, Uri parse or address lookup is failed. Address : {0}, Error : {1}", m_ServiceElement.ServiceAddress, ex));
                 return false;
             }
             try
@@ -208,6 +208,8 @@ namespace GalroVan.HoverKing.Backends
         {
             m_DisconnectMessage = string.Format("Connect Error. Error :{0}", message);
             m_IsDisconnected = true;
+            m_ConnectErrorMessage = message;
+            m_IsConnectError = true;
         }
         protected void OnSent(int bytesSent)
         {
@@ -317,10 +319,11 @@ namespace GalroVan.HoverKing.Backends
             try
             {
                 bytesRead = socket.EndReceive(ar);
-                // A zero-byte read means the peer closed; no new receive is started, and closure
-                // is left to the Connected check in DoItSocketProcesser.
+                // A zero-byte read means the peer closed; no new receive is started, and the close
+                // is reported like a read error, for DoItSocketProcesser to disconnect.
                 if (0 >= bytesRead)
                 {
+                    OnReadError("Connection is closed by the peer.");
                     return;
                 }
             }
@@ -382,12 +385,13 @@ namespace GalroVan.HoverKing.Backends
                     // retried on a later pass, once more bytes have been appended.
                     if (buffers.Length - completedBufferCount < packetSize) break;
                     // The length covers its own 2 bytes plus the 4-byte packet ID, so anything
-                    // under 6 cannot hold a header; parsing stops here and the bytes before this
-                    // frame are still removed below.
+                    // under 6 cannot hold a header; parsing stops here, and this frame and all
+                    // after it, which can no longer be told apart, are removed below.
                     if (2 + 4 > packetSize)
                     {
                         FirebaseAnalytics.LogEvent(FirebaseEvents.ReadBufferError, FirebaseEvents.ParamsSize, packetSize);
                         OnReadError("Received Packet Size is smaller than header");
+                        completedBufferCount = buffers.Length;
                         break;
                     }
 
@@ -614,7 +618,7 @@ namespace GalroVan.HoverKing.Backends
             float seconds = 0.0f;
             while (true)
             {
-                if (false == m_IsConnected)
+                if (false == m_IsConnected && false == m_IsConnectError)
                 {
                     yield return null;
                     continue;
