@@ -160,23 +160,25 @@ namespace GalroVan.HoverKing.Backends
                 Debug.LogError("AuthorizationServices, configuration message is error.");
             }
 
-            // Only Facebook, Anonymous and PlayGames pick a route here. Any other kind leaves
-            // bSuccess false and goes to the Play Games attempt below.
-            switch (configuration.Authorization)
+            // Only Facebook, Anonymous and PlayGames pick a route here. Any other kind, or no
+            // configuration, leaves bSuccess false and goes to the Play Games attempt below.
+            bool bReported = false;
+            OnDoItAuthenticated onReported = (bool bResult, string error) => { bReported = true; onDoItAuthenticated?.Invoke(bResult, error); };
+            switch (configuration?.Authorization)
             {
                 case AuthorizationKind.Facebook:
-                    bSuccess = await SigninFirebaseFacebook(onDoItAuthenticated);
+                    bSuccess = await SigninFirebaseFacebook(onReported);
                     break;
 
                 case AuthorizationKind.Anonymous:
                 case AuthorizationKind.PlayGames:
-                    bSuccess = await DoItFirebase(onDoItAuthenticated);
+                    bSuccess = await DoItFirebase(onReported);
                     break;
             }
 
-            // When the chosen method reports false, Play Games sign-in is tried. For Anonymous and
-            // PlayGames this is a second attempt through the same path.
-            if (bSuccess == false)
+            // When the chosen method fails without reporting, Play Games sign-in is tried. For
+            // Anonymous and PlayGames this is a second attempt through the same path.
+            if (bSuccess == false && bReported == false)
             {
                 await DoItFirebase(onDoItAuthenticated);
             }
@@ -262,6 +264,8 @@ namespace GalroVan.HoverKing.Backends
             if(firebaseUser == null)
             {
                 Debug.LogError("AuthorizationService, Firebase is not logged in.");
+                // No token: the server refuses the request, so its caller hears of the failure.
+                return string.Empty;
             }
 
             return await firebaseUser.TokenAsync(false);
