@@ -74,6 +74,7 @@ namespace GalroVan.HoverKing
         private Image m_SplashBackground = null;
 
         private float m_Seconds = 0f;
+        private IEnumerator m_Appear;
         private Color m_SplashImageColor;
         private AuthorizationProcessKind m_Process = AuthorizationProcessKind.AuthorizationInitialize;
 
@@ -97,7 +98,7 @@ namespace GalroVan.HoverKing
 
             m_GameVersionText.text = "Client : " + Application.version;
 
-            StartCoroutine(DoItAppear());
+            StartCoroutine(m_Appear = DoItAppear());
 
             StartCoroutine(CheckNextScene());
         }
@@ -307,7 +308,7 @@ namespace GalroVan.HoverKing
 
         /// <summary>
         /// Fades the splash in from alpha 0 to at least 1 over m_AppearSeconds. It runs alongside
-        /// CheckNextScene and shares m_Seconds with the fade-out.
+        /// CheckNextScene and shares m_Seconds with the fade-out, which stops it.
         /// </summary>
         private IEnumerator DoItAppear()
         {
@@ -326,8 +327,8 @@ namespace GalroVan.HoverKing
 
         private IEnumerator DoItDisAppear()
         {
-            // Resets the shared timer. If the fade-in is still running, it will see this reset
-            // value.
+            // Stops a fade-in that is still running, then resets the shared timer.
+            StopCoroutine(m_Appear);
             m_Seconds = 0f;
 
             // Fills the bar completely before the fade. SetAuthorizationProcess never reaches 1

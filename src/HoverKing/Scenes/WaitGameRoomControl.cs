@@ -242,8 +242,7 @@ namespace GalroVan.HoverKing.Scenes
                 return;
             }
 
-            // Unlike the two checks above, this box has no main-menu fallback when Columbus is
-            // null.
+            // Like the two checks above, this box goes back to the main menu when Columbus is null.
             if (cosmosServiceUnavailable.Elements.Count <= 0)
             {
                 Debug.LogError("Columbus Service is not available.");
@@ -258,6 +257,10 @@ namespace GalroVan.HoverKing.Scenes
                         {
                             columbus.DisConnectSocket(DisconnectKind.ConnectError);
                         }
+                        else
+                        {
+                            GameManager.Instance.OnClickedGotoMainMenu();
+                        }
                     });
                 return;
             }
@@ -271,22 +274,21 @@ namespace GalroVan.HoverKing.Scenes
             var sortedElements = elements.OrderBy(item => rand.Next()).ToList();
 
             var optimizeElement = sortedElements[0];
-            // This is not a full minimum search: it stops at the first server lighter than the
-            // first shuffled one. Example: loads 5,3,1 pick 3, not 1.
+            // The least loaded server is picked. Example: loads 5,3,1 pick 1.
             for (int ix = 1; ix < sortedElements.Count; ++ix)
             {
                 if (optimizeElement.GamerCount > sortedElements[ix].GamerCount)
                 {
                     optimizeElement = sortedElements[ix];
-                    break;
                 }
             }
 
             ColumbusClient columbusClient = GameManager.Instance.Columbus;
-            // Only logged; the next lines still use Columbus and throw if it is null.
+            // With no Columbus (the player has left), there is nothing to connect.
             if (null == columbusClient)
             {
                 Debug.LogError("Columbus is null.");
+                return;
             }
 
             SetProcessName("DES_FINDED_PLANETS_MOVE");
