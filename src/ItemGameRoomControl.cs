@@ -103,11 +103,11 @@ public class ItemGameRoomControl : AbstractGameRoomControl
             {
                 Backends.Protocols.Games.EquipList             equipList = new Backends.Protocols.Games.EquipList();
                 // Start positions beyond the hover list get a random hover; Random.Range with ints
-                // excludes the upper bound, so the last hover is never chosen here.
+                // excludes the upper bound, so any hover of the list may be chosen here.
                 if (hoverItems.Count > i)
                     equipList.HoverId = hoverItems[i].ID;
                 else
-                    equipList.HoverId = hoverItems[ Random.Range(0, hoverItems.Count - 1)].ID;
+                    equipList.HoverId = hoverItems[ Random.Range(0, hoverItems.Count)].ID;
 
                 if (raceStartPoints.Count <= i)
                 {

@@ -174,15 +174,18 @@ namespace GalroVan.HoverKing
                     if (bBoosting)
                     {
                         GameManager.Instance.PlayAudioEffect(m_AudioBooster);
-                        // While boosting the cap rises 30%, from 190 to 247 km/h.
-                        SetLimitMaxSpeed(m_BaseMaxSpeed * 1.3f);
+                        // While boosting the cap rises 30%, from 190 to 247 km/h; a damage cap
+                        // stays until it ends, which then restores the cap for the boost.
+                        if (!m_bDamaged)
+                            SetLimitMaxSpeed(m_BaseMaxSpeed * 1.3f);
                         GetHover().BoosterStart();
                     }
                     else
                     {
                         GameManager.Instance.PlayAudioEffectStop();
                         GetHover().BoosterEnd();
-                        SetLimitMaxSpeed(m_BaseMaxSpeed);
+                        if (!m_bDamaged)
+                            SetLimitMaxSpeed(m_BaseMaxSpeed);
                     }
                 }
 
@@ -438,7 +441,7 @@ namespace GalroVan.HoverKing
         {
             m_bDamaged = true;
             // Caps speed at 5 km/h for 1.5 s of unscaled fixed time, then restores the base cap,
-            // not the boosted one.
+            // or the boosted one while boosting.
             SetLimitMaxSpeed(5f);
             float seconds = 0f;
             while (seconds < 1.5f)
@@ -447,7 +450,7 @@ namespace GalroVan.HoverKing
                 yield return new WaitForFixedUpdate();
             }
 
-            SetLimitMaxSpeed(m_BaseMaxSpeed);
+            SetLimitMaxSpeed(m_Motor.boosting ? m_BaseMaxSpeed * 1.3f : m_BaseMaxSpeed);
             m_bDamaged = false;
             m_bExplosion = false;
         }
@@ -473,6 +476,10 @@ namespace GalroVan.HoverKing
             if (FinishMilliSeconds == 0 && 0 < other.FinishMilliSeconds)
             {
                 return 1;
+            }
+            if (0 < FinishMilliSeconds && other.FinishMilliSeconds == 0)
+            {
+                return -1;
             }
             if (0 < FinishMilliSeconds && 0 < other.FinishMilliSeconds)
             {

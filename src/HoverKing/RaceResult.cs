@@ -204,9 +204,9 @@ namespace GalroVan.HoverKing
         /// <param name="newSeconds"></param>
         private void OnUpdated_Seconds(int newSeconds)
         {
-            // Milliseconds are formatted as a time of day, so 12345 shows as "12.345"; the seconds
-            // field wraps every minute.
-            txtSeconds.text = DateTimeOffset.FromUnixTimeMilliseconds(newSeconds).DateTime.ToString("s.fff");
+            // Milliseconds are formatted as a time of day, so 12345 shows as "12.345" and 72345,
+            // a minute or more, as "1:12.345".
+            txtSeconds.text = DateTimeOffset.FromUnixTimeMilliseconds(newSeconds).DateTime.ToString(60000 > newSeconds ? "s.fff" : "m:ss.fff");
         }
 
         /// <summary>

@@ -172,7 +172,8 @@ namespace GalroVan.HoverKing.Games
 
 		/// <summary>
 		/// Homes toward the destination: t grows by fixedDeltaTime over DurationSeconds, so the
-		/// lerp reaches the target at t = 1; it stops early once CanExplosion holds.
+		/// lerp reaches the target at t = 1; it stops early once CanExplosion holds. Like the owned
+		/// ride, it spends the item's life time, and it stops when that runs out.
 		/// </summary>
 		protected IEnumerator DoItExecuteFollow ()
 		{
@@ -184,7 +185,7 @@ namespace GalroVan.HoverKing.Games
 			Transform trDest = dest.gameObject.transform;
 			Vector3 currentPos = this.gameObject.transform.position;
 			float t = 0.0f;
-			while (t < 1.0f)
+			while (t < 1.0f && 0.0f < lifeSeconds)
 			{
 				Vector3 relativePos = dest.gameObject.transform.position - tr.position;
 				Quaternion rotation = Quaternion.LookRotation(relativePos);
@@ -193,6 +194,7 @@ namespace GalroVan.HoverKing.Games
 
 				
 				t += Time.fixedDeltaTime / Properties.DurationSeconds;
+				lifeSeconds -= Time.fixedDeltaTime;
 				this.gameObject.transform.position = Vector3.Lerp(this.gameObject.transform.position, dest.gameObject.transform.position, t);
 				yield return new WaitForFixedUpdate();
 

@@ -51,10 +51,10 @@ namespace GalroVan.HoverKing.Games
 		protected GameObject m_Starter;
 
 		/// <summary>
-		/// Holds at most one created object per EquipKind; RemovePart destroys and clears entries
-		/// before new ones are added.
+		/// Holds the created objects per EquipKind, one per equip location; RemovePart destroys and
+		/// clears entries before new ones are added.
 		/// </summary>
-		private Dictionary<EquipKind, GameObject> m_CreatedParts = new Dictionary<EquipKind, GameObject>();
+		private Dictionary<EquipKind, List<GameObject>> m_CreatedParts = new Dictionary<EquipKind, List<GameObject>>();
 
 		public void Start ()
 		{
@@ -95,9 +95,9 @@ namespace GalroVan.HoverKing.Games
 
 		private IEnumerator OnDoItCloseStarter ()
 		{
-			float seconds = 0.0f;
-			// The countdown starts at zero, so the loop body never runs and the starter is closed
-			// on the coroutine's first step.
+			// Shown through the race's countdown, which RaceStart's callers start with it: four
+			// one-second steps.
+			float seconds = 4.0f;
 			while (0.0f < seconds)
 			{
 				seconds -= Time.unscaledDeltaTime;
@@ -228,6 +228,7 @@ namespace GalroVan.HoverKing.Games
 								if (null == asset)
 								{
 									Debug.LogError(string.Format("Assetbundle is not found. Assetbundle Id : {0}", assetbundle.ID));
+									return;
 								}
 
 								Material[] materials = renderer.materials;
@@ -283,11 +284,13 @@ namespace GalroVan.HoverKing.Games
 			{
 				if (true == m_CreatedParts.ContainsKey(kind))
 				{
-					GameObject obj = m_CreatedParts[kind];
-					if (null != obj)
+					foreach (GameObject obj in m_CreatedParts[kind])
 					{
-						Debug.Log(string.Format("Hover, Remove Part, HoverName : {0}", obj.name));
-						GameObject.Destroy(obj);
+						if (null != obj)
+						{
+							Debug.Log(string.Format("Hover, Remove Part, HoverName : {0}", obj.name));
+							GameObject.Destroy(obj);
+						}
 					}
 
 					m_CreatedParts.Remove(kind);
@@ -296,16 +299,16 @@ namespace GalroVan.HoverKing.Games
 		}
 
 		/// <summary>
-		/// Keeps the first object per kind; with several locations, only the first instance is
-		/// recorded and later ones are not removed by RemovePart.
+		/// Records every object per kind, so that RemovePart removes the instance at each location.
 		/// </summary>
 		private void AddPart(PartItem partItem, GameObject createdPartObject)
 		{
 			if (false == m_CreatedParts.ContainsKey(partItem.Equip))
 			{
-				Debug.Log(string.Format("Hover, Add Part, HoverName : {0}", createdPartObject.name));
-				m_CreatedParts[partItem.Equip] = createdPartObject;
+				m_CreatedParts[partItem.Equip] = new List<GameObject>();
 			}
+			Debug.Log(string.Format("Hover, Add Part, HoverName : {0}", createdPartObject.name));
+			m_CreatedParts[partItem.Equip].Add(createdPartObject);
 		}
 	}
 }

@@ -180,6 +180,7 @@ namespace GalroVan.HoverKing.Race
 			// The managers' lookup tables are cleared to match the destroyed objects.
 			GetStartPositionManager().Remove();
 			GetRoadManager().Remove();
+			m_ItemBoxs.Clear();
 			m_FinishPosition = null;
 		}
 
@@ -244,7 +245,7 @@ namespace GalroVan.HoverKing.Race
 				// Each waypoint is linked from the one made just before it, so the path order in
 				// the data is the route order.
 				RacePoint beforeRacePoint = null;
-				if (0 < GetRoadManager().transform.childCount) {
+				if (0 < i) {
 					// Index i - 1 holds the previous waypoint only when the road manager has no
 					// children other than the waypoints built in this loop.
 					var beforeObject = GetRoadManager().transform.GetChild(i - 1);

@@ -282,9 +282,10 @@ namespace GalroVan.HoverKing.Scenes
         }
 
         private AbstractConsumeItem MakeBoom(GameObject missilePrefab, HoverController sourceHover, HoverController destHover, int consumeItemId, long createdItemId) {
-            // Unlike missile and shield, a bomb has no fallback object, so a null prefab is passed
-            // straight to Instantiate.
-            GameObject createdBoom = GameObject.Instantiate(missilePrefab, sourceHover.transform.position + sourceHover.MissileLocation, sourceHover.transform.rotation);
+            // Like missile and shield, a bomb without a prefab gets a bare named object.
+            GameObject createdBoom = null != missilePrefab
+                ? GameObject.Instantiate(missilePrefab, sourceHover.transform.position + sourceHover.MissileLocation, sourceHover.transform.rotation)
+                : new GameObject(string.Format("Bomb_{0}", createdItemId));
 
             Bomb bomb = createdBoom.AddComponent<Bomb>();
             AbstractConsumeItem.CreatedItemArgments createItemArgments = new AbstractConsumeItem.CreatedItemArgments() {
@@ -333,8 +334,8 @@ namespace GalroVan.HoverKing.Scenes
             }
 
             // If no racer has a lower rank, forwardHoverController is still null at this point and
-            // the log line dereferences it.
-            Debug.Log(string.Format("AbstractGameRoomControl, Forward Hover is found. Gamer : {0}", forwardHoverController.OwnerGamer.GetGuid()));
+            // null is returned.
+            Debug.Log(string.Format("AbstractGameRoomControl, Forward Hover is found. Gamer : {0}", forwardHoverController?.OwnerGamer.GetGuid()));
             return forwardHoverController;
         }
 
@@ -365,7 +366,7 @@ namespace GalroVan.HoverKing.Scenes
                 }
             }
 
-            Debug.Log(string.Format("AbstractGameRoomControl, Backward Hover is found. Gamer : {0}", backwardHoverController.OwnerGamer.GetGuid()));
+            Debug.Log(string.Format("AbstractGameRoomControl, Backward Hover is found. Gamer : {0}", backwardHoverController?.OwnerGamer.GetGuid()));
             return backwardHoverController;
         }
 
@@ -396,7 +397,7 @@ namespace GalroVan.HoverKing.Scenes
             // The appear effect is parented to the item, so it moves with the item and is
             // destroyed along with it.
             CreateParticle(OwnerHoverController.OwnerGamer, effectId, (Gamer gamer, GameObject praticlePrefab) => {
-                GameObject createdParticle = GameObject.Instantiate(praticlePrefab, destHover.transform.position, Quaternion.identity, item.transform);
+                GameObject createdParticle = GameObject.Instantiate(praticlePrefab, (destHover ? destHover.transform : item.transform).position, Quaternion.identity, item.transform);
                 var mainParticle =  createdParticle.GetComponent<ParticleSystem>();
                 if(null != mainParticle) {
                     // Destroy is delayed by the effect's duration. With no root ParticleSystem,
@@ -426,9 +427,9 @@ namespace GalroVan.HoverKing.Scenes
                 // or negative effect id skips both the effect and the explosion.
                 destHover?.Explosion();
                 GameObject createdParticle = null;
-                // Only missiles and bombs spawn an explosion particle. Other categories return
-                // before any object is created.
-                if(item.GetCategories() == EItemCategories.Missile || item.GetCategories() == EItemCategories.Bomb) 
+                // Only missiles and bombs on a destination spawn an explosion particle. Other
+                // categories return before any object is created.
+                if(destHover && (item.GetCategories() == EItemCategories.Missile || item.GetCategories() == EItemCategories.Bomb))
                     createdParticle = GameObject.Instantiate(praticlePrefab, destHover.transform.position, Quaternion.identity);
                 if(null == createdParticle)
                     return;

@@ -107,8 +107,8 @@ namespace GalroVan.HoverKing.Scenes
 			{
 				Debug.LogError("FinishEffect is not set.");
 			}
-			// Every environment whose course id differs is turned off. The loop stops at the first
-			// match that has an object, so environments after it are left as they are.
+			// Every environment whose course id differs is turned off, and each match with an
+			// object is turned on.
 			finishEffect?.SetActive(false);
 
 			// Turn on the environment for the corresponding race course.
@@ -126,7 +126,6 @@ namespace GalroVan.HoverKing.Scenes
 				{
 					Debug.Log(string.Format("RaceGameRoomControl, Environment is activated. Course Id : {0}", raceEnvironment.CourseId));
 					raceEnvironment.m_Enviroment.SetActive(true);
-					break;
 				}
 			}
 		}

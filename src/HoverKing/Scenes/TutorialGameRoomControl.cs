@@ -229,10 +229,9 @@ namespace GalroVan.HoverKing.Scenes
                 for (int idx = 0; idx < m_AIHoverCount; ++idx)
                 {
                     EquipList randEqi = new EquipList();
-                    // Unity's integer Random.Range excludes the upper bound, so with "Count - 1"
-                    // the last hover in the list is never picked; with 3 hovers only indices 0 and
-                    // 1 come up. A list of one hover gives Range(0, 0), which returns 0.
-                    rand = UnityEngine.Random.Range(0, hovers.Count - 1);
+                    // Unity's integer Random.Range excludes the upper bound, so "Count" picks any
+                    // hover in the list; with 3 hovers indices 0, 1 and 2 come up.
+                    rand = UnityEngine.Random.Range(0, hovers.Count);
                     randEqi.HoverId = hovers[rand].ID;
                     if (startPoints.Count <= idx)
                     {
@@ -601,7 +600,7 @@ namespace GalroVan.HoverKing.Scenes
                 // Entering the shield area fires the player's own missile item from the missile
                 // hover at the player, so the shield prompt has an incoming threat. This needs
                 // m_CreatedMissileHover to exist.
-                CreateItem(m_CreatedMissileHover.OwnerGamer, m_MissileItemId, m_CreatedItemIdGenerator += 1, destOwnerGamer.GetGuid(), (Gamer gamer, AbstractConsumeItem item) =>
+                CreateItem(m_CreatedMissileHover.OwnerGamer, m_MissileItemId, m_CreatedItemIdGenerator++, destOwnerGamer.GetGuid(), (Gamer gamer, AbstractConsumeItem item) =>
                 {
                     if (destOwnerGamer == OwnerHoverController.OwnerGamer)
                     {

@@ -161,6 +161,12 @@ namespace GalroVan.HoverKing.UserInterfaces
         public void ActivateMovement(bool bMovement)
         {
             m_bCanMovement = bMovement;
+            // A steer button held when movement is switched off is let go.
+            if (false == bMovement)
+            {
+                m_bPressLeft = m_bPressRight = false;
+                m_PressTime = 0;
+            }
         }
 
         /// <summary>
@@ -210,8 +216,8 @@ namespace GalroVan.HoverKing.UserInterfaces
 
         public void OnClickedLeftPointerDown(BaseEventData eventData)
         {
-            // While movement is off, presses and releases are ignored; a button held when movement
-            // is switched off keeps its pressed flag until a release arrives with movement on.
+            // While movement is off, presses and releases are ignored; switching movement off lets
+            // go of a held button.
             if(false == m_bCanMovement)
             {
                 return;

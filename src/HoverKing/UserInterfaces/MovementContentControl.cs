@@ -25,17 +25,21 @@ namespace GalroVan.HoverKing.UserInterfaces
         }
 
         /// <summary>
-        /// The callback parameter is never stored, so onDoItClickedMovement stays null.
+        /// The callback runs each frame a steer button is held.
         /// </summary>
         public void Initalize(HoverController hoverController, OnDoItClickedMovement onDoItClickedMovement, bool bCanMovement = false)
         {
             SetMovement(bCanMovement);
             ownerHoverController = hoverController;
+            this.onDoItClickedMovement = onDoItClickedMovement;
         }
 
         public void SetMovement(bool bCanMovement)
         {
             this.bCanMovement = bCanMovement;
+            // Switching movement off lets go of a held button.
+            if (false == bCanMovement)
+                pressValue = 0;
         }
         
         public void OnClicked_LeftPointerDown(BaseEventData eventData)

@@ -25,6 +25,9 @@ namespace GalroVan.HoverKing.UserInterfaces.Games
         public void Active(bool bBoost)
         {
             m_bCanBoost = bBoost;
+            // Disabling lets go of a held boost.
+            if (false == bBoost)
+                m_bBoost = false;
         }
         #region [EventTrigger에서 호출하는 이벤트. 인스펙터의 EventTigger에서 On Pointer Down, Up을 설정하자.]
         public void OnPointerDown(BaseEventData eventData)
@@ -34,8 +37,8 @@ namespace GalroVan.HoverKing.UserInterfaces.Games
                 Debug.LogWarning("BoostButton, Can not used Boost Button.");
                 return;
             }
-            // While boosting is disabled, releases are ignored too, so a held boost stays on until
-            // a release arrives with boosting on.
+            // While boosting is disabled, releases are ignored too; disabling lets go of a held
+            // boost.
             m_bBoost = true;
         }
 
