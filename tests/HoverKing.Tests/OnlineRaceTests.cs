@@ -114,7 +114,8 @@ namespace HoverKing.Tests
             foreach (PacketID id in Enum.GetValues(typeof(PacketID)))
                 rival.RegisterPackProc(id, body => got.Add((id, body)));
             rival.RegisterPackProc(PacketID.GameRoomCreatedNoti, body => rival.SendMessage(PacketID.GamerEnter, new GamerEnterMessage()));
-            rival.RegisterPackProc(PacketID.GamerEnter, body => rival.SendMessage(PacketID.GamerEnterComplated, new GamerEnterComplatedMessage()));
+            bool entered = false;
+            rival.RegisterPackProc(PacketID.GamerEnter, body => entered = true);
             rival.ServiceElement = new ServiceElement { ServiceAddress = "tcp://127.0.0.1:" + Server.TcpPort };
             rival.Connect(() => rival.SendMessage(PacketID.RegisterGamer, new RegisterGamerMessage { CosmosUid = Owner.GetGuid(), RaceLeagueId = 1 }));
             Wait(() => got.Count > 0);
@@ -122,8 +123,12 @@ namespace HoverKing.Tests
             IEnumerable<byte[]> Got(PacketID id) => got.Where(g => g.Id == id).Select(g => g.Body);
             Enter(1);
             HoverController other = null;
-            Wait(() => Room?.OwnerHoverController != null && (other = Object.FindObjectsOfType<HoverController>().FirstOrDefault(h => h.OwnerGamer is OtherGamer)) != null);
+            Wait(() => entered && Room?.OwnerHoverController != null && (other = Object.FindObjectsOfType<HoverController>().FirstOrDefault(h => h.OwnerGamer is OtherGamer)) != null);
             var me = Room.OwnerHoverController;
+            // Until the rival is ready there is no countdown and no rank: a bomb tapped now finds no one behind and stays.
+            Slots<OwnedConsumeItemControl>()[1].GetComponent<Button>().onClick.Invoke();
+            Assert.True(Slots<OwnedConsumeItemControl>()[1].IsEquiped());
+            rival.SendMessage(PacketID.GamerEnterComplated, new GamerEnterComplatedMessage());
             string mine = me.OwnerGamer.GetGuid();
             Assert.Equal((its, -2f), (other.OwnerGamer.GetGuid(), me.transform.position.x));
 

@@ -98,6 +98,9 @@ namespace HoverKing.Tests
             third.FinishMilliSeconds = 1000;
             order.Sort();
             Assert.Equal(third, order[0]);
+            // And when it is the one compared, as in the next sort.
+            order.Sort();
+            Assert.Equal(new[] { third, second, first }, order);
         }
     }
 }
