@@ -10,6 +10,7 @@ using GalroVan.HoverKing.Backends.Protocols.Games;
 using GalroVan.HoverKing.Games;
 using GalroVan.HoverKing.Scenes;
 using GalroVan.HoverKing.UserInterfaces;
+using GalroVan.HoverKing.UserInterfaces.Games;
 using GalroVan.HoverKing.UserInterfaces.GameWaitRoom;
 using GalroVan.HoverKing.Utils.MessageParser;
 using UnityEngine;
@@ -102,8 +103,8 @@ namespace HoverKing.Tests
         [Fact]
         public void TheRaceSendsMovesAndPointsAppliesTheRivalsAndFiresItemsByRank()
         {
-            // Shield and bomb are equipped; the item box on the way gives a missile.
-            Start(823, 824);
+            // Shield and five bombs are equipped; the item box on the way gives a missile.
+            Start(823, 826);
             Server.WaitGameRoomSeconds = 2;
             // The countdown holds both hovers at the start while the rival's points and position come in.
             Server.CountdownSeconds = 2;
@@ -139,6 +140,17 @@ namespace HoverKing.Tests
             var missile = Slots<UnOwnedConsumeItemControl>()[0];
             // The rival's messages come over the server in real time; its position comes after its points.
             Wait(() => 120 == (int)Math.Round(other.transform.position.z));
+            // The rival ahead bombs the player: the hit caps the speed at 5 km/h, a boost then too, and the boost's cap follows.
+            rival.SendMessage(PacketID.GamerUsedItem, new GamerUsedItemMessage { ConsumeItemId = 403, IsOwned = true, DestSessionUid = mine });
+            Wait(() => me.IsDamaged);
+            var boost = Find<BoostButton>();
+            boost.OnPointerDown(null);
+            Wait(() => me.Parent.engine.boosting);
+            EngineHost.RunFrame();
+            Assert.Equal(5, me.MaxSpeed());
+            Wait(() => !me.IsDamaged);
+            Assert.Equal(247, me.MaxSpeed());
+            boost.OnPointerUp(null);
             // Held past the item box until the missile comes, however late the server's reply is handled.
             Wait(() => me.transform.position.z > 75);
             me.Freeze(true, false);
@@ -149,9 +161,9 @@ namespace HoverKing.Tests
             Wait(() => me.CurrentRank == 1);
             foreach (var slot in Slots<OwnedConsumeItemControl>().Reverse())
                 slot.GetComponent<Button>().onClick.Invoke();
-            Wait(() => Got(PacketID.GamerUsedItemNoti).Count() == 3 && !Slots<OwnedConsumeItemControl>()[0].IsEquiped());
+            Wait(() => Got(PacketID.GamerUsedItemNoti).Count() == 4 && !Slots<OwnedConsumeItemControl>()[0].IsEquiped());
 
-            Assert.Equal(new[] { (401, its, mine), (403, its, mine), (402, mine, mine) },
+            Assert.Equal(new[] { (403, mine, its), (401, its, mine), (403, its, mine), (402, mine, mine) },
                 Got(PacketID.GamerUsedItemNoti).Select(GamerUsedItemNotiMessage.Parser.ParseFrom).Select(i => (i.ConsumeItemId, i.DestSessionUid, i.OwnerSessionUid)));
             Assert.Equal(new[] { 1, 2 }, Got(PacketID.GamerPassRacePointNoti).Select(b => GamerPassRacePointNotiMessage.Parser.ParseFrom(b).RacePointId).Take(2));
             Assert.True(GamerMovementNotiMessage.Parser.ParseFrom(Got(PacketID.GamerMovementNoti).Last()).Movement.Position.Z > 100);
