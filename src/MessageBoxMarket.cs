@@ -46,7 +46,7 @@ public class MessageBoxMarket : MonoBehaviour
 		iTween.ScaleFrom(m_Content, iTween.Hash(
             "scale"     , Vector3.zero,
             "time"      , 1.0f,
-            "easyType"  , iTween.EaseType.easeOutElastic));
+            "easetype"  , iTween.EaseType.easeOutElastic));
         
         if(null != m_AudioClipAppear)
         {
@@ -85,7 +85,8 @@ public class MessageBoxMarket : MonoBehaviour
     /// <summary>
     /// Each loop follows a chain of payments. If the chosen item's payment can't be covered by the
     /// wallet and isn't a store payment, it searches again for the payment currency's own
-    /// shortfall. No matching product gives a null item, and a cycle of payments never ends.
+    /// shortfall. No matching product gives a null item, which ends the search with nothing to
+    /// offer; a cycle of payments never ends.
     /// </summary>
     private void DrawContents(EResourceKind kind, int insufficientCost, Wallet wallet)
     {
@@ -103,7 +104,7 @@ public class MessageBoxMarket : MonoBehaviour
                 if(findPayment == false)
                 {
                     required = GetRecommandStorePurchase(checkKind, checkCost, wallet, false);
-                    if( PurchaseVerify.HasWallet(wallet, required.PaymentItem) == true || required.PaymentItem.PaymentKind == GalroVan.HoverKing.Backends.Protocols.Cosmos.ePaymentKind.PaymentStore)
+                    if( null == required || PurchaseVerify.HasWallet(wallet, required.PaymentItem) == true || required.PaymentItem.PaymentKind == GalroVan.HoverKing.Backends.Protocols.Cosmos.ePaymentKind.PaymentStore)
                     {
                         findPayment = true;
                     }
@@ -126,7 +127,7 @@ public class MessageBoxMarket : MonoBehaviour
                 if(findPayment == false)
                 {
                     recommand = GetRecommandStorePurchase(checkKind, checkCost, wallet, true);
-                    if( PurchaseVerify.HasWallet(wallet, recommand.PaymentItem) == true || recommand.PaymentItem.PaymentKind == GalroVan.HoverKing.Backends.Protocols.Cosmos.ePaymentKind.PaymentStore)
+                    if( null == recommand || PurchaseVerify.HasWallet(wallet, recommand.PaymentItem) == true || recommand.PaymentItem.PaymentKind == GalroVan.HoverKing.Backends.Protocols.Cosmos.ePaymentKind.PaymentStore)
                     {
                         findPayment = true;
                     }
@@ -205,10 +206,15 @@ public class MessageBoxMarket : MonoBehaviour
     }
 
     /// <summary>
-    /// Throws if item is null.
+    /// Draws nothing if item is null.
     /// </summary>
     private void CreateStorePurchase(Transform transform, RecommandStorePurchaseItem item)
     {
+        if (null == item)
+        {
+            return;
+        }
+
         GameObject go = Instantiate(m_PrefabStorePurchaseElement, transform);
         StorePurchaseComponent storePurchaseItem = go.GetComponent<StorePurchaseComponent>();
         

@@ -150,6 +150,14 @@ namespace HoverKing.Tests
             Press(One<MessageBoxSelectionContent>(), "m_ConformButton");
             Assert.Equal(100, Wallet.Diamond);
             Assert.Equal(17000, Wallet.Coin);
+
+            // A shortfall bigger than every pack shows the box with nothing to buy.
+            MarketBoxes().Single().OnClicked_Exit();
+            Frames(1);
+            GameManager.Instance.CreateMessageBoxMarket(EResourceKind.Coin, 150000, 167000, Wallet, null);
+            var none = MarketBoxes().Single();
+            Assert.Equal("Not enough <b><color=red>150,000</color></b> COIN", Child(none, "m_TitleText").GetComponent<Text>().text);
+            Assert.Empty(none.GetComponentsInChildren<StorePurchaseComponent>());
         }
 
         [Fact]
