@@ -168,9 +168,10 @@ namespace GalroVan.HoverKing
         /// <summary>
         /// 에니메이션 중 변경된 수량을 표시한다.
         /// </summary>
-        /// <param name="newCount"></param>
-        void OnUpdateDiamondCount(int newCount)
+        /// <param name="value">iTween tweens the integer bounds as floats and sends a float.</param>
+        void OnUpdateDiamondCount(float value)
         {
+            int newCount = Mathf.RoundToInt(value);
             m_DiamondText.text = newCount.ToString();
             // The base follows the animated value, so a tween interrupted midway restarts from the
             // shown number.
@@ -213,9 +214,10 @@ namespace GalroVan.HoverKing
         /// <summary>
         /// 에니메이션 중 변경된 수량을 표시한다.
         /// </summary>
-        /// <param name="newCount"></param>
-        void OnUpdateCoinCount(int newCount)
+        /// <param name="value">iTween tweens the integer bounds as floats and sends a float.</param>
+        void OnUpdateCoinCount(float value)
         {
+            int newCount = Mathf.RoundToInt(value);
             m_CoinText.text = newCount.ToString();
             m_BaseCoinCount = newCount;
         }
@@ -256,9 +258,10 @@ namespace GalroVan.HoverKing
         /// <summary>
         /// 에니메이션 중 변경된 수량을 표시한다.
         /// </summary>
-        /// <param name="newCount"></param>
-        void OnUpdateBatteryCount(int newCount)
+        /// <param name="value">iTween tweens the integer bounds as floats and sends a float.</param>
+        void OnUpdateBatteryCount(float value)
         {
+            int newCount = Mathf.RoundToInt(value);
             // The capacity of 50 shown here must match the full-battery check in
             // CalculateBatteryRecharge.
             m_BatteryText.text = string.Format("{0} / 50", newCount.ToString());

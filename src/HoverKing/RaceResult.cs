@@ -201,9 +201,10 @@ namespace GalroVan.HoverKing
         /// <summary>
         /// 경과 시간(밀리초)을 표시한다.
         /// </summary>
-        /// <param name="newSeconds"></param>
-        private void OnUpdated_Seconds(int newSeconds)
+        /// <param name="value">iTween tweens the integer bounds as floats and sends a float.</param>
+        private void OnUpdated_Seconds(float value)
         {
+            int newSeconds = Mathf.RoundToInt(value);
             // Milliseconds are formatted as a time of day, so 12345 shows as "12.345"; the seconds
             // field wraps every minute.
             txtSeconds.text = DateTimeOffset.FromUnixTimeMilliseconds(newSeconds).DateTime.ToString("s.fff");

@@ -139,13 +139,14 @@ namespace GalroVan.HoverKing.Developments
         }
 
         //
-        void OnMakeCircleUpdateChangeValue(int newSeconds)
+        void OnMakeCircleUpdateChangeValue(float value)
         {
+            int newSeconds = Mathf.RoundToInt(value);
             Text textString = m_Circle.GetComponentInChildren<Text>();
             if (null != textString)
             {
-                // The callback takes an int while the tween runs from the int seconds value to 0,
-                // and the label shows each updated value.
+                // iTween runs the int seconds value to 0 as a float, and the label shows each
+                // updated value rounded.
                 textString.text = newSeconds.ToString();
             }
         }

@@ -74,8 +74,10 @@ namespace GalroVan.HoverKing.UserInterfaces
             }
         }
 
-        private void OnUpdateItemCount(int newCount)
+        // iTween tweens the integer bounds as floats and sends a float.
+        private void OnUpdateItemCount(float value)
         {
+            int newCount = Mathf.RoundToInt(value);
             m_ItemCountText.text = newCount.ToString();
         }
 

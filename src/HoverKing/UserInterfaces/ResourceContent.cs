@@ -42,9 +42,11 @@ namespace GalroVan.HoverKing.UserInterfaces
 
         /// <summary>
         /// Called by name through iTween's onUpdate, so renaming the method breaks the counter.
+        /// iTween tweens the integer bounds as floats and sends a float.
         /// </summary>
-        void UpdateResourceCount(int newCount)
+        void UpdateResourceCount(float value)
         {
+            int newCount = Mathf.RoundToInt(value);
             m_CountText.text = newCount.ToString();
         }
         /// <summary>
