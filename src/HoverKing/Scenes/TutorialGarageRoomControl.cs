@@ -202,11 +202,11 @@ namespace GalroVan.HoverKing.Scenes
                 return;
             }
 
-            // This is reached only with an empty inventory but a hover already equipped; the
-            // request is refused unless the status is GetHover, which is not the case here.
+            // This is reached only with an empty inventory but a hover already equipped; that
+            // player has a hover too, so the buy step is passed the same way.
             if (ownerGamer.CurrentHoverId > 0)
             {
-                RequestComplatedTutorial(ETutorialStatus.ComplatedTutorialEquipHover);
+                RequestComplatedTutorial(ETutorialStatus.ComplatedTutorialGetHover);
                 return;
             }
 
