@@ -80,8 +80,9 @@ namespace GalroVan.HoverKing.UserInterfaces
                 }
                 else
                 {
-                    // newContent stays null here, so the call below then fails.
+                    // An argument of another type builds no page.
                     Debug.LogError("UnRegister ContentArgments");
+                    continue;
                 }
 
                 newContent.InitalizeArgment(argment);
