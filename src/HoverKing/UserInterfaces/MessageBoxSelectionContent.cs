@@ -29,9 +29,7 @@ namespace GalroVan.HoverKing.UserInterfaces
 			if (null == m_CancelText)
 				throw new UnityException("Cancel localizeText is not set.");
 
-			// Initalize also adds this same listener, so each cancel click calls the callback
-			// twice.
-			m_CanceledButton.onClick.AddListener(OnClickedCanceled);
+			// The cancel listener was added by Initalize.
 			m_CanceledButton.interactable = true;
 
 			ActivateConfirm(true);
