@@ -246,8 +246,8 @@ namespace GalroVan.HoverKing.Games
         /// <returns></returns>
         public bool UnEquip(PartItem partItem, ref List<int> unequipedItemIds)
         {
-            // Collects the removed id, which is not passed back to unequipedItemIds.
-            List<int> lstUnequipedItemIds = new List<int>();
+            // Collects the removed id into the caller's unequipedItemIds.
+            List<int> lstUnequipedItemIds = unequipedItemIds;
 
             // Removes whatever part holds this part's slot, even if it is a different part.
             // Returns false when the slot is empty.
