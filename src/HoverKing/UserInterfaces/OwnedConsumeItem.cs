@@ -19,8 +19,6 @@ namespace GalroVan.HoverKing.UserInterfaces
         /// </summary>
         private void InitalizeOwned(InventoriesItem item)
         {
-            // Never called within this class, so m_InventoriesItem stays null unless it is set
-            // elsewhere.
             m_InventoriesItem = item;
         }
 
@@ -30,7 +28,7 @@ namespace GalroVan.HoverKing.UserInterfaces
         /// <param name="inventoriesItem"></param>
         public void Equip(InventoriesItem inventoriesItem)
         {
-            // Uses the stored item, not the argument; with the stored item null this throws.
+            InitalizeOwned(inventoriesItem);
             Equip(m_InventoriesItem.ItemId, m_InventoriesItem.ItemCount);
         }
 
