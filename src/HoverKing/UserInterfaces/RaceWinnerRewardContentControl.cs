@@ -27,13 +27,14 @@ namespace GalroVan.HoverKing.UserInterfaces
 
         public void Initalize(List<int> productIds)
         {
-            // A null list hides the whole reward block; an empty list leaves it visible with its
-            // previous texts.
+            // A null list hides the whole reward block; a list shows it again, an empty one
+            // with its previous texts.
             if (null == productIds)
             {
                 gameObject.SetActive(false);
                 return;
             }
+            gameObject.SetActive(true);
 
             foreach (var item in productIds)
             {
