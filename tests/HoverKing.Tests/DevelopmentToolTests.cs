@@ -70,7 +70,7 @@ namespace HoverKing.Tests
             Assert.All(canvas.GetComponentsInChildren<Image>(), i => Assert.Equal(Screen.width / 2f, i.transform.position.x));
             Frames(65);
             Assert.All(canvas.GetComponentsInChildren<Image>(), i => Assert.True(i.transform.position.x < Screen.width / 4f));
-            Frames(40);
+            Frames(70);
             Assert.Equal(0, canvas.childCount);
 
             // The pressed button's label counts down its seconds under a progress circle, then comes back.

@@ -243,13 +243,12 @@ namespace GalroVan.HoverKing.Developments
                             randPos,
                             m_MovedPosition.transform.rotation
                             );
-                        // Staggered start delay of 0 to 0.6 s spreads the copies out; 2 s of
-                        // movement plus that delay can outlast the 2 s Destroy, cutting the slower
-                        // ones short.
+                        // Staggered start delay of 0 to 0.6 s spreads the copies out; each copy
+                        // is destroyed when its delay and 2 s of movement are over.
                         float duration = Random.Range(0f, 0.6f);
 
                         //
-                        Object.Destroy(gameObj, 2f);
+                        Object.Destroy(gameObj, 2f + duration);
 
                         // Make to animation.
                         iTween.MoveFrom(gameObj, iTween.Hash(
