@@ -41,7 +41,7 @@ namespace GalroVan.HoverKing.UserInterfaces
 			iTween.ScaleFrom(m_ContentMessageBox, iTween.Hash(
 				"scale", Vector3.zero,
 				"time", 1.0f,
-				"easyType", iTween.EaseType.easeOutElastic));
+				"easetype", iTween.EaseType.easeOutElastic));
 
 			// Start can run before or after the caller's Initalize, so wiring waits in a coroutine
 			// until SetActivate has run.
