@@ -39,7 +39,7 @@ namespace GalroVan.HoverKing.UserInterfaces.MainRoom
         }
 
         float seconds;
-        private void FixedUpdate()
+        private void Update()
         {
             // Unscaled time keeps the countdown refreshing while the game is paused. It updates
             // roughly once a second.
