@@ -425,7 +425,7 @@ namespace GalroVan.HoverKing.Scenes
         public void EventTriggerDragHoverPanel(BaseEventData eventData)
         {
             PointerEventData pointerEventData = eventData as PointerEventData;
-            m_TouchPosition = pointerEventData.pressPosition + pointerEventData.delta;
+            m_TouchPosition = pointerEventData.position;
             bPress = true;
 
             Debug.Log("Touch drag. Width : " + Screen.width + " Current X : " + pointerEventData.position.x);
