@@ -32,10 +32,12 @@ namespace GalroVan.HoverKing.Developments
             // Add listener Input Field for receive an event.
             m_InputField.onEndEdit.AddListener(InputFieldTextChanged);
 
+            // Saving before editing the field writes the default address.
+            m_Address = this.CosmosAddress;
+
             // Load Cosmos Address from a json file.
             CosmosAddress loaded = LoadCosmosAddress();
-            // A missing file leaves the serialized default address and an empty m_Address, so
-            // saving before editing the field writes an empty address.
+            // A missing file leaves the serialized default address.
             if (null != loaded)
             {
                 // serialize ipaddress
