@@ -1531,11 +1531,12 @@ namespace GalroVan.HoverKing.Scenes
                 }
             }
 
-            // Equipped consumables are placed in order. The loop stops after index 2, so at most
-            // three slots are filled. Ids missing from the inventory or from the item table are
+            // Equipped consumables are placed in order. The loop stops after the third placed one,
+            // so at most three slots are filled. Ids missing from the inventory or from the item table are
             // skipped without taking a slot.
             var consumeItems = ownerGamer.GetEquipManager().GetConsumeItems();
 
+            int placed = 0;
             for (int i = 0; i < consumeItems.Count; ++i)
             {
                 var itemId = consumeItems[i];
@@ -1553,7 +1554,7 @@ namespace GalroVan.HoverKing.Scenes
 
                 m_OwnedConsumeItemControl.Equip(itemInventory);
 
-                if (2 <= i)
+                if (2 <= placed++)
                 {
                     break;
                 }
