@@ -589,12 +589,11 @@ namespace GalroVan.HoverKing.Backends
                 }
 
                 user = await user.LinkWithCredentialAsync(credential);
-                FirebaseUser facebookUser = user;
                 // The event records which sign-in method the account had before the link.
                 FirebaseAnalytics.LogEvent("link_facebook", new Parameter("before", configuration.Authorization.ToString()));
                 Debug.Log("AuthorizationServices, LinkWithCredentialAsync Success, Facebook");
 
-                SaveFirebaseAuthorized(facebookUser, AuthorizationKind.Facebook, onDoItAuthenticated);
+                SaveFirebaseAuthorized(user, AuthorizationKind.Facebook, onDoItAuthenticated);
             }
             catch (FirebaseException exception)
             {
