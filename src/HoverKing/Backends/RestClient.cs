@@ -107,7 +107,7 @@ namespace GalroVan.HoverKing.Backends
                     yield break;
                 }
 
-                SuccessHandler(uri, r.downloadHandler.text, (int) r.responseCode, doResponse);
+                SuccessHandler(uri, r.downloadHandler.text, r.responseCode, doResponse);
             }
         }
 
