@@ -106,7 +106,7 @@ namespace GalroVan
         /// Same flow as the GameObject loader but typed to Material; the callback is skipped on
         /// failure.
         /// </summary>
-        private IEnumerator DoItLoadMaterialFromAssetbundle(AssetbundleItem item, DoComplatedLoadMaterial doItComplatedLoadGameObject)
+        private IEnumerator DoItLoadMaterialFromAssetbundle(AssetbundleItem item, DoComplatedLoadMaterial doItComplatedLoadMaterial)
         {
             Debug.Log(string.Format("GameAssetBundleManager, AssetBundle Material : {0}", item.ToString()));
 
@@ -132,7 +132,7 @@ namespace GalroVan
                 yield break;
             }
 
-            doItComplatedLoadGameObject?.Invoke(request.asset as Material);
+            doItComplatedLoadMaterial?.Invoke(request.asset as Material);
         }
 
         /// <summary>
