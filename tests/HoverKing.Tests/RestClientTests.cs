@@ -3,7 +3,7 @@ using Xunit;
 
 namespace HoverKing.Tests
 {
-    public class LoaderTests
+    public class RestClientTests
     {
         [Fact]
         public void RestClientEncodingKeepsNonAsciiText()
