@@ -348,7 +348,7 @@ namespace GameServers
         private IMessage Tutorial(Player player, ComplatedTutorialMessage message)
         {
             var reply = new ComplatedTutorialMessage { CosmosUid = player.Uid };
-            if ((int)player.Tutorial + 1 == (int)message.TutorialStatus)
+            if (player.Tutorial + 1 == message.TutorialStatus)
             {
                 player.Tutorial = message.TutorialStatus;
                 bool race = ETutorialStatus.ComplatedTutorialGame == player.Tutorial;
