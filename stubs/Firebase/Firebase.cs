@@ -195,7 +195,7 @@ namespace Firebase.Analytics
         public static void LogEvent(string name, string parameterName, string parameterValue) => LogEvent(name, new Parameter(parameterName, parameterValue));
         public static void LogEvent(string name, string parameterName, int parameterValue) => LogEvent(name, new Parameter(parameterName, parameterValue));
         public static void LogEvent(string name, params Parameter[] parameters) =>
-            UnityEngine.Debug.Log("[Analytics] " + name + (parameters.Length > 0 ? " " + string.Join(", ", (object[])parameters) : string.Empty));
+            UnityEngine.Debug.Log("[Analytics] " + name + (parameters.Length > 0 ? " " + string.Join(", ", parameters) : string.Empty));
         public static void SetCurrentScreen(string screenName, string screenClass) => UnityEngine.Debug.Log("[Analytics] screen " + screenName + " (" + screenClass + ")");
     }
 }
