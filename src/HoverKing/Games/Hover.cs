@@ -251,7 +251,7 @@ namespace GalroVan.HoverKing.Games
 						for (int i = 0; i < els.Length; i++)
 						{
 							// One instance per equip location, each parented under that location.
-							GameObject obj = UnityEngine.Object.Instantiate(o, els[i].transform) as GameObject;
+							GameObject obj = UnityEngine.Object.Instantiate(o, els[i].transform);
 							AddPart(part, obj);
 						}
 					});
