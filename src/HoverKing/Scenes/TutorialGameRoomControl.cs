@@ -695,7 +695,7 @@ namespace GalroVan.HoverKing.Scenes
                 return;
             }
             PlayButtonSound();
-            if ((bool)m_CreatedMissileHover)
+            if (m_CreatedMissileHover)
             {
                 // The target is given the player's velocity so it stays ahead of the player when
                 // it starts racing.
