@@ -668,7 +668,7 @@ namespace GalroVan.HoverKing.Scenes
         {
             // The loop runs while the status enum value is below GameRoomFinished, so it depends
             // on the enum order. Any status declared after GameRoomFinished also stops the loop.
-            while((int)GameRoomStatus.GameRoomFinished > (int)m_GameRoomStatus)
+            while(GameRoomStatus.GameRoomFinished > m_GameRoomStatus)
             {
                 // HoverControllers returns a fresh copy taken under the lock, so sorting it never
                 // reorders the shared list. Ranks are written as 1-based positions in the sorted
