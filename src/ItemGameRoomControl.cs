@@ -135,7 +135,7 @@ public class ItemGameRoomControl : AbstractGameRoomControl
         foreach (ConsumeItemItem item in GameAssetsManager.Instance.GetItems().Items)
         {
             // Item boxes and the zero category are not offered as buttons.
-            if (Backends.Protocols.Games.EItemCategories.ItemBox == item.Category || 0 == (int)item.Category)
+            if (Backends.Protocols.Games.EItemCategories.ItemBox == item.Category || Backends.Protocols.Games.EItemCategories.DefaultItem == item.Category)
                 continue;
 
             GameObject gameObject = Instantiate(itemContentControlPrefab, itemContentScrollViewContent.transform);
