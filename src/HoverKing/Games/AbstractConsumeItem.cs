@@ -96,7 +96,7 @@ namespace GalroVan.HoverKing.Games
 			lifeSeconds = this.Properties.DurationSeconds;
 			if (IsOwned())
 			{
-				lifeSeconds += 1.0f;
+				lifeSeconds += OwnedSeconds;
 				this.ownedExecuteSeconds = OwnedSeconds;
 			}
 
