@@ -61,10 +61,9 @@ namespace GalroVan.HoverKing.Scenes
 			userInterface.GetUnOwnedConsumeItemControl().Register(onDoItClickedUnOwned);
 
 			// Displays the pre-equipped, owned consume items for the stage start.
-			Gamer gamer = createdGamer;
 			// Only equipped items the owner still has, with a count above zero, are put in the
 			// owned-item slots at race start.
-			foreach(int id in gamer.GetEquipManager().GetEquipList().ItemIds)
+			foreach(int id in createdGamer.GetEquipManager().GetEquipList().ItemIds)
 			{
 				InventoriesItem inventoriesItem = GameManager.Instance.GetOwnerGamer().FindConsumeItem(id);
 				if(null == inventoriesItem)
