@@ -246,15 +246,12 @@ namespace GalroVan.HoverKing.Games
         /// <returns></returns>
         public bool UnEquip(PartItem partItem, ref List<int> unequipedItemIds)
         {
-            // Collects the removed id into the caller's unequipedItemIds.
-            List<int> lstUnequipedItemIds = unequipedItemIds;
-
             // Removes whatever part holds this part's slot, even if it is a different part.
             // Returns false when the slot is empty.
             if (m_EquipParts.ContainsKey(partItem.Equip))
             {
                 int partId = m_EquipParts[partItem.Equip];
-                lstUnequipedItemIds.Add(partId);
+                unequipedItemIds.Add(partId);
                 m_EquipParts.Remove(partItem.Equip);
                 m_EquipList.PartIds.Remove(partId);
                 return true;
