@@ -17,11 +17,10 @@ namespace GalroVan.HoverKing.Games
 		/// </summary>
 		protected override bool CanExplosion ()
 		{
-			bool shield = true;
 			HoverController target = this.m_Argments.destHover;
 			if ((null != target) && 1.0f > Vector3.Distance(transform.position, target.gameObject.transform.position))
 			{
-				return (shield == target.IsShield) ? false : true;
+				return (true == target.IsShield) ? false : true;
 			}
 
 			return false;
