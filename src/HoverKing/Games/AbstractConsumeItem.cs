@@ -182,8 +182,6 @@ namespace GalroVan.HoverKing.Games
 				yield break;
 			}
 			Transform tr = this.gameObject.transform;
-			Transform trDest = dest.gameObject.transform;
-			Vector3 currentPos = this.gameObject.transform.position;
 			float t = 0.0f;
 			while (t < 1.0f && 0.0f < lifeSeconds)
 			{
