@@ -188,11 +188,11 @@ namespace GalroVan.HoverKing.Scenes
 
             SetColumbusStatus("STR_DRAW_OTHER_HOVERS");
 
-            GameRoomGamer armor = request.Gamer;
-            OtherGamer otherGamer = new OtherGamer(armor.SessionUid, armor.EquipList);
+            GameRoomGamer gamer = request.Gamer;
+            OtherGamer otherGamer = new OtherGamer(gamer.SessionUid, gamer.EquipList);
             // A racer who joins later is spawned through the same callback, which also lowers
             // m_GameRoomMembersCount by one.
-            CreateHover(otherGamer, armor.RaceLineId, OnComplatedOtherCreateHover);
+            CreateHover(otherGamer, gamer.RaceLineId, OnComplatedOtherCreateHover);
         }
 
         private void OnReadGameRoomRemovedNoti(byte[] buffers)
