@@ -525,10 +525,10 @@ namespace GalroVan.HoverKing.Scenes
 
             RunFinishEffect();
 
-            var ownerGamer = GameManager.Instance.GetOwnerGamer().GetGuid();
+            var ownerGuid = GameManager.Instance.GetOwnerGamer().GetGuid();
             // The shown rank comes from the reward document, not the result message; with no
             // document, RaceFinished is never called and the result screen does not open.
-            GameManager.Instance.Cosmos.RequestGamerRewardDocument(ownerGamer, request.GamerRewardId, document =>
+            GameManager.Instance.Cosmos.RequestGamerRewardDocument(ownerGuid, request.GamerRewardId, document =>
             {
                 if(null == document)
                 {
