@@ -395,8 +395,8 @@ namespace GalroVan.HoverKing.Scenes
 
         void CreateItemBoxs()
         {
-            var raceRoadManager = m_RaceManager.GetItemSpawn();
-            var itemBoxs = raceRoadManager.ItemBoxs;
+            var itemSpawn = m_RaceManager.GetItemSpawn();
+            var itemBoxs = itemSpawn.ItemBoxs;
             foreach (var r in itemBoxs)
             {
                 CreateCreatedItemBox(r.ItemBoxId);
