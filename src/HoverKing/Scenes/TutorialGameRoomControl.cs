@@ -395,8 +395,8 @@ namespace GalroVan.HoverKing.Scenes
 
         void CreateItemBoxs()
         {
-            var raceRoadManager = m_RaceManager.GetItemSpawn();
-            var itemBoxs = raceRoadManager.ItemBoxs;
+            var itemSpawn = m_RaceManager.GetItemSpawn();
+            var itemBoxs = itemSpawn.ItemBoxs;
             foreach (var r in itemBoxs)
             {
                 CreateCreatedItemBox(r.ItemBoxId);
@@ -695,7 +695,7 @@ namespace GalroVan.HoverKing.Scenes
                 return;
             }
             PlayButtonSound();
-            if ((bool)m_CreatedMissileHover)
+            if (m_CreatedMissileHover)
             {
                 // The target is given the player's velocity so it stays ahead of the player when
                 // it starts racing.
