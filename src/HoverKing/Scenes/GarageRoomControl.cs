@@ -1503,7 +1503,7 @@ namespace GalroVan.HoverKing.Scenes
 
             // The auto-select only runs when nothing is selected and the hovers list is on screen.
             // It clicks the element whose product matches the hover, which loads the model.
-            if (!(bool)m_SelectedElement)
+            if (!m_SelectedElement)
             {
                 switch (m_Current)
                 {

@@ -46,7 +46,7 @@ namespace GalroVan.HoverKing.UserInterfaces
         /// </summary>
         public void Initalize(List<RaceRecordElement> raceRecordElements, bool bWinner, bool bAdvertisement, RaceRewardContentControl.OnDoItClickedFinishReward onDoItClickedFinishReward)
         {
-            this.m_OnDoItClickedFinishReward = (OnDoItClickedFinishReward)onDoItClickedFinishReward;
+            this.m_OnDoItClickedFinishReward = onDoItClickedFinishReward;
 
             // Activated first so the animator triggers and bools set below land on an active
             // object.
