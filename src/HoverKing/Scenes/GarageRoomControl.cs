@@ -254,7 +254,6 @@ namespace GalroVan.HoverKing.Scenes
                 return;
             }
 
-            var inventories = GameManager.Instance.GetOwnerGamer().Inventories;
             foreach (var part in GameManager.Instance.GetOwnerGamer().Inventories.Parts)
             {
 
@@ -366,9 +365,7 @@ namespace GalroVan.HoverKing.Scenes
             // arrives, so the parts and colours lists keep using the previous hover until then.
             ResourceLoader.RequestDrawHover(hoverId, (GameObject asset) =>
             {
-                var go = asset;
-
-                var unit = GameObject.Instantiate(go, m_ModelLocation.transform);
+                var unit = GameObject.Instantiate(asset, m_ModelLocation.transform);
                 m_ControlUnit = unit.GetComponent<HoverControlUnit>();
                 unit.transform.SetPositionAndRotation(m_ModelLocation.transform.position, m_ModelLocation.transform.rotation);
 
