@@ -1146,9 +1146,9 @@ namespace GalroVan.HoverKing.Scenes
                 Debug.LogErrorFormat("GarageRoomControl, Product is not consumeitem. GaragePurchase Id : {0}, Product Id : {1}, Product Kind : {2}", garagePurchase.ID, product.ID, product.ProductKind);
             }
 
-            int productId = product.ContentId;
+            int consumeItemId = product.ContentId;
 
-            m_ItemPurchaseControl.Initalize(productId, m_ItemsContentId[productId], OnDoItConsumeItemPurchase);
+            m_ItemPurchaseControl.Initalize(consumeItemId, m_ItemsContentId[consumeItemId], OnDoItConsumeItemPurchase);
         }
 
         public void OnClickedEquiped()
