@@ -156,8 +156,8 @@ namespace GalroVan.HoverKing.Scenes
                 // The cap applies only within 86400 seconds (one day) of ResetDateTimeSeconds. For
                 // example, a reset 90000 seconds ago means the window has passed and more ads are
                 // allowed whatever ResetSumCount is.
-                long length = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-                long elapedTime = length - advertisements.ResetDateTimeSeconds;
+                long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                long elapedTime = now - advertisements.ResetDateTimeSeconds;
                 if (elapedTime <= 86400L)
                 {
                     if (advertisements.ResetSumCount >= GameAssetsManager.Instance.GetAdvertisement().MaxRound)
