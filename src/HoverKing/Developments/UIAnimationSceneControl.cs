@@ -245,17 +245,17 @@ namespace GalroVan.HoverKing.Developments
                             );
                         // Staggered start delay of 0 to 0.6 s spreads the copies out; each copy
                         // is destroyed when its delay and 2 s of movement are over.
-                        float duration = Random.Range(0f, 0.6f);
+                        float delay = Random.Range(0f, 0.6f);
 
                         //
-                        Object.Destroy(gameObj, 2f + duration);
+                        Object.Destroy(gameObj, 2f + delay);
 
                         // Make to animation.
                         iTween.MoveFrom(gameObj, iTween.Hash(
                                                             "position", new Vector3(Screen.width / 2, 0.0f, 0.0f),
                                                             "time", 2f,
                                                             "easetype", kind,
-                                                            "delay", duration));
+                                                            "delay", delay));
                     }
                 }
             }
