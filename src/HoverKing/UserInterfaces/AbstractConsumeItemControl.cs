@@ -29,8 +29,8 @@ namespace GalroVan.HoverKing.UserInterfaces
             {
                 // Keys go 10, 20, 30 by slot index. Zero is never a key, so FindOrdered can return
                 // 0 to mean "no slot".
-                var concat = (index + 1) * 10;
-                m_OrderedConsumeItems[concat] = m_ConsumeItems[index];
+                var ordered = (index + 1) * 10;
+                m_OrderedConsumeItems[ordered] = m_ConsumeItems[index];
 
                 // SetClicked must run before Equip, because an element ignores Equip while its
                 // click callback is unset.
