@@ -152,12 +152,10 @@ namespace GalroVan.HoverKing
 
             m_bAnimDiamond = true;
 
-            var ChangeCount = m_BaseDiamondCount;
-
             // iTween calls the named methods on this GameObject by name, so renaming them breaks
             // the callbacks silently.
             iTween.ValueTo(gameObject, iTween.Hash(
-                "from", ChangeCount,        // 시작 값
+                "from", m_BaseDiamondCount,        // 시작 값
                 "to", diamondCount,          // 끝값
                 "time", 0.6f,               // 이동 시간 (초)
                 "onUpdate", nameof(OnUpdateDiamondCount),   // 갱신 시에 호출됩니다. ( 인자값으로 curr값을 넘깁니다.. )
@@ -200,10 +198,8 @@ namespace GalroVan.HoverKing
 
             m_bAnimCoin = true;
 
-            var ChangeCount = m_BaseCoinCount;
-
             iTween.ValueTo(gameObject, iTween.Hash(
-                "from", ChangeCount,        // 시작 값
+                "from", m_BaseCoinCount,        // 시작 값
                 "to", coinCount,          // 끝값
                 "time", 0.6f,               // 이동 시간 (초)
                 "onUpdate", nameof(OnUpdateCoinCount),   // 갱신 시에 호출됩니다. ( 인자값으로 curr값을 넘깁니다.. )
@@ -244,10 +240,8 @@ namespace GalroVan.HoverKing
 
             m_bAnimBattery = true;
 
-            var ChangeCount = m_BaseBatteryCount;
-
             iTween.ValueTo(gameObject, iTween.Hash(
-                "from", ChangeCount,        // 시작 값
+                "from", m_BaseBatteryCount,        // 시작 값
                 "to", batteryCount,          // 끝값
                 "time", 0.6f,               // 이동 시간 (초)
                 "onUpdate", nameof(OnUpdateBatteryCount),   // 갱신 시에 호출됩니다. ( 인자값으로 curr값을 넘깁니다.. )
