@@ -38,8 +38,7 @@ namespace GalroVan.HoverKing.Scenes
 
         private void Initalize()
         {
-            int nGameId = AdvertisementsControl.GooglePlayStoreGameId;
-            string strGameId = nGameId.ToString();
+            string strGameId = AdvertisementsControl.GooglePlayStoreGameId.ToString();
 
             // Test ads are used only when running in the Windows editor.
             bool bAppTestMode = (Application.platform == RuntimePlatform.WindowsEditor);
