@@ -66,8 +66,7 @@ namespace GalroVan.HoverKing.UserInterfaces
                 Debug.LogError(string.Format("Content sprite is not found. StorePurchase Id : {0}, Name : {1}", element.ID, element.Name));
             }
             
-            var paymentInformBehaviour = m_StorePaymentInfom;
-            if(null == paymentInformBehaviour)
+            if(null == m_StorePaymentInfom)
             {
                 Debug.LogError(string.Format("Store Payment Inform is not found. StorePurchase Id: {0}, Name : {1}", element.ID, element.Name));
                 return;
@@ -86,13 +85,13 @@ namespace GalroVan.HoverKing.UserInterfaces
                 // not found market product iap
                 if(null != product)
                 {
-                    paymentInformBehaviour.Initalize(payment.ID);
-                    paymentInformBehaviour.SetCost(product.metadata.localizedPriceString);
+                    m_StorePaymentInfom.Initalize(payment.ID);
+                    m_StorePaymentInfom.SetCost(product.metadata.localizedPriceString);
                 }
             }
             else
             {
-                paymentInformBehaviour.Initalize(payment.ID);
+                m_StorePaymentInfom.Initalize(payment.ID);
             }
         }
 
