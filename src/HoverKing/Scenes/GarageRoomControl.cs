@@ -254,7 +254,6 @@ namespace GalroVan.HoverKing.Scenes
                 return;
             }
 
-            var inventories = GameManager.Instance.GetOwnerGamer().Inventories;
             foreach (var part in GameManager.Instance.GetOwnerGamer().Inventories.Parts)
             {
 
@@ -366,9 +365,7 @@ namespace GalroVan.HoverKing.Scenes
             // arrives, so the parts and colours lists keep using the previous hover until then.
             ResourceLoader.RequestDrawHover(hoverId, (GameObject asset) =>
             {
-                var go = asset;
-
-                var unit = GameObject.Instantiate(go, m_ModelLocation.transform);
+                var unit = GameObject.Instantiate(asset, m_ModelLocation.transform);
                 m_ControlUnit = unit.GetComponent<HoverControlUnit>();
                 unit.transform.SetPositionAndRotation(m_ModelLocation.transform.position, m_ModelLocation.transform.rotation);
 
@@ -1149,9 +1146,9 @@ namespace GalroVan.HoverKing.Scenes
                 Debug.LogErrorFormat("GarageRoomControl, Product is not consumeitem. GaragePurchase Id : {0}, Product Id : {1}, Product Kind : {2}", garagePurchase.ID, product.ID, product.ProductKind);
             }
 
-            int productId = product.ContentId;
+            int consumeItemId = product.ContentId;
 
-            m_ItemPurchaseControl.Initalize(productId, m_ItemsContentId[productId], OnDoItConsumeItemPurchase);
+            m_ItemPurchaseControl.Initalize(consumeItemId, m_ItemsContentId[consumeItemId], OnDoItConsumeItemPurchase);
         }
 
         public void OnClickedEquiped()
@@ -1503,7 +1500,7 @@ namespace GalroVan.HoverKing.Scenes
 
             // The auto-select only runs when nothing is selected and the hovers list is on screen.
             // It clicks the element whose product matches the hover, which loads the model.
-            if (!(bool)m_SelectedElement)
+            if (!m_SelectedElement)
             {
                 switch (m_Current)
                 {
