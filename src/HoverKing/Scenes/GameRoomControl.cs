@@ -75,8 +75,8 @@ namespace GalroVan.HoverKing.Scenes
 
             GamerEnterMessage message = new GamerEnterMessage();
             // Fills Important with a random whole number from 1 to 99999. Random.Range with ints
-            // excludes the upper bound, so the float cast and ceiling leave the value as it is.
-            message.Important = Mathf.CeilToInt((float)Random.Range(1, 100000));
+            // excludes the upper bound, so the ceiling leaves the value as it is.
+            message.Important = Mathf.CeilToInt(Random.Range(1, 100000));
             GameManager.Instance.Columbus.SendMessage(PacketID.GamerEnter, message);
         }
 
