@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Net;
 using System.Text;
 using Google.Protobuf;
 using UnityEngine;
@@ -193,13 +192,9 @@ namespace GalroVan.HoverKing.Backends
 
         private bool IsError(string url, bool bNetworkError, long responseCode, string errormessage, DoResponse doResponse)
         {
-            HttpStatusCode httpStatusCode = (HttpStatusCode) responseCode;
-            // A network error or any 4xx/5xx code counts as failure; 400, 404, 500 and 503 are named
-            // among them. Every other code is passed on as success.
-            if (bNetworkError || httpStatusCode == HttpStatusCode.NotFound ||
-                httpStatusCode == HttpStatusCode.BadRequest ||
-                httpStatusCode == HttpStatusCode.InternalServerError ||
-                httpStatusCode == HttpStatusCode.ServiceUnavailable || 400 <= responseCode)
+            // A network error or any 4xx/5xx code counts as failure. Every other code is passed on
+            // as success.
+            if (bNetworkError || 400 <= responseCode)
             {
                 Debug.LogError(string.Format("{0} request is error, message : {1}", url, errormessage));
                 doResponse?.Invoke(false, responseCode, errormessage);
